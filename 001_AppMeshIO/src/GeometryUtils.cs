@@ -1,0 +1,502 @@
+using Encodings;
+using g4;
+using Localization;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using QuadMesh = GeometryUtils.QuadMesh;
+
+namespace App.MeshIO
+{
+#pragma warning disable CS1591
+    public static partial class GeometryUtils
+    {
+        /// <summary>
+        /// Builds a cell mesh from flat point and quad lists. Each quad holds four indices into
+        /// points, and every six consecutive quads make one cell, so a quad count that is not a
+        /// multiple of six leaves its trailing quads out of any cell. Precision is handed to the
+        /// build state used for rounding.
+        /// </summary>
+        public static QuadMesh BuildQuadMesh(List<List<int>> quads, List<Point3d> points, int precision, bool reorder)
+        {
+            MeshBuildState state = new MeshBuildState();
+            state.Precision = precision;
+            state.Points = new List<Point3d>();
+            state.Groups = new List<List<int>>();
+            state.Neighbours = new List<List<int>>();
+            List<Point3d> vertices = new List<Point3d>(points);
+            // The result of this line is discarded, so it changes the mesh only through whatever
+            // RoundValues does to the state.
+            vertices.Select(pt => DelegateCache.Instance.A(pt)).ToList().Select(values => state.RoundValues(values)).ToList();
+            // Rounding happens before deduplication, so points that differ only past the set
+            // precision collapse into one vertex.
+            vertices = vertices.Select(pt => state.RoundPointValue(pt)).ToList();
+            List<int> mesh_Face_4_indices = new List<int>();
+            // Point3d is the dictionary key, so two points count as the same only if their rounded
+            // coordinates are exactly equal.
+            Dictionary<Point3d, int> dictionary = new Dictionary<Point3d, int>();
+            // First occurrence wins: a point's new index is its order of first appearance. For
+            // example, points A,B,A,C map to 0,1,0,2, and state.Points ends up holding A,B,C.
+            for (int i = 0; i < vertices.Count; i++)
+            {
+                if (!dictionary.ContainsKey(vertices[i]))
+                {
+                    dictionary[vertices[i]] = state.Points.Count;
+                    state.Points.Add(vertices[i]);
+                }
+                // One entry per input point, giving the map from old point index to deduplicated
+                // vertex index. Quads must index into the original points list, not into
+                // state.Points.
+                mesh_Face_4_indices.Add(dictionary[vertices[i]]);
+            }
+            // A copy of the caller's outer list, so the caller's list is not changed. The inner
+            // lists are still shared.
+            List<List<int>> tops_6_vertices_indices = new List<List<int>>(quads);
+            List<List<int>> build_Mesh_Rtop_Faces = new List<List<int>>();
+            for (int i = 0; i < tops_6_vertices_indices.Count; i++)
+            {
+                List<int> list_15 = new List<int>();
+                // Each quad must have at least four entries. Only the first four are read, and an
+                // out-of-range index throws.
+                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][0]]);
+                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][1]]);
+                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][2]]);
+                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][3]]);
+                build_Mesh_Rtop_Faces.Add(list_15);
+            }
+            // rtops holds the values used to build the face keys, while build_Mesh_Rtop_Faces
+            // keeps the vertex order that is stored. Two quads whose rtops entries match count as
+            // the same face even if their stored vertex order differs.
+            List<List<int>> rtops = build_Mesh_Rtop_Faces.Select(face => DelegateCache.Instance.A(face)).ToList();
+
+            List<int> mesh_Edge_indices = new List<int>();
+            List<int> old_rtoptop_indices = new List<int>();
+            state.Ranks = new List<int>();
+            Dictionary<string, int> face_dict = new Dictionary<string, int>();
+            // Deduplicates faces. A face seen for the first time gets a new group, and a repeat
+            // reuses the first group. Ranks gets one entry per input quad either way, so it always
+            // lines up with the quad input.
+            for (int i = 0; i < rtops.Count; i++)
+            {
+                string key = string.Join(StringTable.GetString89(), rtops[i]);
+                if (!face_dict.ContainsKey(key))
+                {
+                    // Stores the running count of edge indices, which grows by four per unique
+                    // face. Dividing by four at the rank step turns it back into the unique face
+                    // number: the third unique face stores 8 and gets rank 2.
+                    face_dict.Add(key, mesh_Edge_indices.Count);
+
+                    state.Groups.Add(build_Mesh_Rtop_Faces[i]);
+
+                    mesh_Edge_indices.Add(build_Mesh_Rtop_Faces[i][0]);
+                    mesh_Edge_indices.Add(build_Mesh_Rtop_Faces[i][1]);
+                    mesh_Edge_indices.Add(build_Mesh_Rtop_Faces[i][2]);
+                    mesh_Edge_indices.Add(build_Mesh_Rtop_Faces[i][3]);
+
+                    // old_rtoptop_indices is filled here but not read later in this method.
+                    old_rtoptop_indices.Add(i);
+                }
+                state.Ranks.Add(face_dict[key] / 4);
+            }
+            int rtop_count = build_Mesh_Rtop_Faces.Count;
+            // Six quads per cell. Cell i owns the quads 6i to 6i+5.
+            int tricount_vertcount_ratio = 6;
+            List<List<int>> tree_node_rtop_group_new_splitted_indices = new List<List<int>>();
+            // Integer division drops a partial final cell. For example, 14 quads give two cells
+            // and quads 12 and 13 are left out.
+            for (int i = 0; i < rtop_count / tricount_vertcount_ratio; i++)
+            {
+                List<int> list = new List<int>();
+                for (int j = 0; j < tricount_vertcount_ratio; j++)
+                {
+                    list.Add(i * tricount_vertcount_ratio + j);
+                }
+                tree_node_rtop_group_new_splitted_indices.Add(list);
+            }
+            // Maps each quad slot of every cell to its unique face rank, so a face shared by two
+            // adjacent cells has the same rank in both.
+            List<int> rtop_old_location_ranks = tree_node_rtop_group_new_splitted_indices.SelectMany(group => DelegateCache.Instance.a(group)).ToList().Select(index => state.GetRankAt(index)).ToList();
+
+            // Neighbours holds one list of six face ranks per cell, in the same slot order as the
+            // input quads.
+            for (int i = 0; i < rtop_count / tricount_vertcount_ratio; i++)
+            {
+                List<int> list = new List<int>();
+                for (int j = 0; j < tricount_vertcount_ratio; j++)
+                {
+                    list.Add(rtop_old_location_ranks[i * tricount_vertcount_ratio + j]);
+                }
+                state.Neighbours.Add(list);
+            }
+
+            QuadMesh mesh = new QuadMesh();
+            // With reorder on, cells are sorted by the average of their rounded face values, and
+            // both the forward and inverse permutations are stored. With reorder off, both
+            // permutations are the identity.
+            if (reorder)
+            {
+                double[] values = new double[state.Neighbours.Count];
+                for (int i = 0; i < state.Neighbours.Count; i++)
+                {
+                    // Average throws on an empty sequence, so every face group must yield at least
+                    // one rounded value.
+                    double average = state.Neighbours[i].Select(index => state.GetGroupAt(index)).ToList().SelectMany(group => state.RoundValues(group)).Average();
+                    values[i] = average;
+                }
+                // OrderBy is a stable sort, so cells whose keys tie keep their original relative
+                // order.
+                List<int> onlyvalues = values.Select((value, index) => DelegateCache.Instance.A(value, index))
+                                             .OrderBy(pair => DelegateCache.Instance.ValuePairIsZero(pair))
+                                             .Select(pair => DelegateCache.Instance.ValuePairKey(pair))
+                                             .ToList();
+                List<List<int>> mainTops_xt_relative_node = onlyvalues.Select(index => state.GetNeighboursAt(index)).ToList();
+                // Neighbours is replaced in sorted order, so the cell order here matches the
+                // permutation passed to K.
+                state.Neighbours = mainTops_xt_relative_node;
+                mesh.K(onlyvalues.ToArray());
+                // Inverts the permutation. If V() is [2,0,1], the inverse is [1,2,0], because cell
+                // 2 now sits at position 0. This assumes V() returns exactly the array given to K,
+                // with each index appearing once.
+                int[] inverted_indices_3 = new int[mesh.V().Length];
+                for (int i = 0; i < mesh.V().Length; i++)
+                {
+                    int index_3 = mesh.V()[i];
+                    inverted_indices_3[index_3] = i;
+                }
+                mesh.k(inverted_indices_3);
+            }
+            else
+            {
+                mesh.K(Enumerable.Range(0, state.Neighbours.Count).ToArray());
+                mesh.k(Enumerable.Range(0, state.Neighbours.Count).ToArray());
+            }
+
+            // The per-cell quad slot lists stay in input order even when reorder is on. Only
+            // Neighbours follows the new order.
+            mesh.a(tree_node_rtop_group_new_splitted_indices);
+            mesh.vx(vertices);
+            mesh.vx(tops_6_vertices_indices);
+            mesh.b(state.Neighbours);
+            mesh.a(state.Points);
+            mesh.B(state.Groups);
+            mesh.L(mesh_Face_4_indices.ToArray());
+            mesh.l(state.Ranks.ToArray());
+            return mesh;
+        }
+
+        /// <summary>
+        /// For each six-face cell, finds the faces whose outward normal lies within angleLimit
+        /// degrees of +Z and checks that the opposite face in the pair points within angleLimit of
+        /// -Z. Faces are paired by slot, so slots 0/1, 2/3 and 4/5 must be opposite faces. The
+        /// method then picks the X pair and Y pair from the remaining faces and writes the results
+        /// back into the same mesh object, which it also returns.
+        /// </summary>
+        public static QuadMesh PairQuadsByNormalAngle(QuadMesh vertices_9, double angleLimit)
+        {
+            CurvatureSampler sampler = new CurvatureSampler();
+
+            List<List<int>> vertices = vertices_9.p();
+            sampler.FaceIndices = vertices_9.P();
+            sampler.Points = vertices_9.Q();
+            sampler.Current = 0;
+
+            int face_index = 0;
+            int edge_3_angle_values_compared_to_92_long_count = 0;
+            int selective_vertex_index_normals_below_anglelimit = 0;
+
+            double[,] face_normals_with_1_and_0_as_centers = new double[vertices.Count, 3];
+            double[,] new_face_normal = new double[sampler.FaceIndices.Count, 3];
+
+            int[] edge_3_angle_values_at_least7_bunched_in_6_total = new int[vertices.Count];
+            int[] faces_angled_45_to_0_and_1 = new int[vertices.Count];
+            int[] new_faces_count = new int[vertices.Count];
+            int[] edge_3_angles_compared_to_92_long_count = new int[vertices.Count];
+
+            double[,] _12 = new double[vertices.Count, 6];
+            double[,] _23 = new double[vertices.Count, 6];
+            double[,] _13 = new double[vertices.Count, 6];
+
+            sampler.TiltAngles = new double[6];
+            sampler.SlopeAngles = new double[6];
+            sampler.Weights = new double[6];
+
+            double[] centroid_x = new double[6];
+            double[] centroid_y = new double[6];
+            double[] centroid_z = new double[6];
+
+            List<int>[] new_bk_7_bk_indices = new List<int>[vertices.Count];
+            List<int>[] new_rtop_indices = new List<int>[vertices.Count];
+            sampler.ThirdIndices = new List<int>[vertices.Count];
+            sampler.SecondIndices = new List<int>[vertices.Count];
+            sampler.FirstIndices = new List<int>[vertices.Count];
+            List<int>[] sortable_wx_new_faces_index = new List<int>[vertices.Count];
+            sampler.FourthIndices = new List<int>[vertices.Count];
+            List<int>[] new_face_bk_indices = new List<int>[vertices.Count];
+            List<int>[] new_face_bk_10_7_bk_indices = new List<int>[vertices.Count];
+            List<int>[] sortable_wx_face_edges = new List<int>[vertices.Count];
+            List<int>[] new_faces_edges = new List<int>[vertices.Count];
+            List<int>[] face_edge_0 = new List<int>[vertices.Count];
+            List<int>[] face_edge_1 = new List<int>[vertices.Count];
+            List<int>[] face_edge_2 = new List<int>[vertices.Count];
+            List<int>[] face_edge_3 = new List<int>[vertices.Count];
+
+            sampler.Current = 0;
+            while (sampler.Current < vertices.Count)
+            {
+                new_bk_7_bk_indices[sampler.Current] = new List<int>();
+                new_rtop_indices[sampler.Current] = new List<int>();
+                sampler.ThirdIndices[sampler.Current] = new List<int>();
+                sampler.SecondIndices[sampler.Current] = new List<int>();
+                sampler.FirstIndices[sampler.Current] = new List<int>();
+                sortable_wx_new_faces_index[sampler.Current] = new List<int>();
+                sampler.FourthIndices[sampler.Current] = new List<int>();
+                new_face_bk_indices[sampler.Current] = new List<int>();
+                new_face_bk_10_7_bk_indices[sampler.Current] = new List<int>();
+                sortable_wx_face_edges[sampler.Current] = new List<int>();
+                new_faces_edges[sampler.Current] = new List<int>();
+                face_edge_0[sampler.Current] = new List<int>();
+                face_edge_1[sampler.Current] = new List<int>();
+                face_edge_2[sampler.Current] = new List<int>();
+                face_edge_3[sampler.Current] = new List<int>();
+                // The cell centre is the mean over the points of all six faces, so corners shared
+                // by several faces are counted more than once.
+                Point3d point3D_32 = new Point3d(
+                    vertices[sampler.Current].SelectMany(index => sampler.GetXValues(index)).Average(),
+                    vertices[sampler.Current].SelectMany(index => sampler.GetYValues(index)).Average(),
+                    vertices[sampler.Current].SelectMany(index => sampler.GetZValues(index)).Average());
+                face_normals_with_1_and_0_as_centers[sampler.Current, 0] = point3D_32.x;
+                face_normals_with_1_and_0_as_centers[sampler.Current, 1] = point3D_32.y;
+                face_normals_with_1_and_0_as_centers[sampler.Current, 2] = point3D_32.z;
+                int local_count_disregard = 0;
+                int local_count_saved = 0;
+                face_index = 0;
+                for (; face_index < 6; face_index++)
+                {
+                    int index_19 = vertices[sampler.Current][face_index];
+                    Point3d point3D_33 = sampler.Points[sampler.FaceIndices[index_19][0]];
+                    Point3d point3D_34 = sampler.Points[sampler.FaceIndices[index_19][1]];
+                    Point3d point3D_35 = sampler.Points[sampler.FaceIndices[index_19][2]];
+                    Point3d point3D_36 = sampler.Points[sampler.FaceIndices[index_19][3]];
+                    centroid_x[face_index] = (point3D_33.x + point3D_34.x + point3D_35.x + point3D_36.x) / 4.0;
+                    centroid_y[face_index] = (point3D_33.y + point3D_34.y + point3D_35.y + point3D_36.y) / 4.0;
+                    centroid_z[face_index] = (point3D_33.z + point3D_34.z + point3D_35.z + point3D_36.z) / 4.0;
+                    Point3d[] source_6 = new Point3d[4] { point3D_33, point3D_34, point3D_35, point3D_36 };
+                    Point3d a_9 = new Point3d(
+                        source_6.Average(pt => DelegateCache.Instance.a(pt)),
+                        source_6.Average(pt => DelegateCache.Instance.B(pt)),
+                        source_6.Average(pt => DelegateCache.Instance.b(pt)));
+                    new_face_normal[index_19, 0] = a_9.x;
+                    new_face_normal[index_19, 1] = a_9.y;
+                    new_face_normal[index_19, 2] = a_9.z;
+                    Vector3d @this = new Vector3d(point3D_34.x - point3D_33.x, point3D_34.y - point3D_33.y, point3D_34.z - point3D_33.z);
+                    Vector3d vector3d = new Vector3d(point3D_35.x - point3D_33.x, point3D_35.y - point3D_33.y, point3D_35.z - point3D_33.z);
+                    // If the first two edges from corner 0 are almost parallel (under 0.1
+                    // radians), their cross product would be close to zero, so the next corner is
+                    // used instead. A degenerate quad still produces NaN here.
+                    if (Math.Acos(@this.Dot(vector3d) / (@this.Length * vector3d.Length)) < 0.1)
+                    {
+                        @this = new Vector3d(point3D_35.x - point3D_34.x, point3D_35.y - point3D_34.y, point3D_35.z - point3D_34.z);
+                        vector3d = new Vector3d(point3D_36.x - point3D_34.x, point3D_36.y - point3D_34.y, point3D_36.z - point3D_34.z);
+                    }
+                    Vector3d vector3d2 = @this.Cross(vector3d);
+                    vector3d2 = new Vector3d(vector3d2.x / vector3d2.Length, vector3d2.y / vector3d2.Length, vector3d2.z / vector3d2.Length);
+                    Vector3d vector3d3 = new Vector3d(point3D_32.x - a_9.x, point3D_32.y - a_9.y, point3D_32.z - a_9.z);
+                    // Flips the normal so it points away from the cell centre, which makes every
+                    // face normal point outward whatever the corner winding.
+                    if (vector3d2.Dot(vector3d3) > 0.0)
+                    {
+                        vector3d2 = new Vector3d(0.0 - vector3d2.x, 0.0 - vector3d2.y, 0.0 - vector3d2.z);
+                    }
+                    Vector3d vector3d4 = new Vector3d(1.0, 0.0, 0.0);
+                    Vector3d vector3d5 = new Vector3d(0.0, 1.0, 0.0);
+                    Vector3d vector3d6 = new Vector3d(0.0, 0.0, 1.0);
+                    // Multiplying by 57.29577951308232 converts radians to degrees. Because the
+                    // normal has unit length, the dot product with an axis is the direction
+                    // cosine, giving an angle in the range 0 to 180.
+                    sampler.TiltAngles[face_index] = Math.Acos(vector3d2.Dot(vector3d4)) * 57.29577951308232;
+                    sampler.SlopeAngles[face_index] = Math.Acos(vector3d2.Dot(vector3d5)) * 57.29577951308232;
+                    sampler.Weights[face_index] = Math.Acos(vector3d2.Dot(vector3d6)) * 57.29577951308232;
+                    _12[sampler.Current, face_index] = sampler.TiltAngles[face_index];
+                    _23[sampler.Current, face_index] = sampler.SlopeAngles[face_index];
+                    _13[sampler.Current, face_index] = sampler.Weights[face_index];
+                    // Weights holds the angle to +Z in degrees. A value below angleLimit means the
+                    // face points up.
+                    if (sampler.Weights[face_index] < angleLimit)
+                    {
+                        local_count_disregard++;
+                        new_bk_7_bk_indices[sampler.Current].Add(index_19);
+                        new_rtop_indices[sampler.Current].Add(face_index);
+                    }
+                }
+                edge_3_angles_compared_to_92_long_count[sampler.Current] = local_count_disregard;
+                edge_3_angle_values_compared_to_92_long_count = 0;
+                while (edge_3_angle_values_compared_to_92_long_count < local_count_disregard)
+                {
+                    int index_20 = new_rtop_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count];
+                    // A face only qualifies if its slot partner points down, with an angle above
+                    // 180 minus angleLimit. For example, with a limit of 30, the top face must be
+                    // under 30 degrees and its partner over 150 degrees.
+                    if (index_20 % 2 == 1 && sampler.Weights[index_20 - 1] > 180.0 - angleLimit)
+                    {
+                        local_count_saved++;
+                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][index_20 - 1]);
+                        sampler.SecondIndices[sampler.Current].Add(index_20 - 1);
+                        sampler.FirstIndices[sampler.Current].Add(new_bk_7_bk_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
+                        sortable_wx_new_faces_index[sampler.Current].Add(new_rtop_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
+                        sampler.FourthIndices[sampler.Current].Add(1);
+                    }
+                    else if (index_20 % 2 == 0 && sampler.Weights[index_20 + 1] > 180.0 - angleLimit)
+                    {
+                        local_count_saved++;
+                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][index_20 + 1]);
+                        sampler.SecondIndices[sampler.Current].Add(index_20 + 1);
+                        sampler.FirstIndices[sampler.Current].Add(new_bk_7_bk_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
+                        sortable_wx_new_faces_index[sampler.Current].Add(new_rtop_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
+                        sampler.FourthIndices[sampler.Current].Add(1);
+                    }
+                    edge_3_angle_values_compared_to_92_long_count++;
+                }
+                new_faces_count[sampler.Current] = local_count_saved;
+                if (local_count_saved > 0)
+                {
+                    // Sorts the matched pairs by their records so that the five parallel lists
+                    // stay aligned and reordered together.
+                    List<EdgeRecord<int, int, int, int, int, double>> sortableEdges = sortable_wx_new_faces_index[sampler.Current]
+                        .Select((value, index) => sampler.MakeRecord(value, index))
+                        .OrderBy(record => DelegateCache.Instance.A(record))
+                        .ToList();
+                    sortable_wx_new_faces_index[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.a(record)).ToList();
+                    sampler.FirstIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.B(record)).ToList();
+                    sampler.SecondIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.b(record)).ToList();
+                    sampler.ThirdIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.C(record)).ToList();
+                    sampler.FourthIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.c(record)).ToList();
+                }
+                // When no face pair qualifies, the face pointing most toward +Z and its slot
+                // partner are used as the vertical pair. FourthIndices gets 0 further on to mark
+                // this fallback.
+                if (local_count_saved == 0)
+                {
+                    int index_21 = Array.IndexOf(sampler.Weights, sampler.Weights.Min());
+                    int item_15 = vertices[sampler.Current][index_21];
+                    sampler.FirstIndices[sampler.Current].Add(item_15);
+                    sortable_wx_new_faces_index[sampler.Current].Add(index_21);
+                    int num = index_21;
+                    if (num % 2 == 1)
+                    {
+                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][num - 1]);
+                        sampler.SecondIndices[sampler.Current].Add(num - 1);
+                    }
+                    else if (num % 2 == 0)
+                    {
+                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][num + 1]);
+                        sampler.SecondIndices[sampler.Current].Add(num + 1);
+                    }
+                }
+                if (new_faces_count[sampler.Current] > 0)
+                {
+                    edge_3_angle_values_at_least7_bunched_in_6_total[sampler.Current] = new_faces_count[sampler.Current];
+                    faces_angled_45_to_0_and_1[sampler.Current] = 1;
+                }
+                else
+                {
+                    edge_3_angle_values_at_least7_bunched_in_6_total[sampler.Current] = 1;
+                    faces_angled_45_to_0_and_1[sampler.Current] = 0;
+                    sampler.FourthIndices[sampler.Current].Add(0);
+                }
+                edge_3_angle_values_compared_to_92_long_count = 0;
+                while (edge_3_angle_values_compared_to_92_long_count < edge_3_angle_values_at_least7_bunched_in_6_total[sampler.Current])
+                {
+                    // Qualifying pairs are flagged with 1. In the fallback case the single entry
+                    // is processed even though it is flagged 0.
+                    if (sampler.FourthIndices[sampler.Current][edge_3_angle_values_compared_to_92_long_count] == 1 || faces_angled_45_to_0_and_1[sampler.Current] == 0)
+                    {
+                        selective_vertex_index_normals_below_anglelimit = 0;
+                        while (selective_vertex_index_normals_below_anglelimit < 6)
+                        {
+                            // Excludes the vertical pair by setting its angles to -1, so the
+                            // filters below can skip those slots.
+                            if (sortable_wx_new_faces_index[sampler.Current][edge_3_angle_values_compared_to_92_long_count] != selective_vertex_index_normals_below_anglelimit && sampler.SecondIndices[sampler.Current][edge_3_angle_values_compared_to_92_long_count] != selective_vertex_index_normals_below_anglelimit)
+                            {
+                                sampler.TiltAngles[selective_vertex_index_normals_below_anglelimit] = _12[sampler.Current, selective_vertex_index_normals_below_anglelimit];
+                                sampler.SlopeAngles[selective_vertex_index_normals_below_anglelimit] = _23[sampler.Current, selective_vertex_index_normals_below_anglelimit];
+                            }
+                            else
+                            {
+                                sampler.TiltAngles[selective_vertex_index_normals_below_anglelimit] = -1.0;
+                                sampler.SlopeAngles[selective_vertex_index_normals_below_anglelimit] = -1.0;
+                            }
+
+                            selective_vertex_index_normals_below_anglelimit++;
+                        }
+                        int[] array = sampler.TiltAngles
+                            .Select((angle, index) => DelegateCache.Instance.a(angle, index))
+                            .Where(item => DelegateCache.Instance.A(item))
+                            .Select(item => DelegateCache.Instance.a(item))
+                            .ToArray();
+                        double[] array2_10 = array.Select(index => sampler.GetTiltFactor(index)).ToArray();
+                        double abc_selected = array2_10.Min();
+                        int arrayint_selected_min_index = Array.IndexOf(array2_10, abc_selected);
+                        int item_16 = array[arrayint_selected_min_index];
+                        // Gets the slot partner: odd slots pair with the one before, even slots
+                        // with the one after.
+                        int num2 = ((item_16 % 2 == 1) ? (item_16 - 1) : (item_16 + 1));
+                        // Orders the X pair so the face with the smaller centroid x comes first.
+                        // The Y pair below is ordered the same way by centroid y.
+                        if (centroid_x[item_16] > centroid_x[num2])
+                        {
+                            int index_12 = num2;
+                            num2 = item_16;
+                            item_16 = index_12;
+                        }
+                        int[] array3_8 = sampler.SlopeAngles
+                            .Select((angle, index) => DelegateCache.Instance.B(angle, index))
+                            .Where(item => DelegateCache.Instance.B(item))
+                            .Select(item => DelegateCache.Instance.b(item))
+                            .ToArray()
+                            .Except(new List<int> { item_16, num2 })
+                            .ToArray();
+                        double[] array5_11 = array3_8.Select(index => sampler.GetSlopeFactor(index)).ToArray();
+                        double value_1 = array5_11.Min();
+                        int num3 = Array.IndexOf(array5_11, value_1);
+                        int item_17 = array3_8[num3];
+                        int num4 = ((item_17 % 2 == 1) ? (item_17 - 1) : (item_17 + 1));
+                        if (centroid_y[item_17] > centroid_y[num4])
+                        {
+                            int index_13 = num4;
+                            num4 = item_17;
+                            item_17 = index_13;
+                        }
+                        new_face_bk_indices[sampler.Current].Add(item_16);
+                        new_face_bk_10_7_bk_indices[sampler.Current].Add(num2);
+                        face_edge_0[sampler.Current].Add(vertices[sampler.Current][item_16]);
+                        face_edge_1[sampler.Current].Add(vertices[sampler.Current][num2]);
+                        sortable_wx_face_edges[sampler.Current].Add(item_17);
+                        new_faces_edges[sampler.Current].Add(num4);
+                        face_edge_2[sampler.Current].Add(vertices[sampler.Current][item_17]);
+                        face_edge_3[sampler.Current].Add(vertices[sampler.Current][num4]);
+                    }
+                    edge_3_angle_values_compared_to_92_long_count++;
+                }
+                sampler.Current++;
+            }
+            // Results are written back onto the input mesh object, which is also returned. The
+            // call order must stay as it is, since the overloads are told apart only by their
+            // argument types.
+            vertices_9.vx(sortable_wx_new_faces_index);
+            vertices_9.a(sampler.SecondIndices);
+            vertices_9.B(new_face_bk_10_7_bk_indices);
+            vertices_9.b(new_face_bk_indices);
+            vertices_9.C(new_faces_edges);
+            vertices_9.c(sortable_wx_face_edges);
+            vertices_9.D(sampler.FirstIndices);
+            vertices_9.d(sampler.ThirdIndices);
+            vertices_9.E(face_edge_1);
+            vertices_9.e(face_edge_0);
+            vertices_9.F(face_edge_3);
+            vertices_9.f(face_edge_2);
+            vertices_9.vx(edge_3_angle_values_at_least7_bunched_in_6_total);
+            vertices_9.vx(face_normals_with_1_and_0_as_centers);
+            return vertices_9;
+        }
+    }
+}
