@@ -2,7 +2,7 @@ using g4;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using QuadMesh = GeometryUtils.QuadMesh;
+using QuadMesh = App.MeshIO.GraphModel.Adjacency;
 using EdgeRecord = Encodings.EdgeRecord<int, int, int, int, int, double>;
 using IndexedValue = Encodings.IndexedValue<double, int>;
 

@@ -654,13 +654,13 @@ public static partial class GeometryUtils
     {
         /* precompute bounding boxes of the patches so that only overlapping ones are tested */
 
-        OcclusionTester tester = new OcclusionTester();
-        tester.Adjacency = b;
-        tester.PatchLayers = a.GetLayers();
-        tester.PatchNeighbors = tester.Adjacency.GetCells();
-        tester.PatchVertices = tester.Adjacency.GetNodeLinks();
-        tester.Vertices = tester.Adjacency.GetPoints();
-        int newzlength = tester.PatchLayers.Count;
+        EdgeOcclusionTester tester = new EdgeOcclusionTester();
+        tester.Topology = b;
+        tester.VertexFaceGroups = a.GetLayers();
+        tester.Neighbors = tester.Topology.GetCells();
+        tester.FaceCorners = tester.Topology.GetNodeLinks();
+        tester.Points = tester.Topology.GetPoints();
+        int newzlength = tester.VertexFaceGroups.Count;
         // Absolute tolerance handed to the tester.
         tester.Tolerance = 0.000001;
         List<HashSet<int>> adjm = new();
@@ -681,10 +681,10 @@ public static partial class GeometryUtils
         {
             // Collects every point of every cell in the group. Min and Max throw
             // InvalidOperationException if a group has no points.
-            List<g4.Point3d> temp_list = tester.PatchLayers[i].SelectMany(x => x)
-                .SelectMany(tester.GetPatchNeighbors)
-                .SelectMany(tester.GetPatchVertices)
-                .Select(tester.GetVertex)
+            List<g4.Point3d> temp_list = tester.VertexFaceGroups[i].SelectMany(x => x)
+                .SelectMany(tester.GetNeighbors)
+                .SelectMany(tester.GetCorners)
+                .Select(tester.GetPoint)
                 .ToList();
             tester.MaxX[i] = temp_list.Min(point => point.x);
             tester.MinX[i] = temp_list.Max(point => point.x);

@@ -2,8 +2,8 @@ using g4;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MeshTopology = GeometryUtils.MeshTopology;
-using QuadMesh = GeometryUtils.QuadMesh;
+using MeshTopology = App.MeshIO.GraphModel.Graph;
+using QuadMesh = App.MeshIO.GraphModel.Adjacency;
 
 namespace App.MeshIO {
     public static partial class GeometryUtils {

@@ -12,7 +12,7 @@ namespace App.MeshIO
 		/// faces, and records which merged faces are used by exactly two cells. Cells are read as
 		/// faces.Count/6, so the face list is assumed to hold six entries per cell.
 		/// </summary>
-		public static global::GeometryUtils.QuadMesh BuildCellMesh(global::GeometryUtils.MeshTopology topology, global::GeometryUtils.QuadMesh mesh)
+		public static GraphModel.Adjacency BuildCellMesh(GraphModel.Graph topology, GraphModel.Adjacency mesh)
 		{
 			Dictionary<int, List<int>> links = new Dictionary<int, List<int>>();
 			var cellCorners = topology.g().SelectMany(corners => corners).ToList();
@@ -204,7 +204,7 @@ namespace App.MeshIO
 		}
 
 		public static g4.Point3d Centroid(params g4.Point3d[] vertices) => new Point3d(vertices.Average(vertex => vertex.x), vertices.Average(vertex => vertex.y), vertices.Average(vertex => vertex.z));
-		public static global::GeometryUtils.MeshTopology SubdivideCells(global::GeometryUtils.MeshTopology topology, int level)
+		public static GraphModel.Graph SubdivideCells(GraphModel.Graph topology, int level)
 		{
 			int i = 0;
 			int j = 0;

@@ -13,7 +13,7 @@ public static partial class GeometryUtils
     /// optionally reorders rows within each layer, and writes the results back to topology and
     /// mesh, which are also returned.
     /// </summary>
-    public static ValueTuple<global::GeometryUtils.MeshTopology, global::GeometryUtils.QuadMesh> BuildCubeCells(global::GeometryUtils.MeshTopology topology, global::GeometryUtils.QuadMesh mesh, int subdivision, bool reorder)
+    public static ValueTuple<GraphModel.Graph, GraphModel.Adjacency> BuildCubeCells(GraphModel.Graph topology, GraphModel.Adjacency mesh, int subdivision, bool reorder)
     {
         // TargetKey, KeyValue and Threshold on state serve as loop counters throughout, and each
         // loop resets them before use.
@@ -708,7 +708,7 @@ public static partial class GeometryUtils
         // the reverse mapping.
         mesh.JN = ownerCells;
         mesh.Jn = cellChildren;
-        return new ValueTuple<global::GeometryUtils.MeshTopology, global::GeometryUtils.QuadMesh>(topology, mesh);
+        return new ValueTuple<GraphModel.Graph, GraphModel.Adjacency>(topology, mesh);
     }
 }
 }

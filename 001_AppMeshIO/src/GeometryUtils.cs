@@ -4,7 +4,7 @@ using Localization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using QuadMesh = GeometryUtils.QuadMesh;
+using QuadMesh = App.MeshIO.GraphModel.Adjacency;
 
 namespace App.MeshIO
 {

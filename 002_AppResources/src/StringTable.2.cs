@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-namespace App.Resources
+namespace Localization
 {
     internal partial class StringTable
     {

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace App.Resources {
+namespace Localization {
 	[StructLayout(LayoutKind.Auto, CharSet=CharSet.Auto)]
 	internal partial class StringTable {
 		/// <summary>
@@ -18,6 +18,12 @@ namespace App.Resources {
 		/// returned as is from then on.
 		/// </summary>
 		internal static string[] Cache;
+
+		static StringTable() {
+			// The table's data is not part of the source and is left blank.
+			StringTable.EncodedData = new byte[24098];
+			StringTable.Cache = new string[744];
+		}
 
 		/// <summary>
 		/// Decodes length bytes starting at offset, stores the text in Cache[index], and returns

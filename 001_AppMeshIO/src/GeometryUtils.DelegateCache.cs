@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Encodings;
+using g4;
+
+namespace App.MeshIO;
+
+public static partial class GeometryUtils
+{
+    private sealed class DelegateCache
+    {
+        public static readonly DelegateCache Instance = new DelegateCache();
+
+        // GeometryUtils.cs (BuildQuadMesh / PairQuadsByNormalAngle)
+        internal List<double> A(Point3d point) => throw new NotImplementedException();
+        internal List<int> A(List<int> face) => throw new NotImplementedException();
+        internal IEnumerable<int> a(List<int> group) => throw new NotImplementedException();
+        internal DoubleValuePair<double, int> A(double value, int index) => throw new NotImplementedException();
+        internal double ValuePairIsZero(DoubleValuePair<double, int> pair) => throw new NotImplementedException();
+        internal int ValuePairKey(DoubleValuePair<double, int> pair) => throw new NotImplementedException();
+        internal double a(Point3d point) => throw new NotImplementedException();
+        internal double B(Point3d point) => throw new NotImplementedException();
+        internal double b(Point3d point) => throw new NotImplementedException();
+        internal double A(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int a(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int B(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int b(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int C(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int c(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal IndexedValue<double, int> a(double angle, int index) => throw new NotImplementedException();
+        internal bool A(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal int a(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal IndexedValue<double, int> B(double angle, int index) => throw new NotImplementedException();
+        internal bool B(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal int b(IndexedValue<double, int> item) => throw new NotImplementedException();
+
+        // GeometryUtils.2.cs (ComputeQuadEdgeSplits)
+        internal double C(Point3d point) => throw new NotImplementedException();
+        internal double c(Point3d point) => throw new NotImplementedException();
+        internal double D(Point3d point) => throw new NotImplementedException();
+        internal double D(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int d(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int E(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int e(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int F(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal int f(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
+        internal IndexedValue<double, int> b(double angle, int index) => throw new NotImplementedException();
+        internal bool C(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal int c(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal IndexedValue<double, int> C(double angle, int index) => throw new NotImplementedException();
+        internal bool D(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal int d(IndexedValue<double, int> item) => throw new NotImplementedException();
+
+        // GeometryUtils.4.cs (BuildClusters / FindComponents)
+        internal IEnumerable<List<int>> AsEnumerable(List<List<int>> cell) => throw new NotImplementedException();
+        internal bool HasItemsAlt(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> AsSequenceAltB(List<int> list) => throw new NotImplementedException();
+        internal bool HasItemsAltB(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> AsSequenceAltC(List<int> list) => throw new NotImplementedException();
+        internal int GetGroupKey(KeyValuePair<int, int> pair) => throw new NotImplementedException();
+        internal int GetGroupKey(KeyValuePair<int, HashSet<int>> pair) => throw new NotImplementedException();
+        internal HashSet<int> PairValue(KeyValuePair<int, HashSet<int>> pair) => throw new NotImplementedException();
+        internal int PairValue(KeyValuePair<int, int> pair) => throw new NotImplementedException();
+        internal bool HasGroupItems((int, List<int>) match) => throw new NotImplementedException();
+        internal int GetPairKey((int, List<int>) match) => throw new NotImplementedException();
+        internal IEnumerable<int> GetPairList((int, List<int>) match) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequence(List<int> list) => throw new NotImplementedException();
+        internal int ListMinimum(List<int> list) => throw new NotImplementedException();
+        internal bool ListHasItems(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsEnumerable(List<int> list) => throw new NotImplementedException();
+        internal bool ListIsNonEmpty(List<int> list) => throw new NotImplementedException();
+        internal int IdentityInt(int value) => value;
+
+        // GeometryUtils.5.cs (FindRingSets / CollectPairs / BuildRingMap)
+        internal List<List<int>> CopyNestedListsA(List<List<int>> side) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyB(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceB(List<int> list) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyC(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceC(List<int> list) => throw new NotImplementedException();
+        internal int PairKeyOfSets(KeyValuePair<int, HashSet<int>> pair) => throw new NotImplementedException();
+        internal HashSet<int> CloneSetOfPair(KeyValuePair<int, HashSet<int>> pair) => throw new NotImplementedException();
+        internal bool PairHasItems((int, List<int>) group) => throw new NotImplementedException();
+        internal IEnumerable<int> GetPairListB((int, List<int>) group) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceD(List<int> list) => throw new NotImplementedException();
+        internal int ListMinimumB(List<int> list) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyD(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceE(List<int> list) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyE(List<int> list) => throw new NotImplementedException();
+        internal double PointXValue(Point3d point) => throw new NotImplementedException();
+        internal double PointXValueB(Point3d point) => throw new NotImplementedException();
+        internal double PointYValue(Point3d point) => throw new NotImplementedException();
+        internal double PointYValueB(Point3d point) => throw new NotImplementedException();
+        internal double PointZValue(Point3d point) => throw new NotImplementedException();
+        internal double PointZValueB(Point3d point) => throw new NotImplementedException();
+        internal HashSet<int> CloneSet(HashSet<int> set) => throw new NotImplementedException();
+
+        // GeometryUtils.8.cs (BuildCubeCells)
+        internal List<int> NewEmptyList(int index) => throw new NotImplementedException();
+        internal List<int> SortIntList(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceS(List<int> list) => throw new NotImplementedException();
+        internal DoubleValuePair<int, int> MakeValuePair(int value, int index) => throw new NotImplementedException();
+        internal bool ValuePairIsZero(DoubleValuePair<int, int> pair) => throw new NotImplementedException();
+        internal int ValuePairKey(DoubleValuePair<int, int> pair) => throw new NotImplementedException();
+        internal bool ListIsNotNullC(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceT(List<int> list) => throw new NotImplementedException();
+        internal DoubleValuePair<int, int> MakeValuePairC(int value, int index) => throw new NotImplementedException();
+        internal int ValuePairKeyC(DoubleValuePair<int, int> pair) => throw new NotImplementedException();
+        internal bool ListIsNotNullD(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceU(List<int> list) => throw new NotImplementedException();
+        internal DoubleValuePair<int, int> MakeValuePairE(int value, int index) => throw new NotImplementedException();
+        internal int ValuePairKeyE(DoubleValuePair<int, int> pair) => throw new NotImplementedException();
+        internal bool ListIsNotNullE(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceV(List<int> list) => throw new NotImplementedException();
+        internal bool ListIsNotNullF(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceW(List<int> list) => throw new NotImplementedException();
+        internal IEnumerable<int> ListAsSequenceX(List<int> list) => throw new NotImplementedException();
+        internal DoubleValuePair<int, int> MakeValuePairI(int value, int index) => throw new NotImplementedException();
+        internal int ValuePairKeyI(DoubleValuePair<int, int> pair) => throw new NotImplementedException();
+        internal List<List<int>> CopyNestedListsC(List<List<int>> layer) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyF(List<int> list) => throw new NotImplementedException();
+        internal DoubleValuePair<double, int> MakeDoubleValuePair(double value, int index) => throw new NotImplementedException();
+        internal double DoubleValuePairKey(DoubleValuePair<double, int> pair) => throw new NotImplementedException();
+        internal int DoubleValuePairValue(DoubleValuePair<double, int> pair) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyG(List<int> list) => throw new NotImplementedException();
+        internal List<List<int>> CopyNestedListsD(List<List<int>> layer) => throw new NotImplementedException();
+        internal bool ListIsNonEmptyH(List<int> list) => throw new NotImplementedException();
+
+        // GeometryUtils.9.cs (Generate)
+        internal double MeasureValue(GraphModel.Measure segment) => throw new NotImplementedException();
+        internal bool SentinelIsSet(SentinelPair<int, int> pair) => throw new NotImplementedException();
+        internal int SentinelValue(SentinelPair<int, int> pair) => throw new NotImplementedException();
+        internal int SentinelValueB(SentinelPair<int, int> pair) => throw new NotImplementedException();
+        internal bool SentinelIsSetB(SentinelPair<int, int> pair) => throw new NotImplementedException();
+        internal int SentinelValueC(SentinelPair<int, int> pair) => throw new NotImplementedException();
+        internal int SentinelValueD(SentinelPair<int, int> pair) => throw new NotImplementedException();
+        internal int AbsoluteMinusOne(int slot) => throw new NotImplementedException();
+        internal int AbsoluteMinusOneB(int slot) => throw new NotImplementedException();
+    }
+}
