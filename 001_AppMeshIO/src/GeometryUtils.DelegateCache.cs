@@ -127,14 +127,14 @@ public static partial class GeometryUtils
         internal bool ListIsNonEmptyH(List<int> list) => throw new NotImplementedException();
 
         // GeometryUtils.9.cs (Generate)
-        internal double MeasureValue(GraphModel.Measure segment) => throw new NotImplementedException();
-        internal bool SentinelIsSet(SentinelPair<int, int> pair) => throw new NotImplementedException();
-        internal int SentinelValue(SentinelPair<int, int> pair) => throw new NotImplementedException();
-        internal int SentinelValueB(SentinelPair<int, int> pair) => throw new NotImplementedException();
-        internal bool SentinelIsSetB(SentinelPair<int, int> pair) => throw new NotImplementedException();
-        internal int SentinelValueC(SentinelPair<int, int> pair) => throw new NotImplementedException();
-        internal int SentinelValueD(SentinelPair<int, int> pair) => throw new NotImplementedException();
-        internal int AbsoluteMinusOne(int slot) => throw new NotImplementedException();
-        internal int AbsoluteMinusOneB(int slot) => throw new NotImplementedException();
+        internal double MeasureValue(GraphModel.Measure segment) => segment.a();
+        internal bool SentinelIsSet(SentinelPair<int, int> pair) => pair.Second != -1;
+        internal int SentinelValue(SentinelPair<int, int> pair) => pair.First;
+        internal int SentinelValueB(SentinelPair<int, int> pair) => pair.Second;
+        internal bool SentinelIsSetB(SentinelPair<int, int> pair) => pair.Second != -1;
+        internal int SentinelValueC(SentinelPair<int, int> pair) => pair.First;
+        internal int SentinelValueD(SentinelPair<int, int> pair) => pair.Second;
+        internal int AbsoluteMinusOne(int slot) => Math.Abs(slot - 1);
+        internal int AbsoluteMinusOneB(int slot) => Math.Abs(slot - 1);
     }
 }
