@@ -13,44 +13,46 @@ public static partial class GeometryUtils
         public static readonly DelegateCache Instance = new DelegateCache();
 
         // GeometryUtils.cs (BuildQuadMesh / PairQuadsByNormalAngle)
-        internal List<double> A(Point3d point) => throw new NotImplementedException();
-        internal List<int> A(List<int> face) => throw new NotImplementedException();
-        internal IEnumerable<int> a(List<int> group) => throw new NotImplementedException();
-        internal DoubleValuePair<double, int> A(double value, int index) => throw new NotImplementedException();
-        internal double ValuePairIsZero(DoubleValuePair<double, int> pair) => throw new NotImplementedException();
-        internal int ValuePairKey(DoubleValuePair<double, int> pair) => throw new NotImplementedException();
-        internal double a(Point3d point) => throw new NotImplementedException();
-        internal double B(Point3d point) => throw new NotImplementedException();
-        internal double b(Point3d point) => throw new NotImplementedException();
-        internal double A(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int a(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int B(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int b(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int C(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int c(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal IndexedValue<double, int> a(double angle, int index) => throw new NotImplementedException();
-        internal bool A(IndexedValue<double, int> item) => throw new NotImplementedException();
-        internal int a(IndexedValue<double, int> item) => throw new NotImplementedException();
-        internal IndexedValue<double, int> B(double angle, int index) => throw new NotImplementedException();
-        internal bool B(IndexedValue<double, int> item) => throw new NotImplementedException();
-        internal int b(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal List<double> A(Point3d point) => new List<double> { point.x, point.y, point.z };
+        internal List<int> A(List<int> face) => face.OrderBy(index => index).ToList();
+        internal IEnumerable<int> a(List<int> group) => group;
+        internal DoubleValuePair<double, int> A(double value, int index) => new DoubleValuePair<double, int>(value, index);
+        internal double ValuePairIsZero(DoubleValuePair<double, int> pair) => pair.A();
+        internal int ValuePairKey(DoubleValuePair<double, int> pair) => pair.a();
+        internal double a(Point3d point) => point.x;
+        internal double B(Point3d point) => point.y;
+        internal double b(Point3d point) => point.z;
+        // Pair records sort on Item6, the z angle of the up slot; angles of -1 mark the slots of
+        // the z pair, which the x and y filters leave out.
+        internal double A(EdgeRecord<int, int, int, int, int, double> record) => record.Item6;
+        internal int a(EdgeRecord<int, int, int, int, int, double> record) => record.Item1;
+        internal int B(EdgeRecord<int, int, int, int, int, double> record) => record.Item2;
+        internal int b(EdgeRecord<int, int, int, int, int, double> record) => record.Item3;
+        internal int C(EdgeRecord<int, int, int, int, int, double> record) => record.Item4;
+        internal int c(EdgeRecord<int, int, int, int, int, double> record) => record.Item5;
+        internal IndexedValue<double, int> a(double angle, int index) => new IndexedValue<double, int>(angle, index);
+        internal bool A(IndexedValue<double, int> item) => item.Value >= 0d;
+        internal int a(IndexedValue<double, int> item) => item.Index;
+        internal IndexedValue<double, int> B(double angle, int index) => new IndexedValue<double, int>(angle, index);
+        internal bool B(IndexedValue<double, int> item) => item.Value >= 0d;
+        internal int b(IndexedValue<double, int> item) => item.Index;
 
         // GeometryUtils.2.cs (ComputeQuadEdgeSplits)
-        internal double C(Point3d point) => throw new NotImplementedException();
-        internal double c(Point3d point) => throw new NotImplementedException();
-        internal double D(Point3d point) => throw new NotImplementedException();
-        internal double D(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int d(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int E(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int e(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int F(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal int f(EdgeRecord<int, int, int, int, int, double> record) => throw new NotImplementedException();
-        internal IndexedValue<double, int> b(double angle, int index) => throw new NotImplementedException();
-        internal bool C(IndexedValue<double, int> item) => throw new NotImplementedException();
-        internal int c(IndexedValue<double, int> item) => throw new NotImplementedException();
-        internal IndexedValue<double, int> C(double angle, int index) => throw new NotImplementedException();
-        internal bool D(IndexedValue<double, int> item) => throw new NotImplementedException();
-        internal int d(IndexedValue<double, int> item) => throw new NotImplementedException();
+        internal double C(Point3d point) => point.x;
+        internal double c(Point3d point) => point.y;
+        internal double D(Point3d point) => point.z;
+        internal double D(EdgeRecord<int, int, int, int, int, double> record) => record.Item6;
+        internal int d(EdgeRecord<int, int, int, int, int, double> record) => record.Item1;
+        internal int E(EdgeRecord<int, int, int, int, int, double> record) => record.Item2;
+        internal int e(EdgeRecord<int, int, int, int, int, double> record) => record.Item3;
+        internal int F(EdgeRecord<int, int, int, int, int, double> record) => record.Item4;
+        internal int f(EdgeRecord<int, int, int, int, int, double> record) => record.Item5;
+        internal IndexedValue<double, int> b(double angle, int index) => new IndexedValue<double, int>(angle, index);
+        internal bool C(IndexedValue<double, int> item) => item.Value >= 0d;
+        internal int c(IndexedValue<double, int> item) => item.Index;
+        internal IndexedValue<double, int> C(double angle, int index) => new IndexedValue<double, int>(angle, index);
+        internal bool D(IndexedValue<double, int> item) => item.Value >= 0d;
+        internal int d(IndexedValue<double, int> item) => item.Index;
 
         // GeometryUtils.4.cs (BuildClusters / FindComponents)
         internal IEnumerable<List<int>> AsEnumerable(List<List<int>> cell) => throw new NotImplementedException();

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using g4;
+using Xunit;
+
+namespace App.MeshIO.Tests
+{
+    public class BuildAndSplitTests
+    {
+        private static GraphModel.Adjacency TwoCubes()
+        {
+            (List<List<int>> quads, List<Point3d> points) = CubeBlocks.Block(1, 1, 2);
+            return GeometryUtils.BuildQuadMesh(quads, points, 6, false);
+        }
+
+        private static List<List<int>> Slots(List<int>[] perCell) => perCell.ToList();
+
+        [Fact]
+        public void BuildMergesPointsAndFacesIntoCells()
+        {
+            (List<List<int>> quads, List<Point3d> points) = CubeBlocks.Block(1, 1, 2);
+            // Noise past the precision must not keep the shared points apart.
+            for (int i = 8; i < 12; i++)
+            {
+                points[i] = new Point3d(points[i].x + 1e-9, points[i].y, points[i].z - 1e-9);
+            }
+            // The shared face, listed the other way round, is still one face.
+            quads[6] = new List<int> { 11, 10, 9, 8 };
+            GraphModel.Adjacency mesh = GeometryUtils.BuildQuadMesh(quads, points, 6, false);
+            Assert.Equal(12, mesh.Q().Count);
+            Assert.Equal(new Point3d(0, 0, 1), mesh.Q()[4]);
+            Assert.Equal(11, mesh.P().Count);
+            Assert.Equal(new List<int> { 4, 5, 9, 8 }, mesh.P()[7]);
+            Assert.Equal(new List<List<int>> { new List<int> { 0, 1, 2, 3, 4, 5 }, new List<int> { 1, 6, 7, 8, 9, 10 } }, mesh.p());
+            Assert.Equal(new[] { 0, 1 }, mesh.V());
+            Assert.Equal(16, mesh.o().Count);
+            Assert.Equal(12, mesh.n().Count);
+
+            // A 2x2x2 block shares faces across x, y and z.
+            (quads, points) = CubeBlocks.Block(2, 2, 2);
+            mesh = GeometryUtils.BuildQuadMesh(quads, points, 6, false);
+            Assert.Equal(27, mesh.Q().Count);
+            Assert.Equal(36, mesh.P().Count);
+            Assert.Equal(8, mesh.p().Count);
+        }
+
+        [Fact]
+        public void ReorderSortsCellsByHeight()
+        {
+            (List<List<int>> quads, List<Point3d> points) = CubeBlocks.Block(1, 1, 3);
+            // Input cells: the middle cube, the top cube, then the bottom cube.
+            List<List<int>> shuffled = new[] { 1, 2, 0 }.SelectMany(c => quads.Skip(6 * c).Take(6)).ToList();
+            GraphModel.Adjacency plain = GeometryUtils.BuildQuadMesh(shuffled, points, 6, false);
+            GraphModel.Adjacency sorted = GeometryUtils.BuildQuadMesh(shuffled, points, 6, true);
+            Assert.Equal(new[] { 2, 0, 1 }, sorted.V());
+            Assert.Equal(sorted.V().Select(c => plain.p()[c]).ToList(), sorted.p());
+            Assert.Equal(new[] { 0.5, 1.5, 2.5 }, GeometryUtils.PairQuadsByNormalAngle(sorted, 30).g());
+        }
+
+        [Fact]
+        public void PairByNormalAngleFindsTheZXAndYPairs()
+        {
+            AssertStackedPairs(GeometryUtils.PairQuadsByNormalAngle(TwoCubes(), 30));
+        }
+
+        [Fact]
+        public void EdgeSplitsGiveTheSamePairs()
+        {
+            AssertStackedPairs(GeometryUtils.ComputeQuadEdgeSplits(TwoCubes(), new List<double> { 30, 30 }));
+        }
+
+        private static void AssertStackedPairs(GraphModel.Adjacency mesh)
+        {
+            List<List<int>> both(int a) => new List<List<int>> { new List<int> { a }, new List<int> { a } };
+            Assert.Equal(new[] { 1, 1 }, mesh.GetNeighbourCounts());
+            Assert.Equal(both(1), Slots(mesh.GetNeighbours()));
+            Assert.Equal(both(0), Slots(mesh.GetNeighbourEdges()));
+            Assert.Equal(both(4), Slots(mesh.B()));
+            Assert.Equal(both(5), Slots(mesh.b()));
+            Assert.Equal(both(3), Slots(mesh.C()));
+            Assert.Equal(both(2), Slots(mesh.c()));
+            Assert.Equal(new List<List<int>> { new List<int> { 1 }, new List<int> { 6 } }, Slots(mesh.GetNeighbourNodes()));
+            Assert.Equal(new List<List<int>> { new List<int> { 0 }, new List<int> { 1 } }, Slots(mesh.GetOppositeNodes()));
+            Assert.Equal(new[] { 0.5, 1.5 }, mesh.g());
+        }
+
+        /// <summary>A unit cube turned 50 degrees about x, so no face is within 30 degrees of +Z.</summary>
+        private static GraphModel.Adjacency TiltedCube()
+        {
+            (List<List<int>> quads, List<Point3d> points) = CubeBlocks.Block(1, 1, 1);
+            double t = 50 * Math.PI / 180;
+            points = points.Select(p => new Point3d(p.x, p.y * Math.Cos(t) - p.z * Math.Sin(t), p.y * Math.Sin(t) + p.z * Math.Cos(t))).ToList();
+            return GeometryUtils.BuildQuadMesh(quads, points, 6, false);
+        }
+
+        [Fact]
+        public void NoFaceWithinTheLimitFallsBackToTheMostUpwardFace()
+        {
+            foreach (GraphModel.Adjacency mesh in new[]
+            {
+                GeometryUtils.PairQuadsByNormalAngle(TiltedCube(), 30),
+                GeometryUtils.ComputeQuadEdgeSplits(TiltedCube(), new List<double> { 30 }),
+            })
+            {
+                // The +y face (40 degrees from +Z) beats the old top face (50 degrees).
+                Assert.Equal(new[] { 1 }, mesh.GetNeighbourCounts());
+                Assert.Equal(new[] { 3, 2, 4, 5, 0, 1 }, new[] { mesh.GetNeighbours(), mesh.GetNeighbourEdges(), mesh.B(), mesh.b(), mesh.C(), mesh.c() }.Select(s => s[0].Single()));
+            }
+        }
+
+        [Fact]
+        public void SeveralPairsAreSortedMostUpwardFirst()
+        {
+            (List<List<int>> quads, List<Point3d> points) = CubeBlocks.Block(1, 1, 1);
+            // z faces moved to slots 4/5, the top face last; at 100 degrees every pair qualifies.
+            quads = new[] { 4, 5, 2, 3, 0, 1 }.Select(s => quads[s]).ToList();
+            foreach (GraphModel.Adjacency mesh in new[]
+            {
+                GeometryUtils.PairQuadsByNormalAngle(GeometryUtils.BuildQuadMesh(quads, points, 6, false), 100),
+                GeometryUtils.ComputeQuadEdgeSplits(GeometryUtils.BuildQuadMesh(quads, points, 6, false), new List<double> { 100 }),
+            })
+            {
+                Assert.Equal(new[] { 5 }, mesh.GetNeighbourCounts());
+                Assert.Equal(new List<int> { 5, 0, 1, 2, 3 }, mesh.GetNeighbours()[0]);
+                Assert.Equal(new List<int> { 4, 1, 0, 3, 2 }, mesh.GetNeighbourEdges()[0]);
+            }
+        }
+    }
+}
