@@ -14,8 +14,6 @@ namespace App.MeshIO.Tests
             return GeometryUtils.BuildQuadMesh(quads, points, 6, false);
         }
 
-        private static List<List<int>> Slots(List<int>[] perCell) => perCell.ToList();
-
         [Fact]
         public void BuildMergesPointsAndFacesIntoCells()
         {
@@ -72,16 +70,16 @@ namespace App.MeshIO.Tests
 
         private static void AssertStackedPairs(GraphModel.Adjacency mesh)
         {
-            List<List<int>> both(int a) => new List<List<int>> { new List<int> { a }, new List<int> { a } };
+            List<int>[] both(int a) => new[] { new List<int> { a }, new List<int> { a } };
             Assert.Equal(new[] { 1, 1 }, mesh.GetNeighbourCounts());
-            Assert.Equal(both(1), Slots(mesh.GetNeighbours()));
-            Assert.Equal(both(0), Slots(mesh.GetNeighbourEdges()));
-            Assert.Equal(both(4), Slots(mesh.B()));
-            Assert.Equal(both(5), Slots(mesh.b()));
-            Assert.Equal(both(3), Slots(mesh.C()));
-            Assert.Equal(both(2), Slots(mesh.c()));
-            Assert.Equal(new List<List<int>> { new List<int> { 1 }, new List<int> { 6 } }, Slots(mesh.GetNeighbourNodes()));
-            Assert.Equal(new List<List<int>> { new List<int> { 0 }, new List<int> { 1 } }, Slots(mesh.GetOppositeNodes()));
+            Assert.Equal(both(1), mesh.GetNeighbours());
+            Assert.Equal(both(0), mesh.GetNeighbourEdges());
+            Assert.Equal(both(4), mesh.B());
+            Assert.Equal(both(5), mesh.b());
+            Assert.Equal(both(3), mesh.C());
+            Assert.Equal(both(2), mesh.c());
+            Assert.Equal(new[] { new List<int> { 1 }, new List<int> { 6 } }, mesh.GetNeighbourNodes());
+            Assert.Equal(new[] { new List<int> { 0 }, new List<int> { 1 } }, mesh.GetOppositeNodes());
             Assert.Equal(new[] { 0.5, 1.5 }, mesh.g());
         }
 
