@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using System.Linq;
+using g4;
+using Xunit;
+
+namespace App.MeshIO.Tests
+{
+    public class OrderAndRefinementTests
+    {
+        private static (GraphModel.Graph, GraphModel.Adjacency) Walk(int nx, int ny, int nz, int start = 0)
+        {
+            var (quads, points) = CubeBlocks.Block(nx, ny, nz);
+            var mesh = GeometryUtils.PairQuadsByNormalAngle(GeometryUtils.BuildQuadMesh(quads, points, 6, false), 30);
+            return GeometryUtils.Traverse(start, GraphModel.Orientation.North, mesh);
+        }
+
+        private static (GraphModel.Graph, GraphModel.Adjacency) Refine(int nx, int ny, int nz)
+        {
+            var (grid, mesh) = Walk(nx, ny, nz);
+            GeometryUtils.BuildCellMesh(grid, mesh);
+            return (GeometryUtils.SubdivideCells(grid, 1), mesh);
+        }
+
+        private static string Show(List<List<List<int>>> layers)
+            => string.Join(" | ", layers.Select(g => string.Join(" ", g.Select(s => string.Join(",", s)))));
+
+        [Theory]
+        [InlineData("Ranking")]
+        [InlineData("GreedyPick")]
+        [InlineData("Reachability")]
+        [InlineData("AverageWeight")]
+        [InlineData("AverageWeightRingMap")]
+        public void ReorderDrawsTheLowerGroupFirst(string method)
+        {
+            // Traverse started on a top cell numbers the top layer as group 0.
+            foreach (var (nz, start, before, after) in new[] { (1, 1, "1 | 0", "0 | 1"), (2, 4, "4,6 5,7 | 0,2 1,3", "0,2 1,3 | 4,6 5,7") })
+            {
+                var (grid, mesh) = Walk(nz, nz, 2, start);
+                Assert.Equal(before, Show(grid.F()));
+                if (method == "Ranking") GeometryUtils.ReorderByRanking(grid, mesh);
+                if (method == "GreedyPick") GeometryUtils.ReorderByGreedyPick(grid, mesh);
+                if (method == "Reachability") GeometryUtils.ReorderByReachability(grid, mesh);
+                if (method == "AverageWeight") GeometryUtils.ReorderByAverageWeight(grid, mesh, GeometryUtils.BuildAdjacency(grid, mesh));
+                if (method == "AverageWeightRingMap")
+                    GeometryUtils.ReorderByAverageWeight(grid, mesh, GeometryUtils.BuildRingMap(grid, mesh, GeometryUtils.BuildAdjacency(grid, mesh)).jF);
+                Assert.Equal(after, Show(grid.F()));
+                int cells = 2 * nz * nz;
+                Assert.Equal(Enumerable.Range(0, cells).Select(c => 2 * c / cells), grid.vy());
+                Assert.Equal(2, grid.A());
+            }
+        }
+
+        [Fact]
+        public void ReorderByAverageWeightPutsPrecedenceBeforeHeight()
+        {
+            var (grid, mesh) = Walk(1, 1, 2);
+            List<HashSet<int>> Sets(params int[][] before) => before.Select(b => new HashSet<int>(b)).ToList();
+            GeometryUtils.ReorderByAverageWeight(grid, mesh, Sets(new[] { 1 }, new int[0]));
+            Assert.Equal("1 | 0", Show(grid.F()));
+            Assert.Equal(new[] { 1, 0 }, grid.vy());
+            // A cycle leaves no group ready; the lowest one is then forced out first.
+            GeometryUtils.ReorderByAverageWeight(grid, mesh, Sets(new[] { 1 }, new[] { 0 }));
+            Assert.Equal("0 | 1", Show(grid.F()));
+            GeometryUtils.ReorderByAverageWeight(grid, mesh, Sets(new[] { 1 }, new int[0]));
+            // With no precedence at all, the lower of the ready groups goes first.
+            GeometryUtils.ReorderByAverageWeight(grid, mesh, Sets(new int[0], new int[0]));
+            Assert.Equal("0 | 1", Show(grid.F()));
+        }
+
+        [Fact]
+        public void BuildCellMeshSplitsEveryCellIntoEightChildren()
+        {
+            var (grid, mesh) = Refine(1, 1, 2);
+            // 2x2x4 half-size cubes: 3x3x5 points, 2*2*5 + 3*2*4 + 2*3*4 faces.
+            Assert.Equal(45, mesh.r().Count);
+            Assert.Equal(68, mesh.q().Count);
+            Assert.Equal(128, mesh.w().Count);
+            Assert.Equal(16, mesh.R().Count);
+            Assert.Equal(new[] { 2, 3, 1, 0, 6, 7, 5, 4, 2, 3, 1, 0, 6, 7, 5, 4 }, mesh.S());
+            for (int c = 0; c < 16; c++)
+            {
+                List<int> ids = grid.H().Skip(8 * c).Take(8).ToList();
+                Point3d[] p = ids.Select(i => mesh.r()[i]).ToArray();
+                Assert.Equal(mesh.w().Skip(8 * c).Take(8), p);
+                Assert.Equal(8, ids.Distinct().Count());
+                Assert.Equal(0.5, p.Max(q => q.x) - p.Min(q => q.x));
+                Assert.Equal(0.5, p.Max(q => q.y) - p.Min(q => q.y));
+                Assert.Equal(0.5, p.Max(q => q.z) - p.Min(q => q.z));
+                Assert.Equal(ids.OrderBy(i => i), mesh.R()[c].SelectMany(f => mesh.q()[f]).Distinct().OrderBy(i => i));
+            }
+        }
+
+        [Fact]
+        public void SubdivideCellsFillsTheRefinedGrid()
+        {
+            var (grid, mesh) = Refine(2, 2, 2);
+            List<List<List<int>>> refined = grid.f();
+            Assert.All(refined, layer => Assert.All(layer, row => Assert.Equal(4, row.Count)));
+            Assert.Equal(Enumerable.Range(0, 64), refined.SelectMany(l => l).SelectMany(r => r).OrderBy(c => c));
+            for (int c = 0; c < 64; c++)
+            {
+                int parent = c / 8;
+                Assert.Equal(c, refined[grid.C()[c]][grid.c()[c]][grid.D()[c]]);
+                Assert.Equal(grid.vy()[parent], grid.C()[c] / 2);
+                Assert.Equal(grid.B()[parent], grid.c()[c] / 2);
+                Assert.Equal(grid.b()[parent], grid.D()[c] / 2);
+                Assert.Equal(0.25 + 0.5 * grid.C()[c], mesh.w().Skip(8 * c).Take(8).Average(p => p.z));
+            }
+        }
+
+        [Fact]
+        public void BuildCubeCellsPlacesEveryCellAndGrowsOnePerTargetFace()
+        {
+            var (grid, mesh) = Refine(2, 2, 2);
+            mesh.SetTargetFaces(new int[0]);
+            GeometryUtils.BuildCubeCells(grid, mesh, 1, false);
+            Assert.Equal(64, mesh.Z());
+            Assert.Equal(0, mesh.y());
+            Assert.Equal(mesh.S(), mesh.s());
+            Assert.Equal(512, mesh.X().Count);
+            Assert.Equal(Enumerable.Range(0, 64), grid.G().SelectMany(l => l).SelectMany(r => r).OrderBy(c => c));
+            Assert.All(Enumerable.Range(0, 64), c => Assert.Contains(c, grid.G()[grid.d()[c]][grid.E()[c]]));
+
+            // Stacked cubes: one target on the bottom face of the lowest child 0, one on the top face
+            // of child 12 in the highest child layer. Each grows a flat cell in a layer of its own.
+            (grid, mesh) = Refine(1, 1, 2);
+            int[] layers = grid.C().ToArray();
+            mesh.SetTargetFaces(new[] { mesh.R()[0][0], mesh.R()[12][1] });
+            GeometryUtils.BuildCubeCells(grid, mesh, 1, true);
+            Assert.Equal(18, mesh.Z());
+            Assert.Equal(16, mesh.Y());
+            Assert.Equal(2, mesh.y());
+            Assert.Equal(new[] { 0, 12 }, mesh.JN);
+            Assert.Equal(new[] { 6, 2 }, mesh.s().Skip(16));
+            Assert.Equal(layers.Select(l => l + 1).Concat(new[] { 0, 5 }), grid.d());
+            Assert.Equal("16  | 1,0 3,2 | 5,4 7,6 | 9,8 11,10 | 13,12 15,14 | 17 ", Show(grid.G()));
+            Assert.All(mesh.X().Skip(128).Take(8), p => Assert.Equal(0, p.z));
+            Assert.All(mesh.X().Skip(136), p => Assert.Equal(2, p.z));
+        }
+    }
+}
