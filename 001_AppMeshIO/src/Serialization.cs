@@ -5,15 +5,23 @@ namespace Serialization
 {
     internal class PolyLineData
     {
-        public void A(List<VertexData> vertices) => throw new NotImplementedException();
-        public void A(bool isClosed) => throw new NotImplementedException();
-        public void a(bool isValid) => throw new NotImplementedException();
+        public List<VertexData> Vertices { get; set; }
+        public bool IsClosed { get; set; }
+        public bool IsValid { get; set; }
+
+        public void A(List<VertexData> vertices) => Vertices = vertices;
+        public void A(bool isClosed) => IsClosed = isClosed;
+        public void a(bool isValid) => IsValid = isValid;
     }
 
     internal class VertexData
     {
-        public void A(double x) => throw new NotImplementedException();
-        public void a(double y) => throw new NotImplementedException();
-        public void B(double z) => throw new NotImplementedException();
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
+
+        public void A(double x) => X = x;
+        public void a(double y) => Y = y;
+        public void B(double z) => Z = z;
     }
 }
