@@ -72,6 +72,8 @@ namespace App.MeshIO.Tests
             PolyLine3d open = new PolyLine3d(new[] { new Vector3d(0.5, -1, 2), new Vector3d(3, 4, 5.25) });
             string path = Path.Combine(dir, "lines.json");
             MeshFileIO.WriteLines(new List<PolyLine3d> { new PolyLine3d(Square), open }, path);
+            JArray written = JArray.Parse(File.ReadAllText(path));
+            Assert.Equal(new[] { true, false }, written.Select(item => (bool)item["IsClosed"]));
             List<PolyLine3d> read = MeshFileIO.ReadPolyLinesJson(path);
             Assert.Equal(2, read.Count);
             Assert.Equal(Square, read[0].Vertices);
