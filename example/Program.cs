@@ -1,7 +1,29 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using App.MeshIO;
 using g4;
 
-// Calls the library as a user would; see README.md.
-Point3d origin = new Point3d(0, 0, 0);
-Console.WriteLine("tetrahedron volume: " + GeometryUtils.TetrahedronVolume(origin, new Point3d(1, 0, 0), new Point3d(0, 1, 0), new Point3d(0, 0, 1)));
+// Calls the library as a user would; see README.md. Input: two stacked unit cubes, 8 points and
+// 6 quads per cube, opposite faces in quad slots 0/1, 2/3 and 4/5.
+int[][] corners = { new[] { 0, 0, 0 }, new[] { 1, 0, 0 }, new[] { 1, 1, 0 }, new[] { 0, 1, 0 }, new[] { 0, 0, 1 }, new[] { 1, 0, 1 }, new[] { 1, 1, 1 }, new[] { 0, 1, 1 } };
+int[][] faces = { new[] { 0, 1, 2, 3 }, new[] { 4, 5, 6, 7 }, new[] { 0, 1, 5, 4 }, new[] { 3, 2, 6, 7 }, new[] { 1, 2, 6, 5 }, new[] { 0, 3, 7, 4 } };
+List<Point3d> points = new List<Point3d>();
+List<List<int>> quads = new List<List<int>>();
+for (int cube = 0; cube < 2; cube++)
+{
+    quads.AddRange(faces.Select(face => face.Select(i => i + points.Count).ToList()));
+    points.AddRange(corners.Select(c => new Point3d(c[0], c[1], c[2] + cube)));
+}
+
+GraphModel.Adjacency mesh = GeometryUtils.PairQuadsByNormalAngle(GeometryUtils.BuildQuadMesh(quads, points, 6, false), 30);
+Console.WriteLine($"cell mesh: {mesh.Q().Count} points, {mesh.P().Count} faces, {mesh.p().Count} cells, heights {string.Join(" ", mesh.g())}");
+
+(GraphModel.Graph grid, GraphModel.Adjacency cells) = GeometryUtils.Traverse(0, GraphModel.Orientation.North, mesh);
+Console.WriteLine($"traverse: {grid.A()} groups, {grid.g()[0].Length} corners per cell");
+Console.WriteLine($"clusters: {GeometryUtils.BuildClusters(grid, cells).A()} groups");
+List<HashSet<int>> below = GeometryUtils.BuildAdjacency(grid, cells);
+Console.WriteLine($"adjacency: group 1 lies above group {string.Join(",", below[1])}");
+(GraphModel.Graph rings, List<HashSet<int>> sets) = GeometryUtils.FindRingSets(grid, cells, below);
+GraphModel.RingSet ringMap = GeometryUtils.BuildRingMap(rings, cells, sets);
+Console.WriteLine($"ring sets: {rings.A()} groups, {GeometryUtils.CollectPairs(rings, cells).Count} mutual pairs, {ringMap.jF.Count} precedence sets");
