@@ -27,3 +27,11 @@ Console.WriteLine($"adjacency: group 1 lies above group {string.Join(",", below[
 (GraphModel.Graph rings, List<HashSet<int>> sets) = GeometryUtils.FindRingSets(grid, cells, below);
 GraphModel.RingSet ringMap = GeometryUtils.BuildRingMap(rings, cells, sets);
 Console.WriteLine($"ring sets: {rings.A()} groups, {GeometryUtils.CollectPairs(rings, cells).Count} mutual pairs, {ringMap.jF.Count} precedence sets");
+
+// One polyline: segment elevations and blending weight, then the polyline JSON round trip.
+PolyLine3d path = new PolyLine3d(new[] { new Vector3d(0, 0, 1), new Vector3d(1, 0, 0), new Vector3d(2, 0, 0), new Vector3d(3, 0, 0), new Vector3d(4, 0, 0) });
+(List<double> elevations, double weight) = ExposureMetrics.ComputeFromPolyLine(path);
+Console.WriteLine($"polyline: elevations {string.Join(" ", elevations.Select(e => Math.Round(e, 3)))}, blending weight {weight:F3}");
+string json = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "example-polylines.json");
+MeshFileIO.WriteLines(new List<PolyLine3d> { path }, json);
+Console.WriteLine($"polylines read back: {MeshFileIO.ReadPolyLinesJson(json)[0].VertexCount} vertices");
