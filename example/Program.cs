@@ -27,6 +27,14 @@ Console.WriteLine($"adjacency: group 1 lies above group {string.Join(",", below[
 (GraphModel.Graph rings, List<HashSet<int>> sets) = GeometryUtils.FindRingSets(grid, cells, below);
 GraphModel.RingSet ringMap = GeometryUtils.BuildRingMap(rings, cells, sets);
 Console.WriteLine($"ring sets: {rings.A()} groups, {GeometryUtils.CollectPairs(rings, cells).Count} mutual pairs, {ringMap.jF.Count} precedence sets");
+GeometryUtils.ReorderByAverageWeight(rings, cells, ringMap.jF);
+Console.WriteLine($"print order: {string.Join(" | ", rings.F().Select(g => string.Join(",", g.SelectMany(s => s))))}");
+GeometryUtils.SubdivideCells(rings, 1);
+GeometryUtils.BuildCellMesh(rings, cells);
+Console.WriteLine($"split: {cells.R().Count} children, {cells.r().Count} merged points, {cells.q().Count} faces, refined grid {rings.f().Count} layers");
+cells.SetTargetFaces(new[] { cells.R()[0][0] });
+GeometryUtils.BuildCubeCells(rings, cells, 1, false);
+Console.WriteLine($"cube cells: {cells.Z()} cells, {cells.y()} grown on child {cells.JN[0]}, {rings.G().Count} layers");
 
 // One polyline: segment elevations and blending weight, then the polyline JSON round trip.
 PolyLine3d path = new PolyLine3d(new[] { new Vector3d(0, 0, 1), new Vector3d(1, 0, 0), new Vector3d(2, 0, 0), new Vector3d(3, 0, 0), new Vector3d(4, 0, 0) });
