@@ -1820,6 +1820,15 @@ public static partial class GeometryUtils
             state.Count++;
         }
 
+        orderedTags = new List<double>();
+        state.Count = 0;
+        while (tags.Count > 0 && state.Count < order.Count)
+        {
+            int index = order[state.Count];
+            orderedTags.Add(tags[(index < solidCount) ? index : sourceIndices[index - solidCount]]);
+            state.Count++;
+        }
+
         orderedFirst = new List<double>();
         orderedSecond = new List<double>();
         orderedThird = new List<double>();
