@@ -35,6 +35,10 @@ Console.WriteLine($"split: {cells.R().Count} children, {cells.r().Count} merged 
 cells.SetTargetFaces(new[] { cells.R()[0][0] });
 GeometryUtils.BuildCubeCells(rings, cells, 1, false);
 Console.WriteLine($"cube cells: {cells.Z()} cells, {cells.y()} grown on child {cells.JN[0]}, {rings.G().Count} layers");
+List<double> tags = Enumerable.Range(0, cells.Y()).Select(i => (double)i).ToList();
+List<double> none = new List<double>();
+GeometryUtils.Generate(rings, cells, 1, false, 0.1, null, tags.Select(t => 0.5).ToList(), tags, none, none, none, none, 1, 1, 0.0);
+Console.WriteLine($"struts: {cells.JI.Sum(r => r.Count)} struts of {cells.Z()} cells in {cells.JI.Count} outlines");
 
 // One polyline: segment elevations and blending weight, then the polyline JSON round trip.
 PolyLine3d path = new PolyLine3d(new[] { new Vector3d(0, 0, 1), new Vector3d(1, 0, 0), new Vector3d(2, 0, 0), new Vector3d(3, 0, 0), new Vector3d(4, 0, 0) });

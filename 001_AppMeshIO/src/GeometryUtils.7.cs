@@ -36,8 +36,10 @@ namespace App.MeshIO
 				new[] { all, new[] { 1, 2, 6, 5 }, new[] { 6, 2 }, new[] { 2, 3, 7, 6 }, new[] { 4, 5, 6, 7 }, new[] { 5, 6 }, new[] { 6 }, new[] { 6, 7 } },
 				new[] { new[] { 0, 1, 5, 4 }, new[] { 5, 1 }, new[] { 1, 2, 6, 5 }, all, new[] { 4, 5 }, new[] { 5 }, new[] { 5, 6 }, new[] { 4, 5, 6, 7 } },
 			};
-			// Octant code stored for each child, in the same order as the childCorners rows.
-			var childOctants = new[] { 2, 3, 1, 0, 6, 7, 5, 4 };
+			// Octant code stored for each child, in the same order as the childCorners rows: bit 4
+			// steps across faces 0/1, bit 2 across faces 2/3 and bit 1 across faces 4/5, as
+			// BuildCubeCells toggles them.
+			var childOctants = new[] { 1, 3, 2, 0, 5, 7, 6, 4 };
 			// Six quads of four local corner indices each, giving the faces of one child
 			// hexahedron over its eight corners.
 			var faceLayout = new[] { 0, 1, 2, 3, 4, 5, 6, 7, 0, 1, 5, 4, 3, 2, 6, 7, 1, 2, 6, 5, 0, 3, 7, 4 };

@@ -76,7 +76,12 @@ namespace App.MeshIO.Tests
             Assert.Equal(68, mesh.q().Count);
             Assert.Equal(128, mesh.w().Count);
             Assert.Equal(16, mesh.R().Count);
-            Assert.Equal(new[] { 2, 3, 1, 0, 6, 7, 5, 4, 2, 3, 1, 0, 6, 7, 5, 4 }, mesh.S());
+            // Children sharing a face are mirror images: their octant codes differ in the bit that
+            // BuildCubeCells toggles for that side (4 for faces 0/1, 2 for 2/3, 1 for 4/5).
+            for (int c = 0; c < 16; c++)
+                for (int side = 0; side < 6; side++)
+                    foreach (int other in Enumerable.Range(0, 16).Where(o => o != c && mesh.R()[o].Contains(mesh.R()[c][side])))
+                        Assert.Equal(side < 2 ? 4 : side < 4 ? 2 : 1, mesh.S()[c] ^ mesh.S()[other]);
             for (int c = 0; c < 16; c++)
             {
                 List<int> ids = grid.H().Skip(8 * c).Take(8).ToList();
@@ -131,9 +136,10 @@ namespace App.MeshIO.Tests
             Assert.Equal(16, mesh.Y());
             Assert.Equal(2, mesh.y());
             Assert.Equal(new[] { 0, 12 }, mesh.JN);
-            Assert.Equal(new[] { 6, 2 }, mesh.s().Skip(16));
+            Assert.Equal(new[] { 5, 1 }, mesh.s().Skip(16));
             Assert.Equal(layers.Select(l => l + 1).Concat(new[] { 0, 5 }), grid.d());
-            Assert.Equal("16  | 1,0 3,2 | 5,4 7,6 | 9,8 11,10 | 13,12 15,14 | 17 ", Show(grid.G()));
+            // Rows whose first cell has code bit 2 set run backward: one row forward, the next back.
+            Assert.Equal("16  | 0,1 3,2 | 4,5 7,6 | 8,9 11,10 | 12,13 15,14 | 17 ", Show(grid.G()));
             Assert.All(mesh.X().Skip(128).Take(8), p => Assert.Equal(0, p.z));
             Assert.All(mesh.X().Skip(136), p => Assert.Equal(2, p.z));
         }
