@@ -241,44 +241,44 @@ namespace App.MeshIO
 				i = cellI[cell]; j = cellJ[cell]; k = cellK[cell];
 				var current = cell;
 				// Child number c (1 to 8) receives the global id 8*cell + c - 1 and the doubled
-				// coordinates (2i+di, 2j+dj, 2k+dk). The order of children here must match the
-				// order used when building child cells.
+				// coordinates (2i+di, 2j+dj, 2k+dk), with dj = 1 for children 1, 2, 5 and 6. The
+				// order of children here must match the order used when building child cells.
 				for(int child=1;child<=8;child++){
 				if(child == 1){
-					refined[2*i][2*j][2*k] = (8*current+child-1);
-
-					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
-					= (2*i, 2*j, 2*k);
-				}else if(child == 2){
-				refined[2*i][2*j][2*k+1] = (8*current+child-1);
-					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
-					= (2*i, 2*j, 2*k+1);
-
-				}else if(child == 3){
-				refined[2*i][2*j+1][2*k+1] = (8*current+child-1);
-					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
-					= (2*i, 2*j+1, 2*k+1);
-				}else if(child == 4){
-				refined[2*i][2*j+1][2*k] = (8*current+child-1);
+					refined[2*i][2*j+1][2*k] = (8*current+child-1);
 
 					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
 					= (2*i, 2*j+1, 2*k);
+				}else if(child == 2){
+				refined[2*i][2*j+1][2*k+1] = (8*current+child-1);
+					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
+					= (2*i, 2*j+1, 2*k+1);
+
+				}else if(child == 3){
+				refined[2*i][2*j][2*k+1] = (8*current+child-1);
+					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
+					= (2*i, 2*j, 2*k+1);
+				}else if(child == 4){
+				refined[2*i][2*j][2*k] = (8*current+child-1);
+
+					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
+					= (2*i, 2*j, 2*k);
 				}else if(child == 5){
-				refined[2*i+1][2*j][2*k] = (8*current+child-1);
-					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
-					= (2*i+1, 2*j, 2*k);
-				}else if(child == 6){
-				refined[2*i+1][2*j][2*k+1] = (8*current+child-1);
-					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
-					= (2*i+1, 2*j, 2*k+1);
-				}else if(child == 7){
-				refined[2*i+1][2*j+1][2*k+1] = (8*current+child-1);
-					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
-					= (2*i+1, 2*j+1, 2*k+1);
-				}else{
 				refined[2*i+1][2*j+1][2*k] = (8*current+child-1);
 					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
 					= (2*i+1, 2*j+1, 2*k);
+				}else if(child == 6){
+				refined[2*i+1][2*j+1][2*k+1] = (8*current+child-1);
+					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
+					= (2*i+1, 2*j+1, 2*k+1);
+				}else if(child == 7){
+				refined[2*i+1][2*j][2*k+1] = (8*current+child-1);
+					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
+					= (2*i+1, 2*j, 2*k+1);
+				}else{
+				refined[2*i+1][2*j][2*k] = (8*current+child-1);
+					(childI[8*current+child-1], childJ[8*current+child-1], childK[8*current+child-1])
+					= (2*i+1, 2*j, 2*k);
 				}
 				}
 			}

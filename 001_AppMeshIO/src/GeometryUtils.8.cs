@@ -667,10 +667,10 @@ public static partial class GeometryUtils
                 {
                     var row = cellGrid[state.TargetKey][state.KeyValue];
                     int code = codes[cellGrid[state.TargetKey][state.KeyValue][0]];
-                    // Rows whose first cell has code 2, 3, 6 or 7 are reversed in place in
-                    // cellGrid, so they run in the opposite direction. In an odd-length row the
-                    // middle cell keeps its place.
-                    if (code == 2 || code == 3 || code == 6 || code == 7)
+                    // Rows whose first cell has code 1, 3, 5 or 7 (bit 1, the row bit) are reversed
+                    // in place in cellGrid, so they run in the opposite direction. In an odd-length
+                    // row the middle cell keeps its place.
+                    if (code == 1 || code == 3 || code == 5 || code == 7)
                     {
                         row.Reverse();
                         var halsize = row.Count / 2;

@@ -15,10 +15,10 @@ namespace App.MeshIO
         /// </summary>
         public enum Orientation
         {
-            jf = 0, North = jf,
-            jG = 1, East = jG,
-            jg = 2, South = jg,
-            jH = 3, West = jH
+            jf = 0, South = jf,
+            jG = 1, West = jG,
+            jg = 2, East = jg,
+            jH = 3, North = jH
         }
 
         /// <summary>

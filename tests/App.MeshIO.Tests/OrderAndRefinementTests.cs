@@ -33,7 +33,7 @@ namespace App.MeshIO.Tests
         public void ReorderDrawsTheLowerGroupFirst(string method)
         {
             // Traverse started on a top cell numbers the top layer as group 0.
-            foreach (var (nz, start, before, after) in new[] { (1, 1, "1 | 0", "0 | 1"), (2, 4, "4,6 5,7 | 0,2 1,3", "0,2 1,3 | 4,6 5,7") })
+            foreach (var (nz, start, before, after) in new[] { (1, 1, "1 | 0", "0 | 1"), (2, 4, "5,4 7,6 | 1,0 3,2", "1,0 3,2 | 5,4 7,6") })
             {
                 var (grid, mesh) = Walk(nz, nz, 2, start);
                 Assert.Equal(before, Show(grid.F()));
@@ -111,6 +111,20 @@ namespace App.MeshIO.Tests
                 Assert.Equal(grid.b()[parent], grid.D()[c] / 2);
                 Assert.Equal(0.25 + 0.5 * grid.C()[c], mesh.w().Skip(8 * c).Take(8).Average(p => p.z));
             }
+            // Each row is straight, and so are the rows of a layer: consecutive centres step one
+            // child edge in one direction.
+            void AssertStraight(List<int> cells)
+            {
+                Point3d[] centres = cells.Select(c => GeometryUtils.Centroid(mesh.w().Skip(8 * c).Take(8).ToArray())).ToArray();
+                var steps = centres.Skip(1).Select((p, i) => (p.x - centres[i].x, p.y - centres[i].y, p.z - centres[i].z)).ToList();
+                Assert.Single(steps.Distinct());
+                Assert.Equal(0.5, System.Math.Abs(steps[0].Item1) + System.Math.Abs(steps[0].Item2) + System.Math.Abs(steps[0].Item3));
+            }
+            foreach (List<List<int>> layer in refined)
+            {
+                Assert.All(layer, AssertStraight);
+                AssertStraight(layer.Select(row => row[0]).ToList());
+            }
         }
 
         [Fact]
@@ -138,8 +152,8 @@ namespace App.MeshIO.Tests
             Assert.Equal(new[] { 0, 12 }, mesh.JN);
             Assert.Equal(new[] { 5, 1 }, mesh.s().Skip(16));
             Assert.Equal(layers.Select(l => l + 1).Concat(new[] { 0, 5 }), grid.d());
-            // Rows whose first cell has code bit 2 set run backward: one row forward, the next back.
-            Assert.Equal("16  | 0,1 3,2 | 4,5 7,6 | 8,9 11,10 | 12,13 15,14 | 17 ", Show(grid.G()));
+            // Rows whose first cell has code bit 1 set run backward: one row forward, the next back.
+            Assert.Equal(" 16 | 3,2 1,0 | 7,6 5,4 | 11,10 9,8 | 15,14 13,12 |  17", Show(grid.G()));
             Assert.All(mesh.X().Skip(128).Take(8), p => Assert.Equal(0, p.z));
             Assert.All(mesh.X().Skip(136), p => Assert.Equal(2, p.z));
         }

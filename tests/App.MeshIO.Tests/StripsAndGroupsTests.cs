@@ -14,7 +14,7 @@ namespace App.MeshIO.Tests
         private static (GraphModel.Graph, GraphModel.Adjacency) Walk((List<List<int>>, List<Point3d>) block, GraphModel.Orientation orientation = GraphModel.Orientation.North)
             => GeometryUtils.Traverse(0, orientation, Mesh(block));
 
-        // Block(2, 2, 1) without cube 1 (x=1, y=0): cells (0,0), (0,1) and (1,1). Walking North from
+        // Block(2, 2, 1) without cube 1 (x=1, y=0): cells (0,0), (0,1) and (1,1). Walking South from
         // cell 0, the strip [0,1] has no sideways neighbour, so cell 2 starts a second group that
         // touches the first one side by side.
         private static (List<List<int>>, List<Point3d>) LShape()
@@ -37,14 +37,14 @@ namespace App.MeshIO.Tests
             => string.Join(" | ", layers.Select(g => string.Join(" ", g.Select(s => string.Join(",", s)))));
 
         [Theory]
-        [InlineData(GraphModel.Orientation.North, "0,3 1,4 2,5")]
-        [InlineData(GraphModel.Orientation.East, "5,2 4,1 3,0")]
-        [InlineData(GraphModel.Orientation.South, "3,4,5 0,1,2")]
-        [InlineData(GraphModel.Orientation.West, "2,1,0 5,4,3")]
+        [InlineData(GraphModel.Orientation.North, "2,1,0 5,4,3")]
+        [InlineData(GraphModel.Orientation.East, "3,4,5 0,1,2")]
+        [InlineData(GraphModel.Orientation.South, "0,3 1,4 2,5")]
+        [InlineData(GraphModel.Orientation.West, "5,2 4,1 3,0")]
         public void TraverseGivesStripsLayersAndCorners(GraphModel.Orientation orientation, string strips)
         {
-            // 3x2x1: cell c sits at x = c % 3, y = c / 3. Strips run toward side d, and strip rank
-            // grows toward side a (DATAMODEL.md 6.3).
+            // 3x2x1: cell c sits at x = c % 3, y = c / 3. Positions run toward side b, and strips
+            // stack toward side d (DATAMODEL.md 6.3).
             var (graph, mesh) = Walk(CubeBlocks.Block(3, 2, 1), orientation);
             Assert.Equal(strips, Show(graph.F()));
             AssertGrid(graph, 6);
@@ -84,7 +84,7 @@ namespace App.MeshIO.Tests
             Assert.Empty(Assert.Single(GeometryUtils.BuildAdjacency(flat, flatMesh)));
             // Side by side in one layer, each group's side faces rest on the edge of the other's
             // bottom face, which the occlusion test counts as lying above it.
-            var (l, lMesh) = Walk(LShape());
+            var (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
             Assert.Equal(new[] { "1", "0" }, GeometryUtils.BuildAdjacency(l, lMesh).Select(s => string.Join(",", s)));
         }
 
@@ -92,13 +92,13 @@ namespace App.MeshIO.Tests
         public void ClustersAndRingSetsRegroupWithoutLosingCells()
         {
             // The two groups of the L share top and bottom edges and no face, so they join.
-            var (l, lMesh) = Walk(LShape());
+            var (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
             Assert.Equal("0,1 | 2", Show(l.F()));
             GraphModel.Graph clusters = GeometryUtils.BuildClusters(l, lMesh);
             Assert.Equal("0,1 2", Show(clusters.F()));
             AssertGrid(clusters, 3);
 
-            (l, lMesh) = Walk(LShape());
+            (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
             var (rings, sets) = GeometryUtils.FindRingSets(l, lMesh, GeometryUtils.BuildAdjacency(l, lMesh));
             Assert.Equal("0,1 2", Show(rings.F()));
             AssertGrid(rings, 3);
@@ -107,7 +107,7 @@ namespace App.MeshIO.Tests
             // Layers one above the other touch only through a face, so they stay apart.
             var (cube, cubeMesh) = Walk(CubeBlocks.Block(2, 2, 2));
             var (cubeRings, cubeSets) = GeometryUtils.FindRingSets(cube, cubeMesh, GeometryUtils.BuildAdjacency(cube, cubeMesh));
-            Assert.Equal("0,2 1,3 | 4,6 5,7", Show(cubeRings.F()));
+            Assert.Equal("1,0 3,2 | 5,4 7,6", Show(cubeRings.F()));
             Assert.Equal(new[] { "", "0" }, cubeSets.Select(s => string.Join(",", s)));
             Assert.Equal(2, GeometryUtils.BuildClusters(cubeRings, cubeMesh).A());
             AssertGrid(cubeRings, 8);
@@ -116,7 +116,7 @@ namespace App.MeshIO.Tests
         [Fact]
         public void CollectPairsAndRingMapResolveMutualGroups()
         {
-            var (l, lMesh) = Walk(LShape());
+            var (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
             List<HashSet<int>> adjacency = GeometryUtils.BuildAdjacency(l, lMesh);
             GraphModel.RingMatch match = Assert.Single(GeometryUtils.CollectPairs(l, lMesh));
             Assert.Equal((0, 1, 1, 2), (match.Jv, match.JW, match.Jw, match.JX));
