@@ -139,7 +139,22 @@ namespace App.MeshIO
 				File.WriteAllText(path, string.Empty);
 			}
 
-			string json = JsonConvert.SerializeObject(PolyLineSerializer.rs.A(polyLine), Formatting.Indented);
+			List<VertexData> list = new List<VertexData>();
+			foreach (Vector3d vector3d in polyLine.Vertices)
+			{
+				VertexData vertex = new VertexData();
+				vertex.A(vector3d.x);
+				vertex.a(vector3d.y);
+				vertex.B(vector3d.z);
+				list.Add(vertex);
+			}
+
+			PolyLineData data = new PolyLineData();
+			data.A(list);
+			// Endpoints closer than 0.0001 count as closed.
+			data.A(polyLine.IsClosed(0.0001));
+			data.a(polyLine.IsValid());
+			string json = JsonConvert.SerializeObject(data, Formatting.Indented);
 			File.WriteAllText(path, json);
 		}
 

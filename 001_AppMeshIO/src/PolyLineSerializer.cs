@@ -13,7 +13,7 @@ namespace App.MeshIO
         public List<PolyLineData> A(List<PolyLine3d> polyLines) => polyLines.Select(polyLine => A(polyLine)).ToList();
 
         /// <summary>
-        /// Fills the vertices and both flags; endpoints closer than 0.0001 count as closed.
+        /// Fills the vertices and both flags the way WritePolyLineDetailJson does.
         /// </summary>
         public PolyLineData A(PolyLine3d polyLine)
         {
