@@ -686,10 +686,10 @@ public static partial class GeometryUtils
                 .SelectMany(tester.GetCorners)
                 .Select(tester.GetPoint)
                 .ToList();
-            tester.MaxX[i] = temp_list.Min(point => point.x);
-            tester.MinX[i] = temp_list.Max(point => point.x);
-            tester.MaxY[i] = temp_list.Min(point => point.y);
-            tester.MinY[i] = temp_list.Max(point => point.y);
+            tester.MaxX[i] = temp_list.Max(point => point.x);
+            tester.MinX[i] = temp_list.Min(point => point.x);
+            tester.MaxY[i] = temp_list.Max(point => point.y);
+            tester.MinY[i] = temp_list.Min(point => point.y);
             tester.MinZ[i] = temp_list.Min(point => point.z);
             tester.MaxZ[i] = temp_list.Max(point => point.z);
         }

@@ -27,8 +27,9 @@ namespace App.MeshIO {
             /* production rate */
             for(ix = 0; ix < iv; ix ++) {
                 var matIdxArray = matIdxFA[ix]
-                .SelectMany(j => j).ToList();
-                // Average throws on an empty sequence, so every group needs at least one index.
+                .Where(j => j.Any(k => k != -1)).SelectMany(j => j).ToList();
+                // All -1 lists are skipped, and Average throws on an empty sequence, so every group
+                // needs at least one list with a value other than -1.
                 backDetRate[ix] = matIdxArray.Average(l => depthV[l]);
             }
             var UsedArray = Enumerable.Repeat(true, iv).ToArray();
@@ -110,9 +111,9 @@ namespace App.MeshIO {
                 PaintOrderList.Add(idxCur);
                 maxCo ++;
                 var iCFList = matIdxFA[idxCur]
-                .SelectMany(j => j).ToList();
+                .Where(j => j.Any(k => k != -1)).SelectMany(j => j).ToList();
                 iix = 0;
-                for (iix = 0; iix < matIdxFA[idxCur].Count; iix++) {
+                for (iix = 0; iix < iCFList.Count; iix++) {
                     int iFace = iCFList[iix];
                     int iNo = vertsF[iFace];
                     // Every face of the picked group marks its group number as used, so later

@@ -19,7 +19,7 @@ namespace App.MeshIO
 			mesh.O();
 			var faces = mesh.n();
 			var basePoints = mesh.o(); mesh.p(); mesh.P(); var vertices = mesh.Q();
-			var octants = new int[basePoints.Count];
+			var octants = new int[faces.Count / 6 * 8];
 			var childPoints = new List<g4.Point3d>(); var childFaceIndices = new List<int>();
 
 			var all = new[] { 0, 1, 2, 3, 4, 5, 6, 7 };

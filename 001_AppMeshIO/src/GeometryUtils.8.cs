@@ -645,13 +645,15 @@ public static partial class GeometryUtils
                 state.TargetKey++;
             }
 
-            // Keys are remapped through positions using the keys from before the move, hence the
-            // clone.
+            // Keys of existing and new cells are remapped through positions using the keys from
+            // before the move, hence the clone. A row past the filled ones was not moved and keeps
+            // its key.
             int[] previousKeys = state.Keys.Clone() as int[];
             state.TargetKey = 0;
-            while (state.TargetKey < state.Groups.Count)
+            while (state.TargetKey < total)
             {
-                state.Keys[state.TargetKey] = positions[state.Counts[state.TargetKey]][previousKeys[state.TargetKey]];
+                List<int> moved = positions[state.Counts[state.TargetKey]];
+                state.Keys[state.TargetKey] = previousKeys[state.TargetKey] < moved.Count ? moved[previousKeys[state.TargetKey]] : previousKeys[state.TargetKey];
 
                 state.TargetKey++;
             }
@@ -703,7 +705,7 @@ public static partial class GeometryUtils
         mesh.B(cellTotal);
         topology.D(state.Counts);
         topology.d(state.Keys);
-        topology.E(state.Tallies);
+        topology.E(tallies.ToArray());
         // ownerCells holds, per new cell, the index of the cell it grew from. cellChildren holds
         // the reverse mapping.
         mesh.JN = ownerCells;

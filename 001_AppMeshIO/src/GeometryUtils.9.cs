@@ -1396,9 +1396,10 @@ public static partial class GeometryUtils
                     }
                 }
                 // Modes 2 to 4 hold back an unflipped segment whose next segment is flipped, and
-                // add it to trailing together with that next segment. Mode 2 stores the pair as
-                // (next, held), so after reversal the held segment comes first. Mode 3 stores it
-                // as (held, next), so the flipped segment comes first.
+                // add it to trailing together with that next segment; a flipped segment after a
+                // flipped one goes to trailing alone. Mode 2 stores the pair as (next, held), so
+                // after reversal the held segment comes first. Mode 3 stores it as (held, next), so
+                // the flipped segment comes first.
                 if (orderMode == 2)
                 {
                     if (flipped[cursor])
@@ -1416,7 +1417,12 @@ public static partial class GeometryUtils
                     // and only the first and last segments are placed.
                     for (j = 1; j < chains[state.Count].A() - 2; j++)
                     {
-                        if (flipped[cursor])
+                        if (flipped[cursor] && flipped[cursor - 1])
+                        {
+                            trailing.Add(oriented[cursor]);
+                            trailingIds.Add(order[cursor]);
+                        }
+                        else if (flipped[cursor])
                         {
                             trailing.Add(oriented[cursor]);
                             trailing.Add(oriented[cursor - 1]);
@@ -1430,7 +1436,12 @@ public static partial class GeometryUtils
                         }
                         cursor++;
                     }
-                    if (flipped[cursor])
+                    if (flipped[cursor] && flipped[cursor - 1])
+                    {
+                        trailing.Add(oriented[cursor]);
+                        trailingIds.Add(order[cursor]);
+                    }
+                    else if (flipped[cursor])
                     {
                         trailing.Add(oriented[cursor]);
                         trailing.Add(oriented[cursor - 1]);
@@ -1459,7 +1470,12 @@ public static partial class GeometryUtils
                     cursor++;
                     for (j = 1; j < chains[state.Count].A() - 2; j++)
                     {
-                        if (flipped[cursor])
+                        if (flipped[cursor] && flipped[cursor - 1])
+                        {
+                            trailing.Add(oriented[cursor]);
+                            trailingIds.Add(order[cursor]);
+                        }
+                        else if (flipped[cursor])
                         {
                             trailing.Add(oriented[cursor - 1]);
                             trailing.Add(oriented[cursor]);
@@ -1473,7 +1489,12 @@ public static partial class GeometryUtils
                         }
                         cursor++;
                     }
-                    if (flipped[cursor])
+                    if (flipped[cursor] && flipped[cursor - 1])
+                    {
+                        trailing.Add(oriented[cursor]);
+                        trailingIds.Add(order[cursor]);
+                    }
+                    else if (flipped[cursor])
                     {
                         trailing.Add(oriented[cursor - 1]);
                         trailing.Add(oriented[cursor]);
@@ -1504,7 +1525,12 @@ public static partial class GeometryUtils
                     {
                         for (j = 1; j < chains[state.Count].A() - 2; j++)
                         {
-                            if (flipped[cursor])
+                            if (flipped[cursor] && flipped[cursor - 1])
+                            {
+                                trailing.Add(oriented[cursor]);
+                                trailingIds.Add(order[cursor]);
+                            }
+                            else if (flipped[cursor])
                             {
                                 GraphModel.Measure previous = oriented[cursor - 1];
                                 // Mode 4 also reverses the held segment when it falls further
@@ -1528,7 +1554,12 @@ public static partial class GeometryUtils
                             }
                             cursor++;
                         }
-                        if (flipped[cursor])
+                        if (flipped[cursor] && flipped[cursor - 1])
+                        {
+                            trailing.Add(oriented[cursor]);
+                            trailingIds.Add(order[cursor]);
+                        }
+                        else if (flipped[cursor])
                         {
                             GraphModel.Measure previous = oriented[cursor - 1];
                             if (0.0 - elevations[cursor - 1] > angleLimit)

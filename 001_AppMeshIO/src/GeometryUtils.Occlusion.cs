@@ -159,13 +159,12 @@ public static partial class GeometryUtils
 
         internal bool BoundsOverlap(int first, int second)
         {
-            // Passes only when each min is not below the other's max minus Tolerance and each max
-            // is not above the other's min plus Tolerance, so with Tolerance = 0 it holds only
-            // when both boxes share the same bounds.
-            return !(MinX[first] < MaxX[second] - Tolerance)
-                && !(MaxX[first] > MinX[second] + Tolerance)
-                && !(MinY[first] < MaxY[second] - Tolerance)
-                && !(MaxY[first] > MinY[second] + Tolerance);
+            // Passes when the XY boxes overlap, with Tolerance as slack, so boxes that only touch
+            // count.
+            return !(MinX[first] > MaxX[second] + Tolerance)
+                && !(MaxX[first] < MinX[second] - Tolerance)
+                && !(MinY[first] > MaxY[second] + Tolerance)
+                && !(MaxY[first] < MinY[second] - Tolerance);
         }
 
         /// <summary>
@@ -296,10 +295,10 @@ public static partial class GeometryUtils
 
         internal bool BoundsOverlap(int first, int second)
         {
-            return !(MinX[first] < MaxX[second] - Tolerance)
-                && !(MaxX[first] > MinX[second] + Tolerance)
-                && !(MinY[first] < MaxY[second] - Tolerance)
-                && !(MaxY[first] > MinY[second] + Tolerance);
+            return !(MinX[first] > MaxX[second] + Tolerance)
+                && !(MaxX[first] < MinX[second] - Tolerance)
+                && !(MinY[first] > MaxY[second] + Tolerance)
+                && !(MaxY[first] < MinY[second] - Tolerance);
         }
 
         /// <summary>
@@ -308,8 +307,8 @@ public static partial class GeometryUtils
         /// </summary>
         internal bool IsOccluded(int first, int second)
         {
-            // Both cheap box checks run before any sampling; the first needs matching XY bounds as
-            // in BoundsOverlap.
+            // Both cheap box checks run before any sampling; the first needs overlapping XY bounds
+            // as in BoundsOverlap.
             if (!BoundsOverlap(first, second))
                 return false;
             // If second lies wholly above first by more than Tolerance, first cannot be above it,

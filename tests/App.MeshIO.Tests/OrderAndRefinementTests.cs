@@ -7,16 +7,18 @@ namespace App.MeshIO.Tests
 {
     public class OrderAndRefinementTests
     {
-        private static (GraphModel.Graph, GraphModel.Adjacency) Walk(int nx, int ny, int nz, int start = 0)
+        // tilt raises each point by tilt times its x.
+        private static (GraphModel.Graph, GraphModel.Adjacency) Walk(int nx, int ny, int nz, int start = 0, double tilt = 0)
         {
             var (quads, points) = CubeBlocks.Block(nx, ny, nz);
+            points = points.Select(p => new Point3d(p.x, p.y, p.z + tilt * p.x)).ToList();
             var mesh = GeometryUtils.PairQuadsByNormalAngle(GeometryUtils.BuildQuadMesh(quads, points, 6, false), 30);
             return GeometryUtils.Traverse(start, GraphModel.Orientation.North, mesh);
         }
 
-        private static (GraphModel.Graph, GraphModel.Adjacency) Refine(int nx, int ny, int nz)
+        private static (GraphModel.Graph, GraphModel.Adjacency) Refine(int nx, int ny, int nz, double tilt = 0)
         {
-            var (grid, mesh) = Walk(nx, ny, nz);
+            var (grid, mesh) = Walk(nx, ny, nz, 0, tilt);
             GeometryUtils.BuildCellMesh(grid, mesh);
             return (GeometryUtils.SubdivideCells(grid, 1), mesh);
         }
@@ -37,7 +39,13 @@ namespace App.MeshIO.Tests
             {
                 var (grid, mesh) = Walk(nz, nz, 2, start);
                 Assert.Equal(before, Show(grid.F()));
-                if (method == "Ranking") GeometryUtils.ReorderByRanking(grid, mesh);
+                if (method == "Ranking")
+                {
+                    // An empty strip and an all -1 strip are skipped, and left out of the result.
+                    grid.F()[0].Add(new List<int>());
+                    grid.F()[1].Insert(0, new List<int> { -1, -1 });
+                    GeometryUtils.ReorderByRanking(grid, mesh);
+                }
                 if (method == "GreedyPick") GeometryUtils.ReorderByGreedyPick(grid, mesh);
                 if (method == "Reachability") GeometryUtils.ReorderByReachability(grid, mesh);
                 if (method == "AverageWeight") GeometryUtils.ReorderByAverageWeight(grid, mesh, GeometryUtils.BuildAdjacency(grid, mesh));
@@ -93,6 +101,14 @@ namespace App.MeshIO.Tests
                 Assert.Equal(0.5, p.Max(q => q.z) - p.Min(q => q.z));
                 Assert.Equal(ids.OrderBy(i => i), mesh.R()[c].SelectMany(f => mesh.q()[f]).Distinct().OrderBy(i => i));
             }
+
+            // The stack given with each of its 12 points once splits the same way.
+            var (quads, points) = CubeBlocks.Block(1, 1, 2);
+            List<Point3d> once = points.Distinct().ToList();
+            var onceMesh = GeometryUtils.PairQuadsByNormalAngle(GeometryUtils.BuildQuadMesh(quads.Select(q => q.Select(i => once.IndexOf(points[i])).ToList()).ToList(), once, 6, false), 30);
+            GeometryUtils.BuildCellMesh(GeometryUtils.Traverse(0, GraphModel.Orientation.North, onceMesh).Item1, onceMesh);
+            Assert.Equal(mesh.S(), onceMesh.S());
+            Assert.Equal(45, onceMesh.r().Count);
         }
 
         [Fact]
@@ -139,6 +155,8 @@ namespace App.MeshIO.Tests
             Assert.Equal(512, mesh.X().Count);
             Assert.Equal(Enumerable.Range(0, 64), grid.G().SelectMany(l => l).SelectMany(r => r).OrderBy(c => c));
             Assert.All(Enumerable.Range(0, 64), c => Assert.Contains(c, grid.G()[grid.d()[c]][grid.E()[c]]));
+            // Columns ascend along every row, the reversed ones too.
+            Assert.All(grid.G().SelectMany(l => l), row => Assert.Equal(row.Select(c => grid.e()[c]).OrderBy(t => t), row.Select(c => grid.e()[c])));
 
             // Stacked cubes: one target on the bottom face of the lowest child 0, one on the top face
             // of child 12 in the highest child layer. Each grows a flat cell in a layer of its own.
@@ -156,6 +174,13 @@ namespace App.MeshIO.Tests
             Assert.Equal(" 16 | 3,2 1,0 | 7,6 5,4 | 11,10 9,8 | 15,14 13,12 |  17", Show(grid.G()));
             Assert.All(mesh.X().Skip(128).Take(8), p => Assert.Equal(0, p.z));
             Assert.All(mesh.X().Skip(136), p => Assert.Equal(2, p.z));
+
+            // On a block tilted along x, reorder moves the row that holds the cell grown beside
+            // child 0, and that cell's row key moves with it.
+            (grid, mesh) = Refine(2, 1, 1, 0.3);
+            mesh.SetTargetFaces(new[] { mesh.R()[0][4] });
+            GeometryUtils.BuildCubeCells(grid, mesh, 1, true);
+            Assert.All(Enumerable.Range(0, 17), c => Assert.Contains(c, grid.G()[grid.d()[c]][grid.E()[c]]));
         }
     }
 }

@@ -22,11 +22,11 @@ namespace App.MeshIO.Tests
 
         // Tags are the solid cell indices, so the tag ranges (field JI, the one output with a
         // reader) tell which cell each outline segment comes from, in print order.
-        private static List<List<double>> Generate(GraphModel.Graph grid, GraphModel.Adjacency mesh, int orderMode, int shapeMode)
+        private static List<List<double>> Generate(GraphModel.Graph grid, GraphModel.Adjacency mesh, int orderMode, int shapeMode, double angleLimit = 0.0)
         {
             List<double> tags = Enumerable.Range(0, mesh.Y()).Select(i => (double)i).ToList();
             List<double> none = new List<double>();
-            GraphModel.Adjacency result = GeometryUtils.Generate(grid, mesh, 1, false, 0.1, null, tags.Select(t => 0.5).ToList(), tags, none, none, none, none, orderMode, shapeMode, 0.0);
+            GraphModel.Adjacency result = GeometryUtils.Generate(grid, mesh, 1, false, 0.1, null, tags.Select(t => 0.5).ToList(), tags, none, none, none, none, orderMode, shapeMode, angleLimit);
             Assert.Same(mesh, result);
             return result.JI;
         }
@@ -67,7 +67,7 @@ namespace App.MeshIO.Tests
 
         // A row of unit cubes with codes 0, 1, 0, 1, ...: the struts zigzag (0,0,0)-(1,1,1)-(2,0,0)
         // ... as one chain, and every second one runs downward, so angleLimit 0 flips it.
-        private static List<List<double>> Zigzag(int cells, int orderMode)
+        private static List<List<double>> Zigzag(int cells, int orderMode, double angleLimit = 0.0)
         {
             (List<List<int>> quads, List<Point3d> corners) = CubeBlocks.Block(cells, 1, 1);
             List<Point3d> nodes = corners.Distinct().ToList();
@@ -84,7 +84,7 @@ namespace App.MeshIO.Tests
             mesh.vx(cells);
             mesh.B(cells);
             mesh.JN = new List<int>();
-            return Generate(grid, mesh, orderMode, 1);
+            return Generate(grid, mesh, orderMode, 1, angleLimit);
         }
 
         [Fact]
@@ -97,6 +97,9 @@ namespace App.MeshIO.Tests
             Assert.Equal(new double[] { 4, 5, 2, 3, 0, 1 }, Zigzag(6, 2).SelectMany(r => r));
             Assert.Equal(new double[] { 3, 2, 1, 0 }, Zigzag(4, 3).SelectMany(r => r));
             Assert.Equal(new double[] { 5, 4, 3, 2, 1, 0 }, Zigzag(6, 4).SelectMany(r => r));
+            // With angleLimit 40 every strut is flipped; each one is placed once, in reverse.
+            foreach (int mode in new[] { 2, 3, 4 })
+                Assert.Equal(new double[] { 5, 4, 3, 2, 1, 0 }, Zigzag(6, mode, 40).SelectMany(r => r));
         }
     }
 }
