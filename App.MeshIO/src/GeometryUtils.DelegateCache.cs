@@ -37,7 +37,7 @@ public static partial class GeometryUtils
         internal bool B(IndexedValue<double, int> item) => item.Value >= 0d;
         internal int b(IndexedValue<double, int> item) => item.Index;
 
-        // GeometryUtils.2.cs (ComputeQuadEdgeSplits)
+        // GeometryUtils.QuadEdgeSplits.cs (ComputeQuadEdgeSplits)
         internal double C(Point3d point) => point.x;
         internal double c(Point3d point) => point.y;
         internal double D(Point3d point) => point.z;
@@ -54,7 +54,7 @@ public static partial class GeometryUtils
         internal bool D(IndexedValue<double, int> item) => item.Value >= 0d;
         internal int d(IndexedValue<double, int> item) => item.Index;
 
-        // GeometryUtils.4.cs (BuildClusters / FindComponents)
+        // GeometryUtils.Clusters.cs (BuildClusters / FindComponents)
         internal IEnumerable<List<int>> AsEnumerable(List<List<int>> cell) => cell;
         internal bool HasItemsAlt(List<int> list) => list.Count > 0;
         internal IEnumerable<int> AsSequenceAltB(List<int> list) => list;
@@ -74,7 +74,7 @@ public static partial class GeometryUtils
         internal bool ListIsNonEmpty(List<int> list) => list.Count > 0;
         internal int IdentityInt(int value) => value;
 
-        // GeometryUtils.5.cs (FindRingSets / CollectPairs / BuildRingMap)
+        // GeometryUtils.RingSets.cs (FindRingSets / CollectPairs / BuildRingMap)
         internal List<List<int>> CopyNestedListsA(List<List<int>> side) => side.Select(list => new List<int>(list)).ToList();
         internal bool ListIsNonEmptyB(List<int> list) => list.Count > 0;
         internal IEnumerable<int> ListAsSequenceB(List<int> list) => list;
@@ -97,7 +97,7 @@ public static partial class GeometryUtils
         internal double PointZValueB(Point3d point) => point.z;
         internal HashSet<int> CloneSet(HashSet<int> set) => new HashSet<int>(set);
 
-        // GeometryUtils.8.cs (BuildCubeCells)
+        // GeometryUtils.CubeCells.cs (BuildCubeCells)
         internal List<int> NewEmptyList(int index) => new List<int>();
         internal List<int> SortIntList(List<int> list) => list.OrderBy(id => id).ToList();
         internal IEnumerable<int> ListAsSequenceS(List<int> list) => list;
@@ -128,7 +128,7 @@ public static partial class GeometryUtils
         internal List<List<int>> CopyNestedListsD(List<List<int>> layer) => layer.Select(row => new List<int>(row)).ToList();
         internal bool ListIsNonEmptyH(List<int> list) => list.Count > 0;
 
-        // GeometryUtils.9.cs (Generate)
+        // GeometryUtils.Generate.cs (Generate)
         internal double MeasureValue(GraphModel.Measure segment) => segment.a();
         internal bool SentinelIsSet(SentinelPair<int, int> pair) => pair.Second != -1;
         internal int SentinelValue(SentinelPair<int, int> pair) => pair.First;

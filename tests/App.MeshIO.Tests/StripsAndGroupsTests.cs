@@ -44,7 +44,7 @@ namespace App.MeshIO.Tests
         public void TraverseGivesStripsLayersAndCorners(GraphModel.Orientation orientation, string strips)
         {
             // 3x2x1: cell c sits at x = c % 3, y = c / 3. Positions run toward side b, and strips
-            // stack toward side d (DATAMODEL.md 6.3).
+            // stack toward side d.
             var (graph, mesh) = Walk(CubeBlocks.Block(3, 2, 1), orientation);
             Assert.Equal(strips, Show(graph.F()));
             AssertGrid(graph, 6);
