@@ -17,28 +17,28 @@ for (int cube = 0; cube < 2; cube++)
 }
 
 GraphModel.Adjacency mesh = GeometryUtils.PairQuadsByNormalAngle(GeometryUtils.BuildQuadMesh(quads, points, 6, false), 30);
-Console.WriteLine($"cell mesh: {mesh.Q().Count} points, {mesh.P().Count} faces, {mesh.p().Count} cells, heights {string.Join(" ", mesh.g())}");
+Console.WriteLine($"cell mesh: {mesh.GetPoints().Count} points, {mesh.GetFaces().Count} faces, {mesh.GetCellFaces().Count} cells, heights {string.Join(" ", mesh.GetCellHeights())}");
 
 (GraphModel.Graph grid, GraphModel.Adjacency cells) = GeometryUtils.Traverse(0, GraphModel.Orientation.North, mesh);
-Console.WriteLine($"traverse: {grid.A()} groups, {grid.g()[0].Length} corners per cell");
-Console.WriteLine($"clusters: {GeometryUtils.BuildClusters(grid, cells).A()} groups");
+Console.WriteLine($"traverse: {grid.GetGroupCount()} groups, {grid.GetCellCorners()[0].Length} corners per cell");
+Console.WriteLine($"clusters: {GeometryUtils.BuildClusters(grid, cells).GetGroupCount()} groups");
 List<HashSet<int>> below = GeometryUtils.BuildAdjacency(grid, cells);
 Console.WriteLine($"adjacency: group 1 lies above group {string.Join(",", below[1])}");
 (GraphModel.Graph rings, List<HashSet<int>> sets) = GeometryUtils.FindRingSets(grid, cells, below);
 GraphModel.RingSet ringMap = GeometryUtils.BuildRingMap(rings, cells, sets);
-Console.WriteLine($"ring sets: {rings.A()} groups, {GeometryUtils.CollectPairs(rings, cells).Count} mutual pairs, {ringMap.jF.Count} precedence sets");
-GeometryUtils.ReorderByAverageWeight(rings, cells, ringMap.jF);
-Console.WriteLine($"print order: {string.Join(" | ", rings.F().Select(g => string.Join(",", g.SelectMany(s => s))))}");
+Console.WriteLine($"ring sets: {rings.GetGroupCount()} groups, {GeometryUtils.CollectPairs(rings, cells).Count} mutual pairs, {ringMap.ReducedPrecedence.Count} precedence sets");
+GeometryUtils.ReorderByAverageWeight(rings, cells, ringMap.ReducedPrecedence);
+Console.WriteLine($"print order: {string.Join(" | ", rings.GetLayers().Select(g => string.Join(",", g.SelectMany(s => s))))}");
 GeometryUtils.SubdivideCells(rings, 1);
 GeometryUtils.BuildCellMesh(rings, cells);
-Console.WriteLine($"split: {cells.R().Count} children, {cells.r().Count} merged points, {cells.q().Count} faces, refined grid {rings.f().Count} layers");
-cells.SetTargetFaces(new[] { cells.R()[0][0] });
+Console.WriteLine($"split: {cells.GetChildCellFaces().Count} children, {cells.GetChildPoints().Count} merged points, {cells.GetChildFaces().Count} faces, refined grid {rings.GetRefinedGrid().Count} layers");
+cells.SetTargetFaces(new[] { cells.GetChildCellFaces()[0][0] });
 GeometryUtils.BuildCubeCells(rings, cells, 1, false);
-Console.WriteLine($"cube cells: {cells.Z()} cells, {cells.y()} grown on child {cells.JN[0]}, {rings.G().Count} layers");
-List<double> tags = Enumerable.Range(0, cells.Y()).Select(i => (double)i).ToList();
+Console.WriteLine($"cube cells: {cells.GetCellCount()} cells, {cells.GetAddedCount()} grown on child {cells.CubeOwners[0]}, {rings.GetCubeGrid().Count} layers");
+List<double> tags = Enumerable.Range(0, cells.GetSolidCount()).Select(i => (double)i).ToList();
 List<double> none = new List<double>();
 GeometryUtils.Generate(rings, cells, 1, false, 0.1, null, tags.Select(t => 0.5).ToList(), tags, none, none, none, none, 1, 1, 0.0);
-Console.WriteLine($"struts: {cells.JI.Sum(r => r.Count)} struts of {cells.Z()} cells in {cells.JI.Count} outlines");
+Console.WriteLine($"struts: {cells.TagRanges.Sum(r => r.Count)} struts of {cells.GetCellCount()} cells in {cells.TagRanges.Count} outlines");
 
 // One polyline: segment elevations and blending weight, then the polyline JSON round trip.
 PolyLine3d path = new PolyLine3d(new[] { new Vector3d(0, 0, 1), new Vector3d(1, 0, 0), new Vector3d(2, 0, 0), new Vector3d(3, 0, 0), new Vector3d(4, 0, 0) });

@@ -15,10 +15,10 @@ namespace App.MeshIO
 		public static GraphModel.Adjacency BuildCellMesh(GraphModel.Graph topology, GraphModel.Adjacency mesh)
 		{
 			Dictionary<int, List<int>> links = new Dictionary<int, List<int>>();
-			var cellCorners = topology.g().SelectMany(corners => corners).ToList();
-			mesh.O();
-			var faces = mesh.n();
-			var basePoints = mesh.o(); mesh.p(); mesh.P(); var vertices = mesh.Q();
+			var cellCorners = topology.GetCellCorners().SelectMany(corners => corners).ToList();
+			mesh.GetInputCellQuadSlots();
+			var faces = mesh.GetInputQuads();
+			var basePoints = mesh.GetInputPoints(); mesh.GetCellFaces(); mesh.GetFaces(); var vertices = mesh.GetPoints();
 			var octants = new int[faces.Count / 6 * 8];
 			var childPoints = new List<g4.Point3d>(); var childFaceIndices = new List<int>();
 
@@ -75,7 +75,7 @@ namespace App.MeshIO
 				}
 				pointIds.Add(pointLookup[rounded[i]]);
 			}
-			topology.A(pointIds);
+			topology.SetChildPointIds(pointIds);
 			// Cuts the flat index list into consecutive groups of four, one quad each; this
 			// depends on faceLayout having a length that is a multiple of four.
 			var faceGroups = childFaceIndices.Select((value, position) => (value, position)).GroupBy(pair => pair.position / 4).Select(group => group.Select(pair => pair.value).ToList()).ToList();
@@ -199,9 +199,9 @@ namespace App.MeshIO
 			var joined = splitQuads[6*s+first].Concat(splitQuads[6*s+second]).ToList(); splitPoints.AddRange(joined.Select(id => points[id]).ToList());
 
 			}
-			mesh.c(cellFaces); mesh.C(uniqueQuads);
-			mesh.B(points); mesh.H(octants); mesh.i(sharedFaces.ToArray()); mesh.b(childPoints);
-			mesh.vx(links);
+			mesh.SetChildCellFaces(cellFaces); mesh.SetChildFaces(uniqueQuads);
+			mesh.SetChildPoints(points); mesh.SetChildOctants(octants); mesh.SetChildSharedFaces(sharedFaces.ToArray()); mesh.SetChildRawPoints(childPoints);
+			mesh.SetLinks(links);
 			return mesh;
 		}
 
@@ -211,10 +211,10 @@ namespace App.MeshIO
 			int i = 0;
 			int j = 0;
 			int k = 0;
-			var grid = topology.F();
-			var cellI = topology.vy();
-			var cellJ = topology.B();
-			var cellK = topology.b();
+			var grid = topology.GetLayers();
+			var cellI = topology.GetCellGroups();
+			var cellJ = topology.GetCellStrips();
+			var cellK = topology.GetCellPositions();
 			var refined = new List<List<List<int>>>();
 			foreach(var plane in grid){
 			var lowerPlane = new List<List<int>>();
@@ -282,10 +282,10 @@ namespace App.MeshIO
 				}
 				}
 			}
-			topology.b(childI);
-			topology.C(childJ);
-			topology.c(childK);
-			topology.vy(refined);
+			topology.SetChildLayers(childI);
+			topology.SetChildRows(childJ);
+			topology.SetChildColumns(childK);
+			topology.SetRefinedGrid(refined);
 			return topology;
 
 		}

@@ -10,19 +10,19 @@ public static GraphModel.Graph BuildClusters(GraphModel.Graph graph, GraphModel.
     // The getters on source are read before the pair loop because the IndexMap lookups below
     // depend on them.
     var indexMap = new IndexMap();
-    indexMap.Groups = source.P();
+    indexMap.Groups = source.GetFaces();
     var i = 0;
     var j = 0;
-    var count = graph.A();
-    var cellGroups = graph.F();
-    indexMap.ThirdLevel = source.K();
-    indexMap.FourthLevel = source.k();
-    indexMap.FirstLevel = source.L();
-    indexMap.SecondLevel = source.l();
-    indexMap.FirstGroupIndex = source.M();
-    indexMap.SecondGroupIndex = source.m();
-    var clusterIds = graph.vy();
-    var offsets = graph.B();
+    var count = graph.GetGroupCount();
+    var cellGroups = graph.GetLayers();
+    indexMap.ThirdLevel = source.GetFacesA();
+    indexMap.FourthLevel = source.GetFacesB();
+    indexMap.FirstLevel = source.GetFacesC();
+    indexMap.SecondLevel = source.GetFacesD();
+    indexMap.FirstGroupIndex = source.GetTopFaces();
+    indexMap.SecondGroupIndex = source.GetBottomFaces();
+    var clusterIds = graph.GetCellGroups();
+    var offsets = graph.GetCellStrips();
     // ToList copies the outer list of cells before cellGroups is cleared. cellGroups is refilled
     // with one face list per cluster at the end.
     var cells = cellGroups.Select(DelegateCache.Instance.AsEnumerable).ToList();
@@ -236,10 +236,10 @@ public static GraphModel.Graph BuildClusters(GraphModel.Graph graph, GraphModel.
         cellGroups.Add(faces);
     }
     count = cellGroups.Count;
-    graph.A(cellGroups);
-    graph.A(count);
-    graph.A(clusterIds);
-    graph.vy(offsets);
+    graph.SetLayers(cellGroups);
+    graph.SetGroupCount(count);
+    graph.SetCellGroups(clusterIds);
+    graph.SetCellStrips(offsets);
     return graph;
 }
 

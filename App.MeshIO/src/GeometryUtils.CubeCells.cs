@@ -18,20 +18,20 @@ public static partial class GeometryUtils
         // TargetKey, KeyValue and Threshold on state serve as loop counters throughout, and each
         // loop resets them before use.
         GraphMap state = new GraphMap();
-        List<List<List<int>>> cellRings = topology.f();
+        List<List<List<int>>> cellRings = topology.GetRefinedGrid();
         state.TargetKey = 0;
         state.KeyValue = 0;
         state.Threshold = 0;
-        state.Groups = mesh.R();
-        List<List<int>> faces = mesh.q();
-        List<int> baseCodes = System.Linq.Enumerable.ToList(mesh.S());
-        List<int> targetFaces = System.Linq.Enumerable.ToList(mesh.u());
-        int[] cellLayers = topology.C();
-        state.Levels = topology.c();
-        int[] cellTallies = topology.D();
-        state.Points = mesh.r();
-        List<int> pointIds = topology.H();
-        List<Point3d> points = mesh.w();
+        state.Groups = mesh.GetChildCellFaces();
+        List<List<int>> faces = mesh.GetChildFaces();
+        List<int> baseCodes = System.Linq.Enumerable.ToList(mesh.GetChildOctants());
+        List<int> targetFaces = System.Linq.Enumerable.ToList(mesh.GetTargetFaces());
+        int[] cellLayers = topology.GetChildLayers();
+        state.Levels = topology.GetChildRows();
+        int[] cellTallies = topology.GetChildColumns();
+        state.Points = mesh.GetChildPoints();
+        List<int> pointIds = topology.GetChildPointIds();
+        List<Point3d> points = mesh.GetChildRawPoints();
 
         int targetCount = 0;
         if (targetFaces != null)
@@ -696,20 +696,20 @@ public static partial class GeometryUtils
             state.TargetKey++;
         }
 
-        topology.B(cellGrid);
-        mesh.h(codes);
-        mesh.C(orderedPoints);
-        mesh.vx(orderedIds);
-        mesh.vx(baseCount);
-        mesh.a(added);
-        mesh.B(cellTotal);
-        topology.D(state.Counts);
-        topology.d(state.Keys);
-        topology.E(tallies.ToArray());
+        topology.SetCubeGrid(cellGrid);
+        mesh.SetCubeCodes(codes);
+        mesh.SetCubeCorners(orderedPoints);
+        mesh.SetCubeCornerIds(orderedIds);
+        mesh.SetSolidCount(baseCount);
+        mesh.SetAddedCount(added);
+        mesh.SetCellCount(cellTotal);
+        topology.SetCubeLayers(state.Counts);
+        topology.SetCubeRows(state.Keys);
+        topology.SetCubeColumns(tallies.ToArray());
         // ownerCells holds, per new cell, the index of the cell it grew from. cellChildren holds
         // the reverse mapping.
-        mesh.JN = ownerCells;
-        mesh.Jn = cellChildren;
+        mesh.CubeOwners = ownerCells;
+        mesh.GrownCubes = cellChildren;
         return new ValueTuple<GraphModel.Graph, GraphModel.Adjacency>(topology, mesh);
     }
 }

@@ -129,7 +129,7 @@ public static partial class GeometryUtils
         internal bool ListIsNonEmptyH(List<int> list) => list.Count > 0;
 
         // GeometryUtils.Generate.cs (Generate)
-        internal double MeasureValue(GraphModel.Measure segment) => segment.a();
+        internal double MeasureValue(GraphModel.Measure segment) => segment.Length();
         internal bool SentinelIsSet(SentinelPair<int, int> pair) => pair.Second != -1;
         internal int SentinelValue(SentinelPair<int, int> pair) => pair.First;
         internal int SentinelValueB(SentinelPair<int, int> pair) => pair.Second;

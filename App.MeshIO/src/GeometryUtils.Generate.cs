@@ -22,7 +22,7 @@ public static partial class GeometryUtils
         // state.Count serves as the counter of almost every loop below, so each loop must reset it
         // before use. state.Values is filled near the end and read by the sample delegates.
         WeightSet state = new WeightSet();
-        List<int> sourceIndices = mesh.JN;
+        List<int> sourceIndices = mesh.CubeOwners;
         // These switches and weights are fixed locals. They turn diameter-based offsets on, leave
         // division by slope cosine off, and keep segment and bisector vectors at unit length. They
         // set 0.4 along the bisector, 0.65 of the offset across it, and half the offset as the
@@ -38,17 +38,17 @@ public static partial class GeometryUtils
         state.Count = 0;
         int j = 0;
         int k = 0;
-        List<List<List<int>>> groups = topology.G();
-        int[] orientations = mesh.s();
-        List<Point3d> corners = mesh.X();
-        List<int> cornerIds = mesh.x();
-        List<Point3d> nodes = mesh.r();
-        int[] layerIds = topology.d();
-        int[] rowIds = topology.E();
-        topology.e();
-        int solidCount = mesh.Y();
-        mesh.y();
-        int cellCount = mesh.Z();
+        List<List<List<int>>> groups = topology.GetCubeGrid();
+        int[] orientations = mesh.GetCubeCodes();
+        List<Point3d> corners = mesh.GetCubeCorners();
+        List<int> cornerIds = mesh.GetCubeCornerIds();
+        List<Point3d> nodes = mesh.GetChildPoints();
+        int[] layerIds = topology.GetCubeLayers();
+        int[] rowIds = topology.GetCubeRows();
+        topology.GetCubeColumns();
+        int solidCount = mesh.GetSolidCount();
+        mesh.GetAddedCount();
+        int cellCount = mesh.GetCellCount();
         List<int> order = new List<int>();
         state.Count = 0;
         // Flattens the groups into one list of cell indices, in group, subgroup and item order.
@@ -162,20 +162,20 @@ public static partial class GeometryUtils
             GraphModel.Measure segment = orderedSegments[state.Count];
             if (chainPoints.Count == 0)
             {
-                chainPoints.Add(segment.jI);
-                chainPoints.Add(segment.ji);
+                chainPoints.Add(segment.Start);
+                chainPoints.Add(segment.End);
             }
             else
             {
                 Point3d last = chainPoints[chainPoints.Count - 1];
-                if (last.DistanceTo(segment.jI) < joinTolerance)
+                if (last.DistanceTo(segment.Start) < joinTolerance)
                 {
-                    chainPoints.Add(segment.ji);
+                    chainPoints.Add(segment.End);
                 }
                 else
                 {
                     chains.Add(new GraphModel.SampleRange(chainPoints));
-                    chainPoints = new List<Point3d> { segment.jI, segment.ji };
+                    chainPoints = new List<Point3d> { segment.Start, segment.End };
                 }
             }
             state.Count++;
@@ -217,11 +217,11 @@ public static partial class GeometryUtils
                 volume += part;
             }
             volumes.Add(volume);
-            // Solves π·(d/2)²·a() = scale·volume for d, using a() of the cell's own segment.
-            // Example: scale 1, volume 100 and a() 10 give d = 2·√(100/31.416) ≈ 3.57. A zero a()
+            // Solves π·(d/2)²·Length() = scale·volume for d, using Length() of the cell's own segment.
+            // Example: scale 1, volume 100 and Length() 10 give d = 2·√(100/31.416) ≈ 3.57. A zero Length()
             // gives an infinite or NaN d, and NaN passes both clamps because comparisons with NaN
             // are false.
-            double diameter = 2.0 * Math.Sqrt(scaleFactors[state.Count] * volume / (Math.PI * segments[state.Count].a()));
+            double diameter = 2.0 * Math.Sqrt(scaleFactors[state.Count] * volume / (Math.PI * segments[state.Count].Length()));
             // The minimum clamp runs before the optional maximum, so when maxDiameter is below
             // minDiameter the maximum wins.
             if (diameter < minDiameter) { diameter = minDiameter; }
@@ -231,9 +231,9 @@ public static partial class GeometryUtils
             }
             diameters.Add(diameter);
             // This equals the scale factor whenever no clamp fired. Example: with d clamped up to
-            // 4, a() 10 and volume 100, the ratio is π·4·10/100 ≈ 1.26. A zero volume gives an
+            // 4, Length() 10 and volume 100, the ratio is π·4·10/100 ≈ 1.26. A zero volume gives an
             // infinite or NaN ratio.
-            double fillRatio = Math.PI * Math.Pow(diameter / 2.0, 2.0) * segments[state.Count].a() / volume;
+            double fillRatio = Math.PI * Math.Pow(diameter / 2.0, 2.0) * segments[state.Count].Length() / volume;
             fillRatios.Add(fillRatio);
             state.Count++;
         }
@@ -262,9 +262,9 @@ public static partial class GeometryUtils
             // These cells take their scale factor through sourceIndices, offset by solidCount, so
             // sourceIndices needs an entry for every non-solid cell.
             double factor = scaleFactors[sourceIndices[state.Count - solidCount]];
-            // The constant 2√2/√(√3·π) is about 1.2126, so d = 1.2126·√scale·area/a(). Example:
-            // scale 1, area 10 and a() 5 give d ≈ 2.43.
-            double diameter = 2.0 * Math.Sqrt(2.0) / Math.Sqrt(Math.Sqrt(3.0) * Math.PI) * Math.Sqrt(factor) * area / segments[state.Count].a();
+            // The constant 2√2/√(√3·π) is about 1.2126, so d = 1.2126·√scale·area/Length(). Example:
+            // scale 1, area 10 and Length() 5 give d ≈ 2.43.
+            double diameter = 2.0 * Math.Sqrt(2.0) / Math.Sqrt(Math.Sqrt(3.0) * Math.PI) * Math.Sqrt(factor) * area / segments[state.Count].Length();
             if (diameter < minDiameter) { diameter = minDiameter; }
             if (maxDiameter.HasValue && diameter > maxDiameter.Value)
             {
@@ -274,7 +274,7 @@ public static partial class GeometryUtils
             double shape = 2.0 * Math.Sqrt(2.0) / Math.Sqrt(Math.Sqrt(3.0) * Math.PI);
             // This inverts the diameter formula, so an unclamped cell gets back its scale factor.
             // shape repeats the constant of the diameter line, and the two must change together.
-            double fillRatio = Math.Pow(diameter * segments[state.Count].a() / (shape * area), 2.0);
+            double fillRatio = Math.Pow(diameter * segments[state.Count].Length() / (shape * area), 2.0);
             fillRatios.Add(fillRatio);
             state.Count++;
         }
@@ -351,8 +351,8 @@ public static partial class GeometryUtils
         state.Count = 0;
         while (state.Count < chains.Count)
         {
-            // A() − 1 is used as the number of segments in the chain.
-            int segmentsInChain = chains[state.Count].A() - 1;
+            // Count() − 1 is used as the number of segments in the chain.
+            int segmentsInChain = chains[state.Count].Count() - 1;
             if (segmentsInChain == 1)
             {
                 offsetLimits[cursor, 0] = 4.0 - orderedDiameters[cursor];
@@ -654,24 +654,24 @@ public static partial class GeometryUtils
                         // indexed by endpoint id, so it must cover every corner id.
                         if (firstOrientations[0] == 1 || firstOrientations[0] == 2 || firstOrientations[0] == 5 || firstOrientations[0] == 6)
                         {
-                            link.jI = nodes[pairBuilder.StartIndex];
-                            link.ji = basePoints[0];
+                            link.Start = nodes[pairBuilder.StartIndex];
+                            link.End = basePoints[0];
                         }
                         else
                         {
-                            link.jI = basePoints[0];
-                            link.ji = nodes[pairBuilder.StartIndex];
+                            link.Start = basePoints[0];
+                            link.End = nodes[pairBuilder.StartIndex];
                         }
                         firstSegments.Add(link);
                         if (secondOrientations[0] == 1 || secondOrientations[0] == 2 || secondOrientations[0] == 5 || secondOrientations[0] == 6)
                         {
-                            link.jI = nodes[pairBuilder.StartIndex];
-                            link.ji = mirroredPoints[0];
+                            link.Start = nodes[pairBuilder.StartIndex];
+                            link.End = mirroredPoints[0];
                         }
                         else
                         {
-                            link.jI = mirroredPoints[0];
-                            link.ji = nodes[pairBuilder.StartIndex];
+                            link.Start = mirroredPoints[0];
+                            link.End = nodes[pairBuilder.StartIndex];
                         }
                         secondSegments.Add(link);
                         neighbourSegments = new List<GraphModel.Measure>(firstSegments);
@@ -731,24 +731,24 @@ public static partial class GeometryUtils
                             GraphModel.Measure pairLink = default(GraphModel.Measure);
                             if (firstOrientations[j] == 1 || firstOrientations[j] == 2 || firstOrientations[j] == 5 || firstOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.StartIndex];
-                                pairLink.ji = basePoints[j];
+                                pairLink.Start = nodes[pairBuilder.StartIndex];
+                                pairLink.End = basePoints[j];
                             }
                             else
                             {
-                                pairLink.jI = basePoints[j];
-                                pairLink.ji = nodes[pairBuilder.StartIndex];
+                                pairLink.Start = basePoints[j];
+                                pairLink.End = nodes[pairBuilder.StartIndex];
                             }
                             firstSegments.Add(pairLink);
                             if (secondOrientations[j] == 1 || secondOrientations[j] == 2 || secondOrientations[j] == 5 || secondOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.StartIndex];
-                                pairLink.ji = mirroredPoints[j];
+                                pairLink.Start = nodes[pairBuilder.StartIndex];
+                                pairLink.End = mirroredPoints[j];
                             }
                             else
                             {
-                                pairLink.jI = mirroredPoints[j];
-                                pairLink.ji = nodes[pairBuilder.StartIndex];
+                                pairLink.Start = mirroredPoints[j];
+                                pairLink.End = nodes[pairBuilder.StartIndex];
                             }
                             secondSegments.Add(pairLink);
                         }
@@ -787,24 +787,24 @@ public static partial class GeometryUtils
                             GraphModel.Measure pairLink = default(GraphModel.Measure);
                             if (firstOrientations[j] == 1 || firstOrientations[j] == 2 || firstOrientations[j] == 5 || firstOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.StartIndex];
-                                pairLink.ji = basePoints[j];
+                                pairLink.Start = nodes[pairBuilder.StartIndex];
+                                pairLink.End = basePoints[j];
                             }
                             else
                             {
-                                pairLink.jI = basePoints[j];
-                                pairLink.ji = nodes[pairBuilder.StartIndex];
+                                pairLink.Start = basePoints[j];
+                                pairLink.End = nodes[pairBuilder.StartIndex];
                             }
                             firstSegments.Add(pairLink);
                             if (secondOrientations[j] == 1 || secondOrientations[j] == 2 || secondOrientations[j] == 5 || secondOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.StartIndex];
-                                pairLink.ji = mirroredPoints[j];
+                                pairLink.Start = nodes[pairBuilder.StartIndex];
+                                pairLink.End = mirroredPoints[j];
                             }
                             else
                             {
-                                pairLink.jI = mirroredPoints[j];
-                                pairLink.ji = nodes[pairBuilder.StartIndex];
+                                pairLink.Start = mirroredPoints[j];
+                                pairLink.End = nodes[pairBuilder.StartIndex];
                             }
                             secondSegments.Add(pairLink);
                         }
@@ -855,8 +855,8 @@ public static partial class GeometryUtils
                                     originals.Add(orderedSegments[startNeighbours[j]]);
                                     GraphModel.Measure original = orderedSegments[startNeighbours[j]];
                                     GraphModel.Measure swapped = orderedSegments[startNeighbours[j]];
-                                    swapped.ji = original.jI;
-                                    swapped.jI = original.ji;
+                                    swapped.End = original.Start;
+                                    swapped.Start = original.End;
                                     reversed.Add(swapped);
                                     originalOrientations.Add(orderedOrientations[startNeighbours[j]]);
                                     if (originalOrientations[j] == 0 || originalOrientations[j] == 1 || originalOrientations[j] == 4 || originalOrientations[j] == 5)
@@ -880,8 +880,8 @@ public static partial class GeometryUtils
                                     originals.Add(orderedSegments[startNeighbours[j]]);
                                     GraphModel.Measure original = orderedSegments[startNeighbours[j]];
                                     GraphModel.Measure swapped = orderedSegments[startNeighbours[j]];
-                                    swapped.ji = original.jI;
-                                    swapped.jI = original.ji;
+                                    swapped.End = original.Start;
+                                    swapped.Start = original.End;
                                     reversed.Add(swapped);
                                     originalOrientations.Add(orderedOrientations[startNeighbours[j]]);
                                     if (originalOrientations[j] == 0 || originalOrientations[j] == 2 || originalOrientations[j] == 4 || originalOrientations[j] == 6)
@@ -908,7 +908,7 @@ public static partial class GeometryUtils
                     for (j = 0; j < 8; j++)
                     {
                         GraphModel.Measure neighbour = neighbourSegments[j];
-                        Vector3d direction = neighbour.A();
+                        Vector3d direction = neighbour.Direction();
                         direction.Normalize();
                         directions.Add(direction);
                     }
@@ -943,11 +943,11 @@ public static partial class GeometryUtils
                     // eight, so filled-in sets give larger shifts. Example: with a limit of 2.5
                     // and unit axes at right angles, eight neighbours shift the end by √2·2.5/8 ≈
                     // 0.44, but one solid neighbour shifts it by √2·2.5 ≈ 3.54.
-                    adjusted.jI = orderedSegments[state.Count].jI + (startSignA * axisA + startSignB * axisB) * offsetLimits[state.Count, 0] / startCells.Count;
+                    adjusted.Start = orderedSegments[state.Count].Start + (startSignA * axisA + startSignB * axisB) * offsetLimits[state.Count, 0] / startCells.Count;
                 }
                 else
                 {
-                    adjusted.jI = orderedSegments[state.Count].jI;
+                    adjusted.Start = orderedSegments[state.Count].Start;
                 }
                 // The end of the strut is treated with the same steps as the start, using the end
                 // matches, EndIndex and column 1 of offsetLimits.
@@ -1030,24 +1030,24 @@ public static partial class GeometryUtils
                         GraphModel.Measure link = default(GraphModel.Measure);
                         if (firstOrientations[0] == 1 || firstOrientations[0] == 2 || firstOrientations[0] == 5 || firstOrientations[0] == 6)
                         {
-                            link.jI = nodes[pairBuilder.EndIndex];
-                            link.ji = basePoints[0];
+                            link.Start = nodes[pairBuilder.EndIndex];
+                            link.End = basePoints[0];
                         }
                         else
                         {
-                            link.jI = basePoints[0];
-                            link.ji = nodes[pairBuilder.EndIndex];
+                            link.Start = basePoints[0];
+                            link.End = nodes[pairBuilder.EndIndex];
                         }
                         firstSegments.Add(link);
                         if (secondOrientations[0] == 1 || secondOrientations[0] == 2 || secondOrientations[0] == 5 || secondOrientations[0] == 6)
                         {
-                            link.jI = nodes[pairBuilder.EndIndex];
-                            link.ji = mirroredPoints[0];
+                            link.Start = nodes[pairBuilder.EndIndex];
+                            link.End = mirroredPoints[0];
                         }
                         else
                         {
-                            link.jI = mirroredPoints[0];
-                            link.ji = nodes[pairBuilder.EndIndex];
+                            link.Start = mirroredPoints[0];
+                            link.End = nodes[pairBuilder.EndIndex];
                         }
                         secondSegments.Add(link);
                         neighbourSegments = new List<GraphModel.Measure>(firstSegments);
@@ -1101,24 +1101,24 @@ public static partial class GeometryUtils
                             GraphModel.Measure pairLink = default(GraphModel.Measure);
                             if (firstOrientations[j] == 1 || firstOrientations[j] == 2 || firstOrientations[j] == 5 || firstOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.EndIndex];
-                                pairLink.ji = basePoints[j];
+                                pairLink.Start = nodes[pairBuilder.EndIndex];
+                                pairLink.End = basePoints[j];
                             }
                             else
                             {
-                                pairLink.jI = basePoints[j];
-                                pairLink.ji = nodes[pairBuilder.EndIndex];
+                                pairLink.Start = basePoints[j];
+                                pairLink.End = nodes[pairBuilder.EndIndex];
                             }
                             firstSegments.Add(pairLink);
                             if (secondOrientations[j] == 1 || secondOrientations[j] == 2 || secondOrientations[j] == 5 || secondOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.EndIndex];
-                                pairLink.ji = mirroredPoints[j];
+                                pairLink.Start = nodes[pairBuilder.EndIndex];
+                                pairLink.End = mirroredPoints[j];
                             }
                             else
                             {
-                                pairLink.jI = mirroredPoints[j];
-                                pairLink.ji = nodes[pairBuilder.EndIndex];
+                                pairLink.Start = mirroredPoints[j];
+                                pairLink.End = nodes[pairBuilder.EndIndex];
                             }
                             secondSegments.Add(pairLink);
                         }
@@ -1155,24 +1155,24 @@ public static partial class GeometryUtils
                             GraphModel.Measure pairLink = default(GraphModel.Measure);
                             if (firstOrientations[j] == 1 || firstOrientations[j] == 2 || firstOrientations[j] == 5 || firstOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.EndIndex];
-                                pairLink.ji = basePoints[j];
+                                pairLink.Start = nodes[pairBuilder.EndIndex];
+                                pairLink.End = basePoints[j];
                             }
                             else
                             {
-                                pairLink.jI = basePoints[j];
-                                pairLink.ji = nodes[pairBuilder.EndIndex];
+                                pairLink.Start = basePoints[j];
+                                pairLink.End = nodes[pairBuilder.EndIndex];
                             }
                             firstSegments.Add(pairLink);
                             if (secondOrientations[j] == 1 || secondOrientations[j] == 2 || secondOrientations[j] == 5 || secondOrientations[j] == 6)
                             {
-                                pairLink.jI = nodes[pairBuilder.EndIndex];
-                                pairLink.ji = mirroredPoints[j];
+                                pairLink.Start = nodes[pairBuilder.EndIndex];
+                                pairLink.End = mirroredPoints[j];
                             }
                             else
                             {
-                                pairLink.jI = mirroredPoints[j];
-                                pairLink.ji = nodes[pairBuilder.EndIndex];
+                                pairLink.Start = mirroredPoints[j];
+                                pairLink.End = nodes[pairBuilder.EndIndex];
                             }
                             secondSegments.Add(pairLink);
                         }
@@ -1217,8 +1217,8 @@ public static partial class GeometryUtils
                                     originals.Add(orderedSegments[endNeighbours[j]]);
                                     GraphModel.Measure original = orderedSegments[endNeighbours[j]];
                                     GraphModel.Measure swapped = orderedSegments[endNeighbours[j]];
-                                    swapped.ji = original.jI;
-                                    swapped.jI = original.ji;
+                                    swapped.End = original.Start;
+                                    swapped.Start = original.End;
                                     reversed.Add(swapped);
                                     originalOrientations.Add(orderedOrientations[endNeighbours[j]]);
                                     if (originalOrientations[j] == 0 || originalOrientations[j] == 1 || originalOrientations[j] == 4 || originalOrientations[j] == 5)
@@ -1242,8 +1242,8 @@ public static partial class GeometryUtils
                                     originals.Add(orderedSegments[endNeighbours[j]]);
                                     GraphModel.Measure original = orderedSegments[endNeighbours[j]];
                                     GraphModel.Measure swapped = orderedSegments[endNeighbours[j]];
-                                    swapped.ji = original.jI;
-                                    swapped.jI = original.ji;
+                                    swapped.End = original.Start;
+                                    swapped.Start = original.End;
                                     reversed.Add(swapped);
                                     originalOrientations.Add(orderedOrientations[endNeighbours[j]]);
                                     if (originalOrientations[j] == 0 || originalOrientations[j] == 2 || originalOrientations[j] == 4 || originalOrientations[j] == 6)
@@ -1269,7 +1269,7 @@ public static partial class GeometryUtils
                     for (j = 0; j < 8; j++)
                     {
                         GraphModel.Measure neighbour = neighbourSegments[j];
-                        Vector3d direction = neighbour.A();
+                        Vector3d direction = neighbour.Direction();
                         direction.Normalize();
                         directions.Add(direction);
                     }
@@ -1296,11 +1296,11 @@ public static partial class GeometryUtils
                     {
                         axisB.Normalize();
                     }
-                    adjusted.ji = orderedSegments[state.Count].ji + (endSignA * axisA + endSignB * axisB) * offsetLimits[state.Count, 1] / endCells.Count;
+                    adjusted.End = orderedSegments[state.Count].End + (endSignA * axisA + endSignB * axisB) * offsetLimits[state.Count, 1] / endCells.Count;
                 }
                 else
                 {
-                    adjusted.ji = orderedSegments[state.Count].ji;
+                    adjusted.End = orderedSegments[state.Count].End;
                 }
                 adjustedSegments.Add(adjusted);
                 state.Count++;
@@ -1321,7 +1321,7 @@ public static partial class GeometryUtils
         while (state.Count < segmentCount)
         {
             GraphModel.Measure segment = orderedSegments[state.Count];
-            Vector3d direction = segment.A();
+            Vector3d direction = segment.Direction();
             direction.Normalize();
             // Elevation is in degrees above the horizontal: 0 when level, 90 straight up, −90
             // straight down. A segment below angleLimit is reversed. Example: with angleLimit 0, a
@@ -1333,7 +1333,7 @@ public static partial class GeometryUtils
             slopeCosines.Add(Math.Cos(elevation * Math.PI / 180.0));
             if (elevation < angleLimit)
             {
-                segment = new GraphModel.Measure(segment.ji, segment.jI);
+                segment = new GraphModel.Measure(segment.End, segment.Start);
                 flipped.Add(item: true);
             }
             else
@@ -1358,7 +1358,7 @@ public static partial class GeometryUtils
             List<int> leadingIds = new List<int>();
             List<int> trailingIds = new List<int>();
             // A one-segment chain is placed the same way for every orderMode.
-            if (chains[state.Count].A() - 1 == 1)
+            if (chains[state.Count].Count() - 1 == 1)
             {
                 if (flipped[cursor])
                 {
@@ -1380,7 +1380,7 @@ public static partial class GeometryUtils
             {
                 if (orderMode == 1)
                 {
-                    for (j = 0; j < chains[state.Count].A() - 1; j++)
+                    for (j = 0; j < chains[state.Count].Count() - 1; j++)
                     {
                         if (flipped[cursor])
                         {
@@ -1415,7 +1415,7 @@ public static partial class GeometryUtils
                     cursor++;
                     // This loop covers the inner segments. For a two-segment chain it is skipped,
                     // and only the first and last segments are placed.
-                    for (j = 1; j < chains[state.Count].A() - 2; j++)
+                    for (j = 1; j < chains[state.Count].Count() - 2; j++)
                     {
                         if (flipped[cursor] && flipped[cursor - 1])
                         {
@@ -1468,7 +1468,7 @@ public static partial class GeometryUtils
                         leadingIds.Add(order[cursor]);
                     }
                     cursor++;
-                    for (j = 1; j < chains[state.Count].A() - 2; j++)
+                    for (j = 1; j < chains[state.Count].Count() - 2; j++)
                     {
                         if (flipped[cursor] && flipped[cursor - 1])
                         {
@@ -1521,9 +1521,9 @@ public static partial class GeometryUtils
                         leadingIds.Add(order[cursor]);
                     }
                     cursor++;
-                    if (chains[state.Count].A() > 2)
+                    if (chains[state.Count].Count() > 2)
                     {
-                        for (j = 1; j < chains[state.Count].A() - 2; j++)
+                        for (j = 1; j < chains[state.Count].Count() - 2; j++)
                         {
                             if (flipped[cursor] && flipped[cursor - 1])
                             {
@@ -1539,7 +1539,7 @@ public static partial class GeometryUtils
                                 // of −30, 30 > 20, so the held segment is reversed.
                                 if (0.0 - elevations[cursor - 1] > angleLimit)
                                 {
-                                    previous = new GraphModel.Measure(previous.ji, previous.jI);
+                                    previous = new GraphModel.Measure(previous.End, previous.Start);
                                     oriented[cursor - 1] = previous;
                                 }
                                 trailing.Add(oriented[cursor - 1]);
@@ -1564,7 +1564,7 @@ public static partial class GeometryUtils
                             GraphModel.Measure previous = oriented[cursor - 1];
                             if (0.0 - elevations[cursor - 1] > angleLimit)
                             {
-                                previous = new GraphModel.Measure(previous.ji, previous.jI);
+                                previous = new GraphModel.Measure(previous.End, previous.Start);
                                 oriented[cursor - 1] = previous;
                             }
                             trailing.Add(oriented[cursor - 1]);
@@ -1607,20 +1607,20 @@ public static partial class GeometryUtils
             GraphModel.Measure segment = oriented[state.Count];
             if (pathPoints.Count == 0)
             {
-                pathPoints.Add(segment.jI);
-                pathPoints.Add(segment.ji);
+                pathPoints.Add(segment.Start);
+                pathPoints.Add(segment.End);
             }
             else
             {
                 Point3d last = pathPoints[pathPoints.Count - 1];
-                if (last.DistanceTo(segment.jI) < joinTolerance)
+                if (last.DistanceTo(segment.Start) < joinTolerance)
                 {
-                    pathPoints.Add(segment.ji);
+                    pathPoints.Add(segment.End);
                 }
                 else
                 {
                     paths.Add(new GraphModel.SampleRange(pathPoints));
-                    pathPoints = new List<Point3d> { segment.jI, segment.ji };
+                    pathPoints = new List<Point3d> { segment.Start, segment.End };
                 }
             }
             state.Count++;
@@ -1630,7 +1630,7 @@ public static partial class GeometryUtils
             paths.Add(new GraphModel.SampleRange(pathPoints));
         }
 
-        mesh.a(chains);
+        mesh.SetChains(chains);
         List<double> offsets = new List<double>();
         state.Count = 0;
         while (state.Count < order.Count)
@@ -1676,18 +1676,18 @@ public static partial class GeometryUtils
             {
                 GraphModel.SampleRange path = paths[state.Count];
                 GraphModel.SampleRange outline = new GraphModel.SampleRange();
-                incoming = path.A(1) - path.A(0);
+                incoming = path.GetPoint(1) - path.GetPoint(0);
                 if (normalizeSegments)
                 {
                     incoming.Normalize();
                 }
-                outline.A(path.A(0) - startExtension * offset * incoming);
-                if (path.A() > 3)
+                outline.Add(path.GetPoint(0) - startExtension * offset * incoming);
+                if (path.Count() > 3)
                 {
-                    for (j = 0; j < path.A() - 2; j++)
+                    for (j = 0; j < path.Count() - 2; j++)
                     {
-                        incoming = path.A(j + 1) - path.A(j);
-                        outgoing = path.A(j + 2) - path.A(j + 1);
+                        incoming = path.GetPoint(j + 1) - path.GetPoint(j);
+                        outgoing = path.GetPoint(j + 2) - path.GetPoint(j + 1);
                         if (normalizeSegments)
                         {
                             incoming.Normalize();
@@ -1710,10 +1710,10 @@ public static partial class GeometryUtils
                         {
                             offset = offsets[cursor];
                         }
-                        // cursor steps once per segment, for path.A() − 2 inner points plus the
+                        // cursor steps once per segment, for path.Count() − 2 inner points plus the
                         // end, so it stays aligned with offsets.
                         cursor++;
-                        outline.A(path.A(j + 1) + bisectorWeight * bisector + offsetWeight * offset * difference);
+                        outline.Add(path.GetPoint(j + 1) + bisectorWeight * bisector + offsetWeight * offset * difference);
                     }
                     if (divideBySlope)
                     {
@@ -1724,18 +1724,18 @@ public static partial class GeometryUtils
                         offset = offsets[cursor];
                     }
                     cursor++;
-                    outgoing = path.A(path.A() - 1) - path.A(path.A() - 2);
+                    outgoing = path.GetPoint(path.Count() - 1) - path.GetPoint(path.Count() - 2);
                     if (normalizeSegments)
                     {
                         outgoing.Normalize();
                     }
-                    outline.A(path.A(path.A() - 1) + endExtension * offset * outgoing);
+                    outline.Add(path.GetPoint(path.Count() - 1) + endExtension * offset * outgoing);
                     outlines.Add(outline);
                 }
-                else if (path.A() == 3)
+                else if (path.Count() == 3)
                 {
-                    incoming = path.A(1) - path.A(0);
-                    outgoing = path.A(2) - path.A(1);
+                    incoming = path.GetPoint(1) - path.GetPoint(0);
+                    outgoing = path.GetPoint(2) - path.GetPoint(1);
                     if (normalizeSegments)
                     {
                         incoming.Normalize();
@@ -1757,7 +1757,7 @@ public static partial class GeometryUtils
                         offset = offsets[cursor];
                     }
                     cursor++;
-                    outline.A(path.A(1) + bisectorWeight * bisector + offsetWeight * offset * difference);
+                    outline.Add(path.GetPoint(1) + bisectorWeight * bisector + offsetWeight * offset * difference);
                     if (divideBySlope)
                     {
                         offset = offsets[cursor] / slopeCosines[cursor];
@@ -1769,12 +1769,12 @@ public static partial class GeometryUtils
                     cursor++;
                     // For a three-point path, the end extension reuses the outgoing vector of its
                     // single inner point.
-                    outline.A(path.A(path.A() - 1) + endExtension * offset * outgoing);
+                    outline.Add(path.GetPoint(path.Count() - 1) + endExtension * offset * outgoing);
                     outlines.Add(outline);
                 }
-                else if (path.A() == 2)
+                else if (path.Count() == 2)
                 {
-                    incoming = path.A(1) - path.A(0);
+                    incoming = path.GetPoint(1) - path.GetPoint(0);
                     if (normalizeSegments)
                     {
                         incoming.Normalize();
@@ -1790,7 +1790,7 @@ public static partial class GeometryUtils
                     cursor++;
                     // A two-point path has no inner point, so only its start extension and its end
                     // extension are written.
-                    outline.A(path.A(path.A() - 1) + endExtension * offset * incoming);
+                    outline.Add(path.GetPoint(path.Count() - 1) + endExtension * offset * incoming);
                     outlines.Add(outline);
                 }
                 state.Count++;
@@ -1806,13 +1806,13 @@ public static partial class GeometryUtils
             {
                 GraphModel.SampleRange path = paths[state.Count];
                 GraphModel.SampleRange outline = new GraphModel.SampleRange();
-                outline.A(path.A(0));
-                if (path.A() > 3)
+                outline.Add(path.GetPoint(0));
+                if (path.Count() > 3)
                 {
-                    for (j = 0; j < path.A() - 2; j++)
+                    for (j = 0; j < path.Count() - 2; j++)
                     {
-                        incoming = path.A(j + 1) - path.A(j);
-                        outgoing = path.A(j + 2) - path.A(j + 1);
+                        incoming = path.GetPoint(j + 1) - path.GetPoint(j);
+                        outgoing = path.GetPoint(j + 2) - path.GetPoint(j + 1);
                         if (normalizeSegments)
                         {
                             incoming.Normalize();
@@ -1824,10 +1824,10 @@ public static partial class GeometryUtils
                             bisector.Normalize();
                         }
                         cursor++;
-                        outline.A(path.A(j + 1) + bisectorWeight * bisector);
+                        outline.Add(path.GetPoint(j + 1) + bisectorWeight * bisector);
                     }
                     cursor++;
-                    outline.A(path.A(path.A() - 1));
+                    outline.Add(path.GetPoint(path.Count() - 1));
                 }
                 outlines.Add(outline);
                 state.Count++;
@@ -1896,7 +1896,7 @@ public static partial class GeometryUtils
         while (state.Count < paths.Count)
         {
             state.Values.Add(crossSections[cursor]);
-            for (j = 0; j < paths[state.Count].A() - 1; j++)
+            for (j = 0; j < paths[state.Count].Count() - 1; j++)
             {
                 state.Values.Add(crossSections[cursor]);
                 cursor++;
@@ -1909,12 +1909,12 @@ public static partial class GeometryUtils
         List<List<double>> sampleLists = outlines.Select(state.GetSampleRange).Select(state.AppendSamples).ToList();
         List<List<double>> fillRatioRanges = new List<List<double>>();
         int fillOffset = 0;
-        // Each outline takes outline.A() − 1 values from the running offset. The total over all
+        // Each outline takes outline.Count() − 1 values from the running offset. The total over all
         // outlines must not exceed order.Count, or GetRange throws. With shapeMode 1 the outlines
         // match the paths, which cover every segment once.
         foreach (GraphModel.SampleRange outline in outlines)
         {
-            int length = outline.A() - 1;
+            int length = outline.Count() - 1;
             fillRatioRanges.Add(orderedFillRatios.GetRange(fillOffset, length));
             fillOffset += length;
         }
@@ -1922,7 +1922,7 @@ public static partial class GeometryUtils
         int diameterOffset = 0;
         foreach (GraphModel.SampleRange outline in outlines)
         {
-            int length = outline.A() - 1;
+            int length = outline.Count() - 1;
             diameterRanges.Add(orderedDiameters.GetRange(diameterOffset, length));
             diameterOffset += length;
         }
@@ -1932,7 +1932,7 @@ public static partial class GeometryUtils
             int tagOffset = 0;
             foreach (GraphModel.SampleRange outline in outlines)
             {
-                int length = outline.A() - 1;
+                int length = outline.Count() - 1;
                 tagRanges.Add(orderedTags.GetRange(tagOffset, length));
                 tagOffset += length;
             }
@@ -1947,7 +1947,7 @@ public static partial class GeometryUtils
             int valueOffset = 0;
             foreach (GraphModel.SampleRange outline in outlines)
             {
-                int length = outline.A() - 1;
+                int length = outline.Count() - 1;
                 firstRanges.Add(orderedFirst.GetRange(valueOffset, length));
                 secondRanges.Add(orderedSecond.GetRange(valueOffset, length));
                 thirdRanges.Add(orderedThird.GetRange(valueOffset, length));
@@ -1957,15 +1957,15 @@ public static partial class GeometryUtils
         }
 
         // mesh receives all results through its own members; it is changed in place and returned.
-        mesh.vx(outlines);
-        mesh.vx(sampleLists);
-        mesh.a(fillRatioRanges);
-        mesh.JI = tagRanges;
-        mesh.B(diameterRanges);
-        mesh.b(firstRanges);
-        mesh.C(secondRanges);
-        mesh.c(thirdRanges);
-        mesh.D(fourthRanges);
+        mesh.SetOutlines(outlines);
+        mesh.SetSampleLists(sampleLists);
+        mesh.SetFillRatioRanges(fillRatioRanges);
+        mesh.TagRanges = tagRanges;
+        mesh.SetDiameterRanges(diameterRanges);
+        mesh.SetFirstRanges(firstRanges);
+        mesh.SetSecondRanges(secondRanges);
+        mesh.SetThirdRanges(thirdRanges);
+        mesh.SetFourthRanges(fourthRanges);
         return mesh;
     }
 }

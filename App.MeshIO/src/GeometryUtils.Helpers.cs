@@ -95,10 +95,10 @@ namespace App.MeshIO
 			ref SegmentData segment)
 			=> segment.Source switch
 			{
-				GraphModel.Orientation.jg => segment.Adjacency.B()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jH => segment.Adjacency.b()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jf => segment.Adjacency.C()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jG => segment.Adjacency.c()[index][segment.IndexA[index]],
+				GraphModel.Orientation.East => segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.North => segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.South => segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.West => segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]],
 				_ => throw new ArgumentOutOfRangeException(Localization.StringTable.GetString99())
 			};
 
@@ -107,10 +107,10 @@ namespace App.MeshIO
 			ref SegmentData segment)
 			=> segment.Source switch
 			{
-				GraphModel.Orientation.jG => segment.Adjacency.b()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jf => segment.Adjacency.B()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jH => segment.Adjacency.C()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jg => segment.Adjacency.c()[index][segment.IndexA[index]],
+				GraphModel.Orientation.West => segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.South => segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.North => segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.East => segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]],
 				_ => throw new ArgumentOutOfRangeException(Localization.StringTable.GetString99())
 			};
 
@@ -119,16 +119,16 @@ namespace App.MeshIO
 			ref SegmentData segment)
 			=> segment.Source switch
 			{
-				GraphModel.Orientation.jG => segment.Adjacency.B()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jf => segment.Adjacency.b()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jH => segment.Adjacency.c()[index][segment.IndexA[index]],
-				GraphModel.Orientation.jg => segment.Adjacency.C()[index][segment.IndexA[index]],
+				GraphModel.Orientation.West => segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.South => segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.North => segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]],
+				GraphModel.Orientation.East => segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]],
 				_ => throw new ArgumentOutOfRangeException(Localization.StringTable.GetString99())
 			};
 
 		/// <summary>
-		/// Source decides which slot pair receives first and second: B/C for jG and jf, D/E for jH
-		/// and jg. The matching pair is then filled from Adjacency by finding which table already
+		/// Source decides which slot pair receives first and second: B/C for West and South, D/E for
+		/// North and East. The matching pair is then filled from Adjacency by finding which table already
 		/// holds the stored C or D value. If none matches, the final else branch gives a fixed
 		/// default pairing.
 		/// </summary>
@@ -140,104 +140,104 @@ namespace App.MeshIO
 		{
 			switch (segment.Source)
 			{
-				case GraphModel.Orientation.jG:
+				case GraphModel.Orientation.West:
 					segment.IndexB[index] = first;
 					segment.IndexC[index] = second;
 
-					if (segment.IndexC[index] == segment.Adjacency.B()[index][segment.IndexA[index]])
+					if (segment.IndexC[index] == segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexD[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexC[index] == segment.Adjacency.b()[index][segment.IndexA[index]])
+					else if (segment.IndexC[index] == segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexD[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexC[index] == segment.Adjacency.c()[index][segment.IndexA[index]])
+					else if (segment.IndexC[index] == segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexD[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
 					}
 					else
 					{
-						segment.IndexD[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
 					}
 					break;
-				case GraphModel.Orientation.jf:
+				case GraphModel.Orientation.South:
 					segment.IndexC[index] = first;
 					segment.IndexB[index] = second;
 
-					if (segment.IndexC[index] == segment.Adjacency.B()[index][segment.IndexA[index]])
+					if (segment.IndexC[index] == segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexD[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexC[index] == segment.Adjacency.b()[index][segment.IndexA[index]])
+					else if (segment.IndexC[index] == segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexD[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexC[index] == segment.Adjacency.c()[index][segment.IndexA[index]])
+					else if (segment.IndexC[index] == segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexD[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
 					}
 					else
 					{
-						segment.IndexD[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
-						segment.IndexE[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
+						segment.IndexD[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
+						segment.IndexE[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
 					}
 					break;
-				case GraphModel.Orientation.jH:
+				case GraphModel.Orientation.North:
 					segment.IndexD[index] = first;
 					segment.IndexE[index] = second;
 
-					if (segment.IndexD[index] == segment.Adjacency.C()[index][segment.IndexA[index]])
+					if (segment.IndexD[index] == segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexC[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexD[index] == segment.Adjacency.c()[index][segment.IndexA[index]])
+					else if (segment.IndexD[index] == segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexC[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexD[index] == segment.Adjacency.B()[index][segment.IndexA[index]])
+					else if (segment.IndexD[index] == segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexC[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
 					}
 					else
 					{
-						segment.IndexC[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
 					}
 					break;
-				case GraphModel.Orientation.jg:
+				case GraphModel.Orientation.East:
 					segment.IndexE[index] = first;
 					segment.IndexD[index] = second;
 
-					if (segment.IndexD[index] == segment.Adjacency.C()[index][segment.IndexA[index]])
+					if (segment.IndexD[index] == segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexC[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexD[index] == segment.Adjacency.c()[index][segment.IndexA[index]])
+					else if (segment.IndexD[index] == segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexC[index] = segment.Adjacency.b()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.B()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetXLowSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]];
 					}
-					else if (segment.IndexD[index] == segment.Adjacency.B()[index][segment.IndexA[index]])
+					else if (segment.IndexD[index] == segment.Adjacency.GetXHighSlots()[index][segment.IndexA[index]])
 					{
-						segment.IndexC[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
 					}
 					else
 					{
-						segment.IndexC[index] = segment.Adjacency.C()[index][segment.IndexA[index]];
-						segment.IndexB[index] = segment.Adjacency.c()[index][segment.IndexA[index]];
+						segment.IndexC[index] = segment.Adjacency.GetYHighSlots()[index][segment.IndexA[index]];
+						segment.IndexB[index] = segment.Adjacency.GetYLowSlots()[index][segment.IndexA[index]];
 					}
 					break;
 				default:
@@ -300,11 +300,11 @@ namespace App.MeshIO
 			// Distinct keeps a cell from being tested twice when several topology slots refer to
 			// it.
 			foreach (int cell in new int[] {
-					mesh.Topology.m()[node],
-					mesh.Topology.L()[node],
-					mesh.Topology.l()[node],
-					mesh.Topology.k()[node],
-					mesh.Topology.K()[node]
+					mesh.Topology.GetBottomFaces()[node],
+					mesh.Topology.GetFacesC()[node],
+					mesh.Topology.GetFacesD()[node],
+					mesh.Topology.GetFacesB()[node],
+					mesh.Topology.GetFacesA()[node]
 				}
 				.Distinct())
 			{
@@ -416,14 +416,14 @@ namespace App.MeshIO
 							{
 								result.Add(new GraphModel.FlipCandidate
 								{
-									Jz = first,
-									jA = second,
-									ja = firstLayer,
-									jB = secondLayer,
-									jb = firstItem,
-									jC = secondItem,
-									jc = upperCell,
-									jD = lowerCell,
+									FirstGroup = first,
+									SecondGroup = second,
+									FirstLayer = firstLayer,
+									SecondLayer = secondLayer,
+									FirstItem = firstItem,
+									SecondItem = secondItem,
+									UpperCell = upperCell,
+									LowerCell = lowerCell,
 								});
 							}
 						}

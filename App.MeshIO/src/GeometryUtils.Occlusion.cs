@@ -27,7 +27,7 @@ public static partial class GeometryUtils
 
             // The five lookups can name the same quad more than once, so Distinct keeps each quad
             // from being sampled twice.
-            int[] around = { Source.m()[first], Source.L()[first], Source.l()[first], Source.k()[first], Source.K()[first] };
+            int[] around = { Source.GetBottomFaces()[first], Source.GetFacesC()[first], Source.GetFacesD()[first], Source.GetFacesB()[first], Source.GetFacesA()[first] };
             foreach (int quad in around.Distinct())
             {
                 // Every face is read as exactly four corners; a face list shorter than four throws
@@ -177,7 +177,7 @@ public static partial class GeometryUtils
             // ToList fixes the vertex set before the nested loops run.
             foreach (int vertex in VertexFaceGroups[face].SelectMany(group => group).ToList())
             {
-                int[] around = { Topology.m()[vertex], Topology.L()[vertex], Topology.l()[vertex], Topology.k()[vertex], Topology.K()[vertex] };
+                int[] around = { Topology.GetBottomFaces()[vertex], Topology.GetFacesC()[vertex], Topology.GetFacesD()[vertex], Topology.GetFacesB()[vertex], Topology.GetFacesA()[vertex] };
                 foreach (int quad in around.Distinct())
                 {
                     List<int> corners = FaceCorners[quad];
@@ -205,9 +205,9 @@ public static partial class GeometryUtils
 
                         foreach (int otherVertex in VertexFaceGroups[otherFace].SelectMany(group => group))
                         {
-                            // Here candidate quads come from Topology.p(), whereas IsOccluded uses
+                            // Here candidate quads come from Topology.GetCellFaces(), whereas IsOccluded uses
                             // Neighbors.
-                            foreach (int otherQuad in Topology.p()[otherVertex])
+                            foreach (int otherQuad in Topology.GetCellFaces()[otherVertex])
                             {
                                 if (otherQuad == quad)
                                     continue;
@@ -318,7 +318,7 @@ public static partial class GeometryUtils
 
             foreach (int vertex in VertexFaceGroups[first].SelectMany(group => group))
             {
-                int[] around = { Topology.m()[vertex], Topology.L()[vertex], Topology.l()[vertex], Topology.k()[vertex], Topology.K()[vertex] };
+                int[] around = { Topology.GetBottomFaces()[vertex], Topology.GetFacesC()[vertex], Topology.GetFacesD()[vertex], Topology.GetFacesB()[vertex], Topology.GetFacesA()[vertex] };
                 foreach (int quad in around.Distinct())
                 {
                     List<int> corners = FaceCorners[quad];
@@ -448,9 +448,9 @@ public static partial class GeometryUtils
         public TopologyHolder Holder;
 
         /// <summary>
-        /// True when every entry of P() at index is in Members, including when that entry is empty.
+        /// True when every entry of GetFaces() at index is in Members, including when that entry is empty.
         /// </summary>
-        internal bool AllMembersIn(int index) => Holder.Topology.P()[index].All(Members.Contains);
+        internal bool AllMembersIn(int index) => Holder.Topology.GetFaces()[index].All(Members.Contains);
     }
 
     private sealed class CurvatureSampler

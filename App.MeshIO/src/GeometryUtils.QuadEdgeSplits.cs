@@ -19,9 +19,9 @@ namespace App.MeshIO
                                   List<double> angleThresholds)
         {
             SplitState state = new SplitState();
-            List<List<int>> cellQuads = mesh.p();
-            state.NQ = mesh.P();
-            state.Nq = mesh.Q();
+            List<List<int>> cellQuads = mesh.GetCellFaces();
+            state.NQ = mesh.GetFaces();
+            state.Nq = mesh.GetPoints();
             state.Nr = 0;
 
             int slot = 0;
@@ -370,21 +370,21 @@ namespace App.MeshIO
 
             // The per-cell lists are stored in the order they were filled. Each index within a
             // cell refers to the same split across all of them.
-            mesh.vx(pairedSlots);
-            mesh.a(state.NS);
-            mesh.B(xHighSlots);
-            mesh.b(xLowSlots);
-            mesh.C(yHighSlots);
-            mesh.c(yLowSlots);
-            mesh.D(state.NR);
-            mesh.d(state.Ns);
-            mesh.E(xHighQuads);
-            mesh.e(xLowQuads);
-            mesh.F(yHighQuads);
-            mesh.f(yLowQuads);
-            mesh.vx(splitCounts);
-            mesh.vx(cellCentroids);
-            mesh.g(pairFlags);
+            mesh.SetZUpSlots(pairedSlots);
+            mesh.SetZDownSlots(state.NS);
+            mesh.SetXHighSlots(xHighSlots);
+            mesh.SetXLowSlots(xLowSlots);
+            mesh.SetYHighSlots(yHighSlots);
+            mesh.SetYLowSlots(yLowSlots);
+            mesh.SetZUpFaces(state.NR);
+            mesh.SetZDownFaces(state.Ns);
+            mesh.SetXHighFaces(xHighQuads);
+            mesh.SetXLowFaces(xLowQuads);
+            mesh.SetYHighFaces(yHighQuads);
+            mesh.SetYLowFaces(yLowQuads);
+            mesh.SetSplitCounts(splitCounts);
+            mesh.SetCellCentroids(cellCentroids);
+            mesh.SetPairFlags(pairFlags);
 
             return mesh;
         }

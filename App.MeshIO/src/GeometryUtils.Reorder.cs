@@ -9,19 +9,19 @@ namespace App.MeshIO {
     public static partial class GeometryUtils {
         public static MeshTopology ReorderByRanking(MeshTopology topology, QuadMesh quadMesh) {
             #region foldReorderVertOrder 
-            var listIdxV = quadMesh.p();
-            int ix = 0, iix = 0, iiix = 0, iv = topology.A();
-            var depthV = quadMesh.g();
-            var matIdxV = quadMesh.K();
-            var uvIdxF = quadMesh.k();
-            var uvIdxV = quadMesh.L();
-            var noIdxF = quadMesh.l();
-            var noIdxV = quadMesh.M();
-            var vertsF = quadMesh.m();
+            var listIdxV = quadMesh.GetCellFaces();
+            int ix = 0, iix = 0, iiix = 0, iv = topology.GetGroupCount();
+            var depthV = quadMesh.GetCellHeights();
+            var matIdxV = quadMesh.GetFacesA();
+            var uvIdxF = quadMesh.GetFacesB();
+            var uvIdxV = quadMesh.GetFacesC();
+            var noIdxF = quadMesh.GetFacesD();
+            var noIdxV = quadMesh.GetTopFaces();
+            var vertsF = quadMesh.GetBottomFaces();
             var PaintOrderList = new List<int>();
             var backDetRate = new double[iv];
-            var matIdxFA = topology.F();
-            var faceMatcodeIdxArray = topology.vy();
+            var matIdxFA = topology.GetLayers();
+            var faceMatcodeIdxArray = topology.GetCellGroups();
             ix = 0;
 
             /* production rate */
@@ -233,8 +233,8 @@ namespace App.MeshIO {
                     faceMatcodeIdxArray[ix] = PaintOrderInt[OrderListArrayT[ix]];
                 }
             }
-            topology.A(matIdxFA);
-            topology.A(faceMatcodeIdxArray);
+            topology.SetLayers(matIdxFA);
+            topology.SetCellGroups(faceMatcodeIdxArray);
             #endregion foldReorderVertOrder
             return topology;
 
@@ -243,15 +243,15 @@ namespace App.MeshIO {
         public static MeshTopology ReorderByGreedyPick(MeshTopology topology, QuadMesh quadMesh) {
             #region foldReorderPaintOrderFromMinAndMax
 
-            var gDepOrder = new { PairPolygon = quadMesh, FaceMaterialArray = topology.F() };
+            var gDepOrder = new { PairPolygon = quadMesh, FaceMaterialArray = topology.GetLayers() };
 
             var g = new
             {
-                listIdxV = gDepOrder.PairPolygon.p(),
+                listIdxV = gDepOrder.PairPolygon.GetCellFaces(),
                 matIdxF = gDepOrder.FaceMaterialArray,
-                matIdxV = gDepOrder.PairPolygon.P(),
-                uvIdxF = gDepOrder.PairPolygon.Q(),
-                noIdxV = gDepOrder.PairPolygon.g()
+                matIdxV = gDepOrder.PairPolygon.GetFaces(),
+                uvIdxF = gDepOrder.PairPolygon.GetPoints(),
+                noIdxV = gDepOrder.PairPolygon.GetCellHeights()
             };
             var g1 = new
             {
@@ -353,22 +353,22 @@ namespace App.MeshIO {
                 g1.is_used[curIdx] = false;
             }
             
-            var matIdxFAT = topology.F();
+            var matIdxFAT = topology.GetLayers();
             var matIdxFAND = new List<List<List<int>>>();
-            var faceMatCodeAT = new int[topology.vy().Length];
+            var faceMatCodeAT = new int[topology.GetCellGroups().Length];
             for (var ix = 0; ix < g1.screenNo.Count; ix++)
             {
                 matIdxFAND.Add(matIdxFAT[g1.screenNo[ix]]);
             }
-            for (var ix = 0; ix < topology.vy().Length; ix++)
+            for (var ix = 0; ix < topology.GetCellGroups().Length; ix++)
             {
-                var faceMatCodei = topology.vy()[ix];
+                var faceMatCodei = topology.GetCellGroups()[ix];
                 // IndexOf yields the group's new position. A face whose code is not among 0 to
                 // ma-1 gets -1.
                 faceMatCodeAT[ix] = g1.screenNo.IndexOf(faceMatCodei);
             }
-            topology.A(matIdxFAND);
-            topology.A(faceMatCodeAT);
+            topology.SetLayers(matIdxFAND);
+            topology.SetCellGroups(faceMatCodeAT);
             return topology;
 
             #endregion foldReorderPaintOrderFromMinAndMax
@@ -376,14 +376,14 @@ namespace App.MeshIO {
 
         public static MeshTopology ReorderByReachability(MeshTopology topology, QuadMesh quadMesh) {
             #region foldReorderFlatenOrder 
-            var gDepOrder = new { PairPolygon = quadMesh, FaceMaterialArray = topology.F() };
+            var gDepOrder = new { PairPolygon = quadMesh, FaceMaterialArray = topology.GetLayers() };
             var g = new
             {
-                listIdxV = gDepOrder.PairPolygon.p(),
+                listIdxV = gDepOrder.PairPolygon.GetCellFaces(),
                 matIdxF = gDepOrder.FaceMaterialArray,
-                matIdxV = gDepOrder.PairPolygon.P(),
-                uvIdxF = gDepOrder.PairPolygon.Q(),
-                noIdxV = gDepOrder.PairPolygon.g()
+                matIdxV = gDepOrder.PairPolygon.GetFaces(),
+                uvIdxF = gDepOrder.PairPolygon.GetPoints(),
+                noIdxV = gDepOrder.PairPolygon.GetCellHeights()
             };
             /* process list idx for just in axis for extends x and y side */
 
@@ -481,25 +481,25 @@ namespace App.MeshIO {
                 UsedArray[curIdx] = false;
             }
             
-            var matIdxFATT = topology.F();
+            var matIdxFATT = topology.GetLayers();
             var matIdxFAT = new List<List<List<int>>>();
             
-            var faceMatCode = new int[topology.vy().Length];
+            var faceMatCode = new int[topology.GetCellGroups().Length];
             for (var ix = 0; ix < dep_useFA.Count; ix++)
             {
                 matIdxFAT.Add(matIdxFATT[dep_useFA[ix]]);
             }
 
-            for (var ix = 0; ix < topology.vy().Length; ix++)
+            for (var ix = 0; ix < topology.GetCellGroups().Length; ix++)
             {
                 // Old group numbers are mapped to their position in the new order. Codes outside 0
                 // to ma-1 become -1.
-                faceMatCode[ix] = dep_useFA.IndexOf(topology.vy()[ix]);
+                faceMatCode[ix] = dep_useFA.IndexOf(topology.GetCellGroups()[ix]);
             }
-            topology.A(matIdxFAT);
-            topology.A(faceMatCode);
+            topology.SetLayers(matIdxFAT);
+            topology.SetCellGroups(faceMatCode);
             // The stored count is the number of reordered groups, which equals ma.
-            topology.A(matIdxFAT.Count);
+            topology.SetGroupCount(matIdxFAT.Count);
             #endregion foldReorderFlatenOrder
             return topology;
 
@@ -514,9 +514,9 @@ namespace App.MeshIO {
             #region foldReorderOverlayOrder
             var g1 = new
             {
-                matIdxFA = topology.F(),
+                matIdxFA = topology.GetLayers(),
             };
-            var depthV = pairCloser.g();
+            var depthV = pairCloser.GetCellHeights();
 
             var ma = g1.matIdxFA.Count;
             var g2 = new
@@ -565,23 +565,23 @@ namespace App.MeshIO {
                 UsedArray[curIdx] = false;
 
             }
-            var matIdxFATT = topology.F();
+            var matIdxFATT = topology.GetLayers();
             var matIdxFAT = new List<List<List<int>>>();
-            var faceMatCode = new int[topology.vy().Length];
+            var faceMatCode = new int[topology.GetCellGroups().Length];
 
             for (int ix = 0; ix < matOrder.Count; ix++)
             {
                 matIdxFAT.Add(matIdxFATT[matOrder[ix]]);
             }
 
-            for (int ix = 0; ix < topology.vy().Length; ix++)
+            for (int ix = 0; ix < topology.GetCellGroups().Length; ix++)
             {
                 // Faces whose group number is not in matOrder get -1.
-                faceMatCode[ix] = matOrder.IndexOf(topology.vy()[ix]);
+                faceMatCode[ix] = matOrder.IndexOf(topology.GetCellGroups()[ix]);
             }
-            topology.A(matIdxFAT);
-            topology.A(faceMatCode);
-            topology.A(matIdxFAT.Count);
+            topology.SetLayers(matIdxFAT);
+            topology.SetCellGroups(faceMatCode);
+            topology.SetGroupCount(matIdxFAT.Count);
             #endregion foldReorderOverlayOrder
            
             return topology;

@@ -19,17 +19,17 @@ namespace App.MeshIO
         {
             var data = new AdjacencyData();
             data.AdjacencySets = q;
-            data.Components = p.P();
-            int count = o.A();
-            var sides = o.F();
-            data.FirstCosts = p.K();
-            data.SecondCosts = p.k();
-            data.FirstWeights = p.L();
-            data.SecondWeights = p.l();
-            data.FirstVertices = p.M();
-            data.SecondVertices = p.m();
-            int[] sideIndices = o.vy();
-            int[] offsets = o.B();
+            data.Components = p.GetFaces();
+            int count = o.GetGroupCount();
+            var sides = o.GetLayers();
+            data.FirstCosts = p.GetFacesA();
+            data.SecondCosts = p.GetFacesB();
+            data.FirstWeights = p.GetFacesC();
+            data.SecondWeights = p.GetFacesD();
+            data.FirstVertices = p.GetTopFaces();
+            data.SecondVertices = p.GetBottomFaces();
+            int[] sideIndices = o.GetCellGroups();
+            int[] offsets = o.GetCellStrips();
             var sideCopies = sides.Select(DelegateCache.Instance.CopyNestedListsA).ToList();
             // The later loops read outlines only from sideCopies, because sides is emptied here
             // and refilled with one joined entry per structure.
@@ -277,10 +277,10 @@ namespace App.MeshIO
             }
 
             count = sides.Count;
-            o.A(sides);
-            o.A(count);
-            o.A(sideIndices);
-            o.vy(offsets);
+            o.SetLayers(sides);
+            o.SetGroupCount(count);
+            o.SetCellGroups(sideIndices);
+            o.SetCellStrips(offsets);
 
             // The adjacency sets are regrouped to match the new structure numbering.
             var regrouped = BuildAdjacency(data.AdjacencySets, structures);
@@ -295,10 +295,10 @@ namespace App.MeshIO
             var tester = new BoxOverlapTester();
             tester.Source = p;
             var matches = new List<GraphModel.RingMatch>();
-            var sides = o.F();
-            tester.Adjacency = tester.Source.p();
-            tester.FaceVertices = tester.Source.P();
-            tester.Vertices = tester.Source.Q();
+            var sides = o.GetLayers();
+            tester.Adjacency = tester.Source.GetCellFaces();
+            tester.FaceVertices = tester.Source.GetFaces();
+            tester.Vertices = tester.Source.GetPoints();
             tester.Tolerance = 1e-06;
             // Boxes uses the same indexing as Adjacency, and tags from the sides are used as
             // indices into it.
@@ -339,14 +339,14 @@ namespace App.MeshIO
                                     {
                                         matches.Add(new GraphModel.RingMatch
                                         {
-                                            Jv = first,
-                                            JW = second,
-                                            Jw = firstTag,
-                                            JX = secondTag,
-                                            Jx = firstOutline,
-                                            JY = secondOutline,
-                                            Jy = occluder,
-                                            JZ = occluderIndex
+                                            FirstGroup = first,
+                                            SecondGroup = second,
+                                            FirstTag = firstTag,
+                                            SecondTag = secondTag,
+                                            FirstOutline = firstOutline,
+                                            SecondOutline = secondOutline,
+                                            Occluder = occluder,
+                                            OccluderIndex = occluderIndex
                                         });
                                     }
                                 }
@@ -383,30 +383,31 @@ namespace App.MeshIO
             mesh.Topology = p;
 
             var act = new GraphModel.RingSet();
-            // jd is q itself. jF is built from q through CloneSet, and only jF is edited below.
-            act.jd = q;
-            act.jF = q.Select(DelegateCache.Instance.CloneSet).ToList();
+            // Precedence is q itself. ReducedPrecedence is built from q through CloneSet, and only it is
+            // edited below.
+            act.Precedence = q;
+            act.ReducedPrecedence = q.Select(DelegateCache.Instance.CloneSet).ToList();
 
-            for (var i = 0; i < act.jd.Count; i++)
+            for (var i = 0; i < act.Precedence.Count; i++)
             {
-                foreach (var j in act.jd[i])
+                foreach (var j in act.Precedence[i])
                 {
                     // A pair counts only when each set lists the other, and j > i records it once.
                     // Every member of a set must be a valid index into q.
-                    if (j > i && act.jd[j].Contains(i))
+                    if (j > i && act.Precedence[j].Contains(i))
                     {
-                        act.jE.Add(new[] { i, j });
+                        act.MutualPairs.Add(new[] { i, j });
                     }
                 }
             }
 
-            mesh.Layers = o.F();
-            mesh.Faces = mesh.Topology.p();
-            mesh.Cells = mesh.Topology.P();
-            mesh.Positions = mesh.Topology.Q();
+            mesh.Layers = o.GetLayers();
+            mesh.Faces = mesh.Topology.GetCellFaces();
+            mesh.Cells = mesh.Topology.GetFaces();
+            mesh.Positions = mesh.Topology.GetPoints();
             mesh.Area = 1e-06;
 
-            foreach (var structureTuple in act.jE)
+            foreach (var structureTuple in act.MutualPairs)
             {
                 var x = structureTuple[0];
                 var y = structureTuple[1];
@@ -414,27 +415,27 @@ namespace App.MeshIO
                 var backward = CollectFlipCandidates(y, x, ref mesh);
 
                 List<GraphModel.FlipCandidate> chosen;
-                // On a tie, or when forward has more candidates, x is removed from jF[y] and the
+                // On a tie, or when forward has more candidates, x is removed from ReducedPrecedence[y] and the
                 // backward list is kept. For example, forward 3 and backward 1 keeps the single
                 // backward candidate.
                 if (forward.Count >= backward.Count)
                 {
-                    act.jF[y].Remove(x);
+                    act.ReducedPrecedence[y].Remove(x);
                     chosen = backward;
                 }
                 else
                 {
-                    act.jF[x].Remove(y);
+                    act.ReducedPrecedence[x].Remove(y);
                     chosen = forward;
                 }
 
                 if (r)
                 {
-                    act.je.AddRange(chosen);
+                    act.FlipCandidates.AddRange(chosen);
                 }
                 else if (chosen.Count > 0)
                 {
-                    act.je.Add(chosen[0]);
+                    act.FlipCandidates.Add(chosen[0]);
                 }
             }
 

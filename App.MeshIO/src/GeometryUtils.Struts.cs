@@ -25,7 +25,7 @@ public static partial class GeometryUtils
 
     private sealed partial class WeightSet
     {
-        internal List<Point3d> GetSampleRange(GraphModel.SampleRange outline) => Enumerable.Range(0, outline.A()).Select(outline.A).ToList();
+        internal List<Point3d> GetSampleRange(GraphModel.SampleRange outline) => Enumerable.Range(0, outline.Count()).Select(outline.GetPoint).ToList();
 
         /// <summary>
         /// Takes one entry of Values per sample, starting at Count, and moves Count past them.

@@ -18,8 +18,8 @@ public static partial class GeometryUtils
         SegmentData data = default;
         data.Source = orientation;
         data.Adjacency = adjacency;
-        List<List<int>> N = data.Adjacency.GetCells();
-        List<List<int>> Nn = data.Adjacency.GetNodeLinks();
+        List<List<int>> N = data.Adjacency.GetCellFaces();
+        List<List<int>> Nn = data.Adjacency.GetFaces();
         int iu = 0;
         int i0 = 0;
         int k = 0;
@@ -245,11 +245,11 @@ public static partial class GeometryUtils
                         // shares exactly two links with the crossing point and exactly two with
                         // the previous cell's chosen neighbour node. The matching slot k is kept
                         // in IndexA.
-                        for (k = 0; k < data.Adjacency.GetNeighbourCounts()[the_next_polygon]; k++)
+                        for (k = 0; k < data.Adjacency.GetSplitCounts()[the_next_polygon]; k++)
                         {
                             var common_to_point = Nn[the_current_point];
-                            var common_to_polygon = Nn[data.Adjacency.GetNeighbourNodes()[the_next_polygon][k]];
-                            var common_to_original = Nn[data.Adjacency.GetNeighbourNodes()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
+                            var common_to_polygon = Nn[data.Adjacency.GetZUpFaces()[the_next_polygon][k]];
+                            var common_to_original = Nn[data.Adjacency.GetZUpFaces()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
                             var original_to_polygon =
                                 new List<int>(common_to_point.Intersect(common_to_polygon));
                             var original_to_ending =
@@ -303,11 +303,11 @@ public static partial class GeometryUtils
                             the_current_point = target_point;
                             if (the_next_polygon >= 0 && cases[the_next_polygon] == 0)
                             {
-                                for (k = 0; k < data.Adjacency.GetNeighbourCounts()[the_next_polygon]; k++)
+                                for (k = 0; k < data.Adjacency.GetSplitCounts()[the_next_polygon]; k++)
                                 {
                                     var current_common = Nn[the_current_point];
-                                    var possible_common = Nn[data.Adjacency.GetNeighbourNodes()[the_next_polygon][k]];
-                                    var starting_common = Nn[data.Adjacency.GetNeighbourNodes()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
+                                    var possible_common = Nn[data.Adjacency.GetZUpFaces()[the_next_polygon][k]];
+                                    var starting_common = Nn[data.Adjacency.GetZUpFaces()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
                                     var starting_to_current = new List<int>(current_common.Intersect(possible_common));
                                     var starting_to_possible = new List<int>(starting_common.Intersect(possible_common));
                                     if (starting_to_current.Count != 2 || starting_to_possible.Count != 2)
@@ -375,11 +375,11 @@ public static partial class GeometryUtils
                         the_next_polygon = nghbr;
                         if (the_next_polygon >= 0 && cases[the_next_polygon] == 0)
                         {
-                            for (k = 0; k < data.Adjacency.GetNeighbourCounts()[the_next_polygon]; k++)
+                            for (k = 0; k < data.Adjacency.GetSplitCounts()[the_next_polygon]; k++)
                             {
                                 var current_common = Nn[the_current_point];
-                                var possible_common = Nn[data.Adjacency.GetNeighbourNodes()[the_next_polygon][k]];
-                                var starting_common = Nn[data.Adjacency.GetNeighbourNodes()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
+                                var possible_common = Nn[data.Adjacency.GetZUpFaces()[the_next_polygon][k]];
+                                var starting_common = Nn[data.Adjacency.GetZUpFaces()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
                                 var starting_to_current = new List<int>(current_common.Intersect(possible_common));
                                 var starting_to_possible = new List<int>(starting_common.Intersect(possible_common));
                                 if (starting_to_current.Count != 2 || starting_to_possible.Count != 2)
@@ -425,12 +425,12 @@ public static partial class GeometryUtils
                                 the_current_point = target_point;
                                 if (the_next_polygon >= 0 && cases[the_next_polygon] == 0)
                                 {
-                                    for (k = 0; k < data.Adjacency.GetNeighbourCounts()[the_next_polygon]; k++)
+                                    for (k = 0; k < data.Adjacency.GetSplitCounts()[the_next_polygon]; k++)
                                     {
                                         var current_common = Nn[the_current_point];
-                                        var possible_common = Nn[data.Adjacency.GetNeighbourNodes()[the_next_polygon][k]];
+                                        var possible_common = Nn[data.Adjacency.GetZUpFaces()[the_next_polygon][k]];
                                         var starting_common =
-                                            Nn[data.Adjacency.GetNeighbourNodes()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
+                                            Nn[data.Adjacency.GetZUpFaces()[base_polygon_tracker][data.IndexA[base_polygon_tracker]]];
                                         var starting_to_current =
                                             new List<int>(current_common.Intersect(possible_common));
                                         var starting_to_possible =
@@ -562,8 +562,8 @@ public static partial class GeometryUtils
         for (; iu < N.Count; iu++)
         {
             // Cells that were never matched keep IndexA 0, so their first neighbour slot is used.
-            neighbours[iu] = data.Adjacency.GetNeighbours()[iu][data.IndexA[iu]];
-            neighbour_edges[iu] = data.Adjacency.GetNeighbourEdges()[iu][data.IndexA[iu]];
+            neighbours[iu] = data.Adjacency.GetZUpSlots()[iu][data.IndexA[iu]];
+            neighbour_edges[iu] = data.Adjacency.GetZDownSlots()[iu][data.IndexA[iu]];
             // The orientation decides which of the four stored slot indices is used as corner a,
             // b, c or d.
             switch (data.Source)
@@ -598,8 +598,8 @@ public static partial class GeometryUtils
                     throw new ArgumentOutOfRangeException(Localization.StringTable.GetString99());
             }
 
-            nodes[iu] = data.Adjacency.GetNeighbourNodes()[iu][data.IndexA[iu]];
-            opposite_nodes[iu] = data.Adjacency.GetOppositeNodes()[iu][data.IndexA[iu]];
+            nodes[iu] = data.Adjacency.GetZUpFaces()[iu][data.IndexA[iu]];
+            opposite_nodes[iu] = data.Adjacency.GetZDownFaces()[iu][data.IndexA[iu]];
             corner_a[iu] = N[iu][slot_a[iu]];
             corner_b[iu] = N[iu][slot_b[iu]];
             corner_d[iu] = N[iu][slot_d[iu]];
@@ -625,24 +625,24 @@ public static partial class GeometryUtils
         }
 
         GraphModel.Graph result = new GraphModel.Graph();
-        result.SetCount(polygon_count);
-        result.SetGroups(Z_pol);
-        result.SetOrder(Z_cur);
-        result.SetFlipOrder(Z_flip);
+        result.SetGroupCount(polygon_count);
+        result.SetCellGroups(Z_pol);
+        result.SetCellStrips(Z_cur);
+        result.SetCellPositions(Z_flip);
         result.SetLayers(Z_all);
-        result.SetCorners(corners);
-        data.Adjacency.SetNeighbours(neighbours);
-        data.Adjacency.SetNeighbourEdges(neighbour_edges);
+        result.SetCellCorners(corners);
+        data.Adjacency.SetTopSlots(neighbours);
+        data.Adjacency.SetBottomSlots(neighbour_edges);
         data.Adjacency.SetSlotsA(slot_a);
         data.Adjacency.SetSlotsB(slot_b);
         data.Adjacency.SetSlotsC(slot_c);
         data.Adjacency.SetSlotsD(slot_d);
-        data.Adjacency.SetNodes(nodes);
-        data.Adjacency.SetOppositeNodes(opposite_nodes);
-        data.Adjacency.SetCornersA(corner_a);
-        data.Adjacency.SetCornersB(corner_b);
-        data.Adjacency.SetCornersC(corner_c);
-        data.Adjacency.SetCornersD(corner_d);
+        data.Adjacency.SetTopFaces(nodes);
+        data.Adjacency.SetBottomFaces(opposite_nodes);
+        data.Adjacency.SetFacesA(corner_a);
+        data.Adjacency.SetFacesB(corner_b);
+        data.Adjacency.SetFacesC(corner_c);
+        data.Adjacency.SetFacesD(corner_d);
         return (result, data.Adjacency);
     }
 
@@ -657,8 +657,8 @@ public static partial class GeometryUtils
         EdgeOcclusionTester tester = new EdgeOcclusionTester();
         tester.Topology = b;
         tester.VertexFaceGroups = a.GetLayers();
-        tester.Neighbors = tester.Topology.GetCells();
-        tester.FaceCorners = tester.Topology.GetNodeLinks();
+        tester.Neighbors = tester.Topology.GetCellFaces();
+        tester.FaceCorners = tester.Topology.GetFaces();
         tester.Points = tester.Topology.GetPoints();
         int newzlength = tester.VertexFaceGroups.Count;
         // Absolute tolerance handed to the tester.

@@ -153,34 +153,34 @@ namespace App.MeshIO
                 // Neighbours is replaced in sorted order, so the cell order here matches the
                 // permutation passed to K.
                 state.Neighbours = mainTops_xt_relative_node;
-                mesh.K(onlyvalues.ToArray());
-                // Inverts the permutation. If V() is [2,0,1], the inverse is [1,2,0], because cell
-                // 2 now sits at position 0. This assumes V() returns exactly the array given to K,
+                mesh.SetCellOrder(onlyvalues.ToArray());
+                // Inverts the permutation. If GetCellOrder() is [2,0,1], the inverse is [1,2,0], because cell
+                // 2 now sits at position 0. This assumes GetCellOrder() returns exactly the array given to SetCellOrder,
                 // with each index appearing once.
-                int[] inverted_indices_3 = new int[mesh.V().Length];
-                for (int i = 0; i < mesh.V().Length; i++)
+                int[] inverted_indices_3 = new int[mesh.GetCellOrder().Length];
+                for (int i = 0; i < mesh.GetCellOrder().Length; i++)
                 {
-                    int index_3 = mesh.V()[i];
+                    int index_3 = mesh.GetCellOrder()[i];
                     inverted_indices_3[index_3] = i;
                 }
-                mesh.k(inverted_indices_3);
+                mesh.SetCellOrderInverse(inverted_indices_3);
             }
             else
             {
-                mesh.K(Enumerable.Range(0, state.Neighbours.Count).ToArray());
-                mesh.k(Enumerable.Range(0, state.Neighbours.Count).ToArray());
+                mesh.SetCellOrder(Enumerable.Range(0, state.Neighbours.Count).ToArray());
+                mesh.SetCellOrderInverse(Enumerable.Range(0, state.Neighbours.Count).ToArray());
             }
 
             // The per-cell quad slot lists stay in input order even when reorder is on. Only
             // Neighbours follows the new order.
-            mesh.a(tree_node_rtop_group_new_splitted_indices);
-            mesh.vx(vertices);
-            mesh.vx(tops_6_vertices_indices);
-            mesh.b(state.Neighbours);
-            mesh.a(state.Points);
-            mesh.B(state.Groups);
-            mesh.L(mesh_Face_4_indices.ToArray());
-            mesh.l(state.Ranks.ToArray());
+            mesh.SetInputCellQuadSlots(tree_node_rtop_group_new_splitted_indices);
+            mesh.SetInputPoints(vertices);
+            mesh.SetInputQuads(tops_6_vertices_indices);
+            mesh.SetCellFaces(state.Neighbours);
+            mesh.SetPoints(state.Points);
+            mesh.SetFaces(state.Groups);
+            mesh.SetInputPointToPoint(mesh_Face_4_indices.ToArray());
+            mesh.SetInputQuadToFace(state.Ranks.ToArray());
             return mesh;
         }
 
@@ -195,9 +195,9 @@ namespace App.MeshIO
         {
             CurvatureSampler sampler = new CurvatureSampler();
 
-            List<List<int>> vertices = vertices_9.p();
-            sampler.FaceIndices = vertices_9.P();
-            sampler.Points = vertices_9.Q();
+            List<List<int>> vertices = vertices_9.GetCellFaces();
+            sampler.FaceIndices = vertices_9.GetFaces();
+            sampler.Points = vertices_9.GetPoints();
             sampler.Current = 0;
 
             int face_index = 0;
@@ -482,20 +482,20 @@ namespace App.MeshIO
             // Results are written back onto the input mesh object, which is also returned. The
             // call order must stay as it is, since the overloads are told apart only by their
             // argument types.
-            vertices_9.vx(sortable_wx_new_faces_index);
-            vertices_9.a(sampler.SecondIndices);
-            vertices_9.B(new_face_bk_10_7_bk_indices);
-            vertices_9.b(new_face_bk_indices);
-            vertices_9.C(new_faces_edges);
-            vertices_9.c(sortable_wx_face_edges);
-            vertices_9.D(sampler.FirstIndices);
-            vertices_9.d(sampler.ThirdIndices);
-            vertices_9.E(face_edge_1);
-            vertices_9.e(face_edge_0);
-            vertices_9.F(face_edge_3);
-            vertices_9.f(face_edge_2);
-            vertices_9.vx(edge_3_angle_values_at_least7_bunched_in_6_total);
-            vertices_9.vx(face_normals_with_1_and_0_as_centers);
+            vertices_9.SetZUpSlots(sortable_wx_new_faces_index);
+            vertices_9.SetZDownSlots(sampler.SecondIndices);
+            vertices_9.SetXHighSlots(new_face_bk_10_7_bk_indices);
+            vertices_9.SetXLowSlots(new_face_bk_indices);
+            vertices_9.SetYHighSlots(new_faces_edges);
+            vertices_9.SetYLowSlots(sortable_wx_face_edges);
+            vertices_9.SetZUpFaces(sampler.FirstIndices);
+            vertices_9.SetZDownFaces(sampler.ThirdIndices);
+            vertices_9.SetXHighFaces(face_edge_1);
+            vertices_9.SetXLowFaces(face_edge_0);
+            vertices_9.SetYHighFaces(face_edge_3);
+            vertices_9.SetYLowFaces(face_edge_2);
+            vertices_9.SetSplitCounts(edge_3_angle_values_at_least7_bunched_in_6_total);
+            vertices_9.SetCellCentroids(face_normals_with_1_and_0_as_centers);
             return vertices_9;
         }
     }

@@ -4,21 +4,20 @@ using g4;
 namespace App.MeshIO
 {
     /// <summary>
-    /// The hexahedral cell mesh and the grid of cells built on it. Each value is stored once; the
-    /// short getter and setter names are the spellings the pipeline calls, and a getter does not
-    /// always share its letter with the setter that fills it.
+    /// The hexahedral cell mesh and the grid of cells built on it. Each value is stored once, and
+    /// each getter shares its name with the setter that fills it.
     /// </summary>
     public static class GraphModel
     {
         /// <summary>
-        /// Which side face a strip walks toward. Each compass name is an alias of one short name.
+        /// Which side face a strip walks toward.
         /// </summary>
         public enum Orientation
         {
-            jf = 0, South = jf,
-            jG = 1, West = jG,
-            jg = 2, East = jg,
-            jH = 3, North = jH
+            South = 0,
+            West = 1,
+            East = 2,
+            North = 3
         }
 
         /// <summary>
@@ -43,42 +42,37 @@ namespace App.MeshIO
             private int[] cubeColumn;
             private List<int> childPointIds;
 
-            public int A() => groupCount;
-            public int[] vy() => cellGroup;
-            public int[] B() => cellStrip;
-            public int[] b() => cellPosition;
-            public List<List<List<int>>> F() => layers;
+            public int GetGroupCount() => groupCount;
+            public int[] GetCellGroups() => cellGroup;
+            public int[] GetCellStrips() => cellStrip;
+            public int[] GetCellPositions() => cellPosition;
             public List<List<List<int>>> GetLayers() => layers;
-            public int[][] g() => cellCorners;
-            public List<List<List<int>>> f() => refinedGrid;
-            public int[] C() => childLayer;
-            public int[] c() => childRow;
-            public int[] D() => childColumn;
-            public List<List<List<int>>> G() => cubeGrid;
-            public int[] d() => cubeLayer;
-            public int[] E() => cubeRow;
-            public int[] e() => cubeColumn;
-            public List<int> H() => childPointIds;
+            public int[][] GetCellCorners() => cellCorners;
+            public List<List<List<int>>> GetRefinedGrid() => refinedGrid;
+            public int[] GetChildLayers() => childLayer;
+            public int[] GetChildRows() => childRow;
+            public int[] GetChildColumns() => childColumn;
+            public List<List<List<int>>> GetCubeGrid() => cubeGrid;
+            public int[] GetCubeLayers() => cubeLayer;
+            public int[] GetCubeRows() => cubeRow;
+            public int[] GetCubeColumns() => cubeColumn;
+            public List<int> GetChildPointIds() => childPointIds;
 
-            public void SetCount(int value) => groupCount = value;
-            public void A(int value) => groupCount = value;
-            public void SetGroups(int[] value) => cellGroup = value;
-            public void A(int[] value) => cellGroup = value;
-            public void SetOrder(int[] value) => cellStrip = value;
-            public void vy(int[] value) => cellStrip = value;
-            public void SetFlipOrder(int[] value) => cellPosition = value;
+            public void SetGroupCount(int value) => groupCount = value;
+            public void SetCellGroups(int[] value) => cellGroup = value;
+            public void SetCellStrips(int[] value) => cellStrip = value;
+            public void SetCellPositions(int[] value) => cellPosition = value;
             public void SetLayers(List<List<List<int>>> value) => layers = value;
-            public void A(List<List<List<int>>> value) => layers = value;
-            public void SetCorners(int[][] value) => cellCorners = value;
-            public void vy(List<List<List<int>>> value) => refinedGrid = value;
-            public void b(int[] value) => childLayer = value;
-            public void C(int[] value) => childRow = value;
-            public void c(int[] value) => childColumn = value;
-            public void B(List<List<List<int>>> value) => cubeGrid = value;
-            public void D(int[] value) => cubeLayer = value;
-            public void d(int[] value) => cubeRow = value;
-            public void E(int[] value) => cubeColumn = value;
-            public void A(List<int> value) => childPointIds = value;
+            public void SetCellCorners(int[][] value) => cellCorners = value;
+            public void SetRefinedGrid(List<List<List<int>>> value) => refinedGrid = value;
+            public void SetChildLayers(int[] value) => childLayer = value;
+            public void SetChildRows(int[] value) => childRow = value;
+            public void SetChildColumns(int[] value) => childColumn = value;
+            public void SetCubeGrid(List<List<List<int>>> value) => cubeGrid = value;
+            public void SetCubeLayers(int[] value) => cubeLayer = value;
+            public void SetCubeRows(int[] value) => cubeRow = value;
+            public void SetCubeColumns(int[] value) => cubeColumn = value;
+            public void SetChildPointIds(List<int> value) => childPointIds = value;
         }
 
         /// <summary>
@@ -151,9 +145,9 @@ namespace App.MeshIO
             private int cellCount;
 
             /// <summary>Per grown cube cell, the child cell it grew from.</summary>
-            public List<int> JN;
+            public List<int> CubeOwners;
             /// <summary>Per child cell, the cube cells grown from it.</summary>
-            public List<List<int>> Jn;
+            public List<List<int>> GrownCubes;
 
             // Struts (Generate).
             private List<SampleRange> chains;
@@ -161,36 +155,33 @@ namespace App.MeshIO
             private List<List<double>> sampleLists;
             private List<List<double>> fillRatioRanges;
             /// <summary>Per outline, the tag values of its segments.</summary>
-            public List<List<double>> JI;
+            public List<List<double>> TagRanges;
             private List<List<double>> diameterRanges;
             private List<List<double>> firstRanges;
             private List<List<double>> secondRanges;
             private List<List<double>> thirdRanges;
             private List<List<double>> fourthRanges;
 
-            public List<Point3d> o() => inputPoints;
-            public List<List<int>> n() => inputQuads;
-            public List<List<int>> O() => inputCellQuadSlots;
-            public List<List<int>> P() => faces;
-            public List<List<int>> GetNodeLinks() => faces;
-            public List<List<int>> p() => cellFaces;
-            public List<List<int>> GetCells() => cellFaces;
-            public List<Point3d> Q() => points;
+            public List<Point3d> GetInputPoints() => inputPoints;
+            public List<List<int>> GetInputQuads() => inputQuads;
+            public List<List<int>> GetInputCellQuadSlots() => inputCellQuadSlots;
+            public List<List<int>> GetFaces() => faces;
+            public List<List<int>> GetCellFaces() => cellFaces;
             public List<Point3d> GetPoints() => points;
-            public int[] V() => cellOrder;
+            public int[] GetCellOrder() => cellOrder;
 
-            public List<int>[] GetNeighbours() => zUpSlots;
-            public List<int>[] GetNeighbourEdges() => zDownSlots;
-            public List<int>[] B() => xHighSlots;
-            public List<int>[] b() => xLowSlots;
-            public List<int>[] C() => yHighSlots;
-            public List<int>[] c() => yLowSlots;
-            public List<int>[] GetNeighbourNodes() => zUpFaces;
-            public List<int>[] GetOppositeNodes() => zDownFaces;
-            public int[] GetNeighbourCounts() => splitCounts;
+            public List<int>[] GetZUpSlots() => zUpSlots;
+            public List<int>[] GetZDownSlots() => zDownSlots;
+            public List<int>[] GetXHighSlots() => xHighSlots;
+            public List<int>[] GetXLowSlots() => xLowSlots;
+            public List<int>[] GetYHighSlots() => yHighSlots;
+            public List<int>[] GetYLowSlots() => yLowSlots;
+            public List<int>[] GetZUpFaces() => zUpFaces;
+            public List<int>[] GetZDownFaces() => zDownFaces;
+            public int[] GetSplitCounts() => splitCounts;
 
             /// <summary>The z coordinate of each cell centre.</summary>
-            public double[] g()
+            public double[] GetCellHeights()
             {
                 double[] heights = new double[cellCentroids.GetLength(0)];
                 for (int i = 0; i < heights.Length; i++)
@@ -200,146 +191,146 @@ namespace App.MeshIO
                 return heights;
             }
 
-            public int[] M() => topFace;
-            public int[] m() => bottomFace;
-            public int[] K() => faceA;
-            public int[] k() => faceB;
-            public int[] L() => faceC;
-            public int[] l() => faceD;
+            public int[] GetTopFaces() => topFace;
+            public int[] GetBottomFaces() => bottomFace;
+            public int[] GetFacesA() => faceA;
+            public int[] GetFacesB() => faceB;
+            public int[] GetFacesC() => faceC;
+            public int[] GetFacesD() => faceD;
 
-            public List<List<int>> R() => childCellFaces;
-            public List<List<int>> q() => childFaces;
-            public List<Point3d> r() => childPoints;
-            public List<Point3d> w() => childRawPoints;
-            public int[] S() => childOctants;
+            public List<List<int>> GetChildCellFaces() => childCellFaces;
+            public List<List<int>> GetChildFaces() => childFaces;
+            public List<Point3d> GetChildPoints() => childPoints;
+            public List<Point3d> GetChildRawPoints() => childRawPoints;
+            public int[] GetChildOctants() => childOctants;
 
-            public int[] u() => targetFaces;
-            public int[] s() => cubeCodes;
-            public List<Point3d> X() => cubeCorners;
-            public List<int> x() => cubeCornerIds;
-            public int Y() => solidCount;
-            public int y() => addedCount;
-            public int Z() => cellCount;
+            public int[] GetTargetFaces() => targetFaces;
+            public int[] GetCubeCodes() => cubeCodes;
+            public List<Point3d> GetCubeCorners() => cubeCorners;
+            public List<int> GetCubeCornerIds() => cubeCornerIds;
+            public int GetSolidCount() => solidCount;
+            public int GetAddedCount() => addedCount;
+            public int GetCellCount() => cellCount;
 
-            public void vx(List<Point3d> value) => inputPoints = value;
-            public void vx(List<List<int>> value) => inputQuads = value;
-            public void a(List<List<int>> value) => inputCellQuadSlots = value;
-            public void B(List<List<int>> value) => faces = value;
-            public void b(List<List<int>> value) => cellFaces = value;
-            public void a(List<Point3d> value) => points = value;
-            public void K(int[] value) => cellOrder = value;
-            public void k(int[] value) => cellOrderInverse = value;
-            public void L(int[] value) => inputPointToPoint = value;
-            public void l(int[] value) => inputQuadToFace = value;
+            public void SetInputPoints(List<Point3d> value) => inputPoints = value;
+            public void SetInputQuads(List<List<int>> value) => inputQuads = value;
+            public void SetInputCellQuadSlots(List<List<int>> value) => inputCellQuadSlots = value;
+            public void SetFaces(List<List<int>> value) => faces = value;
+            public void SetCellFaces(List<List<int>> value) => cellFaces = value;
+            public void SetPoints(List<Point3d> value) => points = value;
+            public void SetCellOrder(int[] value) => cellOrder = value;
+            public void SetCellOrderInverse(int[] value) => cellOrderInverse = value;
+            public void SetInputPointToPoint(int[] value) => inputPointToPoint = value;
+            public void SetInputQuadToFace(int[] value) => inputQuadToFace = value;
 
-            public void vx(List<int>[] value) => zUpSlots = value;
-            public void a(List<int>[] value) => zDownSlots = value;
-            public void B(List<int>[] value) => xHighSlots = value;
-            public void b(List<int>[] value) => xLowSlots = value;
-            public void C(List<int>[] value) => yHighSlots = value;
-            public void c(List<int>[] value) => yLowSlots = value;
-            public void D(List<int>[] value) => zUpFaces = value;
-            public void d(List<int>[] value) => zDownFaces = value;
-            public void E(List<int>[] value) => xHighFaces = value;
-            public void e(List<int>[] value) => xLowFaces = value;
-            public void F(List<int>[] value) => yHighFaces = value;
-            public void f(List<int>[] value) => yLowFaces = value;
-            public void vx(int[] value) => splitCounts = value;
-            public void vx(double[,] value) => cellCentroids = value;
-            public void g(int[] value) => pairFlags = value;
+            public void SetZUpSlots(List<int>[] value) => zUpSlots = value;
+            public void SetZDownSlots(List<int>[] value) => zDownSlots = value;
+            public void SetXHighSlots(List<int>[] value) => xHighSlots = value;
+            public void SetXLowSlots(List<int>[] value) => xLowSlots = value;
+            public void SetYHighSlots(List<int>[] value) => yHighSlots = value;
+            public void SetYLowSlots(List<int>[] value) => yLowSlots = value;
+            public void SetZUpFaces(List<int>[] value) => zUpFaces = value;
+            public void SetZDownFaces(List<int>[] value) => zDownFaces = value;
+            public void SetXHighFaces(List<int>[] value) => xHighFaces = value;
+            public void SetXLowFaces(List<int>[] value) => xLowFaces = value;
+            public void SetYHighFaces(List<int>[] value) => yHighFaces = value;
+            public void SetYLowFaces(List<int>[] value) => yLowFaces = value;
+            public void SetSplitCounts(int[] value) => splitCounts = value;
+            public void SetCellCentroids(double[,] value) => cellCentroids = value;
+            public void SetPairFlags(int[] value) => pairFlags = value;
 
-            public void SetNeighbours(int[] value) => topSlot = value;
-            public void SetNeighbourEdges(int[] value) => bottomSlot = value;
+            public void SetTopSlots(int[] value) => topSlot = value;
+            public void SetBottomSlots(int[] value) => bottomSlot = value;
             public void SetSlotsA(int[] value) => slotA = value;
             public void SetSlotsB(int[] value) => slotB = value;
             public void SetSlotsC(int[] value) => slotC = value;
             public void SetSlotsD(int[] value) => slotD = value;
-            public void SetNodes(int[] value) => topFace = value;
-            public void SetOppositeNodes(int[] value) => bottomFace = value;
-            public void SetCornersA(int[] value) => faceA = value;
-            public void SetCornersB(int[] value) => faceB = value;
-            public void SetCornersC(int[] value) => faceC = value;
-            public void SetCornersD(int[] value) => faceD = value;
+            public void SetTopFaces(int[] value) => topFace = value;
+            public void SetBottomFaces(int[] value) => bottomFace = value;
+            public void SetFacesA(int[] value) => faceA = value;
+            public void SetFacesB(int[] value) => faceB = value;
+            public void SetFacesC(int[] value) => faceC = value;
+            public void SetFacesD(int[] value) => faceD = value;
 
-            public void c(List<List<int>> value) => childCellFaces = value;
-            public void C(List<List<int>> value) => childFaces = value;
-            public void B(List<Point3d> value) => childPoints = value;
-            public void b(List<Point3d> value) => childRawPoints = value;
-            public void H(int[] value) => childOctants = value;
-            public void i(int[] value) => childSharedFaces = value;
-            public void vx(Dictionary<int, List<int>> value) => links = value;
+            public void SetChildCellFaces(List<List<int>> value) => childCellFaces = value;
+            public void SetChildFaces(List<List<int>> value) => childFaces = value;
+            public void SetChildPoints(List<Point3d> value) => childPoints = value;
+            public void SetChildRawPoints(List<Point3d> value) => childRawPoints = value;
+            public void SetChildOctants(int[] value) => childOctants = value;
+            public void SetChildSharedFaces(int[] value) => childSharedFaces = value;
+            public void SetLinks(Dictionary<int, List<int>> value) => links = value;
 
             /// <summary>
             /// The child faces on which BuildCubeCells grows one cube cell each; an empty array
             /// when there are none.
             /// </summary>
             public void SetTargetFaces(int[] value) => targetFaces = value;
-            public void h(int[] value) => cubeCodes = value;
-            public void C(List<Point3d> value) => cubeCorners = value;
-            public void vx(List<int> value) => cubeCornerIds = value;
-            public void vx(int value) => solidCount = value;
-            public void a(int value) => addedCount = value;
-            public void B(int value) => cellCount = value;
+            public void SetCubeCodes(int[] value) => cubeCodes = value;
+            public void SetCubeCorners(List<Point3d> value) => cubeCorners = value;
+            public void SetCubeCornerIds(List<int> value) => cubeCornerIds = value;
+            public void SetSolidCount(int value) => solidCount = value;
+            public void SetAddedCount(int value) => addedCount = value;
+            public void SetCellCount(int value) => cellCount = value;
 
-            public void a(List<SampleRange> value) => chains = value;
-            public void vx(List<SampleRange> value) => outlines = value;
-            public void vx(List<List<double>> value) => sampleLists = value;
-            public void a(List<List<double>> value) => fillRatioRanges = value;
-            public void B(List<List<double>> value) => diameterRanges = value;
-            public void b(List<List<double>> value) => firstRanges = value;
-            public void C(List<List<double>> value) => secondRanges = value;
-            public void c(List<List<double>> value) => thirdRanges = value;
-            public void D(List<List<double>> value) => fourthRanges = value;
+            public void SetChains(List<SampleRange> value) => chains = value;
+            public void SetOutlines(List<SampleRange> value) => outlines = value;
+            public void SetSampleLists(List<List<double>> value) => sampleLists = value;
+            public void SetFillRatioRanges(List<List<double>> value) => fillRatioRanges = value;
+            public void SetDiameterRanges(List<List<double>> value) => diameterRanges = value;
+            public void SetFirstRanges(List<List<double>> value) => firstRanges = value;
+            public void SetSecondRanges(List<List<double>> value) => secondRanges = value;
+            public void SetThirdRanges(List<List<double>> value) => thirdRanges = value;
+            public void SetFourthRanges(List<List<double>> value) => fourthRanges = value;
         }
 
         public class RingMatch
         {
-            public int Jv;
-            public int JW;
-            public int Jw;
-            public int JX;
-            public int Jx;
-            public int JY;
-            public int Jy;
-            public int JZ;
+            public int FirstGroup;
+            public int SecondGroup;
+            public int FirstTag;
+            public int SecondTag;
+            public int FirstOutline;
+            public int SecondOutline;
+            public int Occluder;
+            public int OccluderIndex;
         }
 
         public class FlipCandidate
         {
-            public int Jz;
-            public int jA;
-            public int ja;
-            public int jB;
-            public int jb;
-            public int jC;
-            public int jc;
-            public int jD;
+            public int FirstGroup;
+            public int SecondGroup;
+            public int FirstLayer;
+            public int SecondLayer;
+            public int FirstItem;
+            public int SecondItem;
+            public int UpperCell;
+            public int LowerCell;
         }
 
         public class RingSet
         {
-            public List<HashSet<int>> jd;
+            public List<HashSet<int>> Precedence;
             /// <summary>Precedence per group, with every mutual pair reduced to one direction.</summary>
-            public List<HashSet<int>> jF;
-            public List<int[]> jE = new List<int[]>();
-            public List<FlipCandidate> je = new List<FlipCandidate>();
+            public List<HashSet<int>> ReducedPrecedence;
+            public List<int[]> MutualPairs = new List<int[]>();
+            public List<FlipCandidate> FlipCandidates = new List<FlipCandidate>();
         }
 
-        /// <summary>A segment from jI to ji.</summary>
+        /// <summary>A segment from Start to End.</summary>
         public struct Measure
         {
-            public Point3d jI;
-            public Point3d ji;
+            public Point3d Start;
+            public Point3d End;
 
             public Measure(Point3d start, Point3d end)
             {
-                jI = start;
-                ji = end;
+                Start = start;
+                End = end;
             }
 
-            public Vector3d A() => ji - jI;
+            public Vector3d Direction() => End - Start;
 
-            public double a() => jI.DistanceTo(ji);
+            public double Length() => Start.DistanceTo(End);
         }
 
         /// <summary>A growable list of points.</summary>
@@ -357,11 +348,11 @@ namespace App.MeshIO
                 this.points = new List<Point3d>(points);
             }
 
-            public int A() => points.Count;
+            public int Count() => points.Count;
 
-            public Point3d A(int index) => points[index];
+            public Point3d GetPoint(int index) => points[index];
 
-            public void A(Point3d point) => points.Add(point);
+            public void Add(Point3d point) => points.Add(point);
         }
     }
 }

@@ -26,21 +26,21 @@ namespace App.MeshIO.Tests
             // The shared face, listed the other way round, is still one face.
             quads[6] = new List<int> { 11, 10, 9, 8 };
             GraphModel.Adjacency mesh = GeometryUtils.BuildQuadMesh(quads, points, 6, false);
-            Assert.Equal(12, mesh.Q().Count);
-            Assert.Equal(new Point3d(0, 0, 1), mesh.Q()[4]);
-            Assert.Equal(11, mesh.P().Count);
-            Assert.Equal(new List<int> { 4, 5, 9, 8 }, mesh.P()[7]);
-            Assert.Equal(new List<List<int>> { new List<int> { 0, 1, 2, 3, 4, 5 }, new List<int> { 1, 6, 7, 8, 9, 10 } }, mesh.p());
-            Assert.Equal(new[] { 0, 1 }, mesh.V());
-            Assert.Equal(16, mesh.o().Count);
-            Assert.Equal(12, mesh.n().Count);
+            Assert.Equal(12, mesh.GetPoints().Count);
+            Assert.Equal(new Point3d(0, 0, 1), mesh.GetPoints()[4]);
+            Assert.Equal(11, mesh.GetFaces().Count);
+            Assert.Equal(new List<int> { 4, 5, 9, 8 }, mesh.GetFaces()[7]);
+            Assert.Equal(new List<List<int>> { new List<int> { 0, 1, 2, 3, 4, 5 }, new List<int> { 1, 6, 7, 8, 9, 10 } }, mesh.GetCellFaces());
+            Assert.Equal(new[] { 0, 1 }, mesh.GetCellOrder());
+            Assert.Equal(16, mesh.GetInputPoints().Count);
+            Assert.Equal(12, mesh.GetInputQuads().Count);
 
             // A 2x2x2 block shares faces across x, y and z.
             (quads, points) = CubeBlocks.Block(2, 2, 2);
             mesh = GeometryUtils.BuildQuadMesh(quads, points, 6, false);
-            Assert.Equal(27, mesh.Q().Count);
-            Assert.Equal(36, mesh.P().Count);
-            Assert.Equal(8, mesh.p().Count);
+            Assert.Equal(27, mesh.GetPoints().Count);
+            Assert.Equal(36, mesh.GetFaces().Count);
+            Assert.Equal(8, mesh.GetCellFaces().Count);
         }
 
         [Fact]
@@ -51,9 +51,9 @@ namespace App.MeshIO.Tests
             List<List<int>> shuffled = new[] { 1, 2, 0 }.SelectMany(c => quads.Skip(6 * c).Take(6)).ToList();
             GraphModel.Adjacency plain = GeometryUtils.BuildQuadMesh(shuffled, points, 6, false);
             GraphModel.Adjacency sorted = GeometryUtils.BuildQuadMesh(shuffled, points, 6, true);
-            Assert.Equal(new[] { 2, 0, 1 }, sorted.V());
-            Assert.Equal(sorted.V().Select(c => plain.p()[c]).ToList(), sorted.p());
-            Assert.Equal(new[] { 0.5, 1.5, 2.5 }, GeometryUtils.PairQuadsByNormalAngle(sorted, 30).g());
+            Assert.Equal(new[] { 2, 0, 1 }, sorted.GetCellOrder());
+            Assert.Equal(sorted.GetCellOrder().Select(c => plain.GetCellFaces()[c]).ToList(), sorted.GetCellFaces());
+            Assert.Equal(new[] { 0.5, 1.5, 2.5 }, GeometryUtils.PairQuadsByNormalAngle(sorted, 30).GetCellHeights());
         }
 
         [Fact]
@@ -71,16 +71,16 @@ namespace App.MeshIO.Tests
         private static void AssertStackedPairs(GraphModel.Adjacency mesh)
         {
             List<int>[] both(int a) => new[] { new List<int> { a }, new List<int> { a } };
-            Assert.Equal(new[] { 1, 1 }, mesh.GetNeighbourCounts());
-            Assert.Equal(both(1), mesh.GetNeighbours());
-            Assert.Equal(both(0), mesh.GetNeighbourEdges());
-            Assert.Equal(both(4), mesh.B());
-            Assert.Equal(both(5), mesh.b());
-            Assert.Equal(both(3), mesh.C());
-            Assert.Equal(both(2), mesh.c());
-            Assert.Equal(new[] { new List<int> { 1 }, new List<int> { 6 } }, mesh.GetNeighbourNodes());
-            Assert.Equal(new[] { new List<int> { 0 }, new List<int> { 1 } }, mesh.GetOppositeNodes());
-            Assert.Equal(new[] { 0.5, 1.5 }, mesh.g());
+            Assert.Equal(new[] { 1, 1 }, mesh.GetSplitCounts());
+            Assert.Equal(both(1), mesh.GetZUpSlots());
+            Assert.Equal(both(0), mesh.GetZDownSlots());
+            Assert.Equal(both(4), mesh.GetXHighSlots());
+            Assert.Equal(both(5), mesh.GetXLowSlots());
+            Assert.Equal(both(3), mesh.GetYHighSlots());
+            Assert.Equal(both(2), mesh.GetYLowSlots());
+            Assert.Equal(new[] { new List<int> { 1 }, new List<int> { 6 } }, mesh.GetZUpFaces());
+            Assert.Equal(new[] { new List<int> { 0 }, new List<int> { 1 } }, mesh.GetZDownFaces());
+            Assert.Equal(new[] { 0.5, 1.5 }, mesh.GetCellHeights());
         }
 
         /// <summary>A unit cube turned 50 degrees about x, so no face is within 30 degrees of +Z.</summary>
@@ -102,8 +102,8 @@ namespace App.MeshIO.Tests
             })
             {
                 // The +y face (40 degrees from +Z) beats the old top face (50 degrees).
-                Assert.Equal(new[] { 1 }, mesh.GetNeighbourCounts());
-                Assert.Equal(new[] { 3, 2, 4, 5, 0, 1 }, new[] { mesh.GetNeighbours(), mesh.GetNeighbourEdges(), mesh.B(), mesh.b(), mesh.C(), mesh.c() }.Select(s => s[0].Single()));
+                Assert.Equal(new[] { 1 }, mesh.GetSplitCounts());
+                Assert.Equal(new[] { 3, 2, 4, 5, 0, 1 }, new[] { mesh.GetZUpSlots(), mesh.GetZDownSlots(), mesh.GetXHighSlots(), mesh.GetXLowSlots(), mesh.GetYHighSlots(), mesh.GetYLowSlots() }.Select(s => s[0].Single()));
             }
         }
 
@@ -119,9 +119,9 @@ namespace App.MeshIO.Tests
                 GeometryUtils.ComputeQuadEdgeSplits(GeometryUtils.BuildQuadMesh(quads, points, 6, false), new List<double> { 100 }),
             })
             {
-                Assert.Equal(new[] { 5 }, mesh.GetNeighbourCounts());
-                Assert.Equal(new List<int> { 5, 0, 1, 2, 3 }, mesh.GetNeighbours()[0]);
-                Assert.Equal(new List<int> { 4, 1, 0, 3, 2 }, mesh.GetNeighbourEdges()[0]);
+                Assert.Equal(new[] { 5 }, mesh.GetSplitCounts());
+                Assert.Equal(new List<int> { 5, 0, 1, 2, 3 }, mesh.GetZUpSlots()[0]);
+                Assert.Equal(new List<int> { 4, 1, 0, 3, 2 }, mesh.GetZDownSlots()[0]);
             }
         }
     }

@@ -27,10 +27,10 @@ namespace App.MeshIO.Tests
         // Every cell sits in exactly one place of the layers, the one its group, strip and position name.
         private static void AssertGrid(GraphModel.Graph graph, int cells)
         {
-            Assert.Equal(Enumerable.Range(0, cells), graph.F().SelectMany(g => g).SelectMany(s => s).OrderBy(c => c));
-            Assert.Equal(graph.F().Count, graph.A());
+            Assert.Equal(Enumerable.Range(0, cells), graph.GetLayers().SelectMany(g => g).SelectMany(s => s).OrderBy(c => c));
+            Assert.Equal(graph.GetLayers().Count, graph.GetGroupCount());
             for (int c = 0; c < cells; c++)
-                Assert.Equal(c, graph.F()[graph.vy()[c]][graph.B()[c]][graph.b()[c]]);
+                Assert.Equal(c, graph.GetLayers()[graph.GetCellGroups()[c]][graph.GetCellStrips()[c]][graph.GetCellPositions()[c]]);
         }
 
         private static string Show(List<List<List<int>>> layers)
@@ -46,11 +46,11 @@ namespace App.MeshIO.Tests
             // 3x2x1: cell c sits at x = c % 3, y = c / 3. Positions run toward side b, and strips
             // stack toward side d.
             var (graph, mesh) = Walk(CubeBlocks.Block(3, 2, 1), orientation);
-            Assert.Equal(strips, Show(graph.F()));
+            Assert.Equal(strips, Show(graph.GetLayers()));
             AssertGrid(graph, 6);
             for (int c = 0; c < 6; c++)
             {
-                Point3d[] p = graph.g()[c].Select(i => mesh.Q()[i]).ToArray();
+                Point3d[] p = graph.GetCellCorners()[c].Select(i => mesh.GetPoints()[i]).ToArray();
                 Assert.Equal(8, p.Distinct().Count());
                 Assert.All(p.Take(4), q => Assert.Equal(0, q.z));
                 Assert.All(p.Skip(4), q => Assert.Equal(1, q.z));
@@ -60,10 +60,10 @@ namespace App.MeshIO.Tests
             }
 
             var (stacked, _) = Walk(CubeBlocks.Block(1, 1, 2), orientation);
-            Assert.Equal("0 | 1", Show(stacked.F()));
+            Assert.Equal("0 | 1", Show(stacked.GetLayers()));
             var (cube, _) = Walk(CubeBlocks.Block(2, 2, 2), orientation);
-            Assert.Equal(2, cube.A());
-            Assert.All(cube.vy(), (g, c) => Assert.Equal(c / 4, g));
+            Assert.Equal(2, cube.GetGroupCount());
+            Assert.All(cube.GetCellGroups(), (g, c) => Assert.Equal(c / 4, g));
             AssertGrid(cube, 8);
         }
 
@@ -93,23 +93,23 @@ namespace App.MeshIO.Tests
         {
             // The two groups of the L share top and bottom edges and no face, so they join.
             var (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
-            Assert.Equal("0,1 | 2", Show(l.F()));
+            Assert.Equal("0,1 | 2", Show(l.GetLayers()));
             GraphModel.Graph clusters = GeometryUtils.BuildClusters(l, lMesh);
-            Assert.Equal("0,1 2", Show(clusters.F()));
+            Assert.Equal("0,1 2", Show(clusters.GetLayers()));
             AssertGrid(clusters, 3);
 
             (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
             var (rings, sets) = GeometryUtils.FindRingSets(l, lMesh, GeometryUtils.BuildAdjacency(l, lMesh));
-            Assert.Equal("0,1 2", Show(rings.F()));
+            Assert.Equal("0,1 2", Show(rings.GetLayers()));
             AssertGrid(rings, 3);
             Assert.Empty(Assert.Single(sets));
 
             // Layers one above the other touch only through a face, so they stay apart.
             var (cube, cubeMesh) = Walk(CubeBlocks.Block(2, 2, 2));
             var (cubeRings, cubeSets) = GeometryUtils.FindRingSets(cube, cubeMesh, GeometryUtils.BuildAdjacency(cube, cubeMesh));
-            Assert.Equal("1,0 3,2 | 5,4 7,6", Show(cubeRings.F()));
+            Assert.Equal("1,0 3,2 | 5,4 7,6", Show(cubeRings.GetLayers()));
             Assert.Equal(new[] { "", "0" }, cubeSets.Select(s => string.Join(",", s)));
-            Assert.Equal(2, GeometryUtils.BuildClusters(cubeRings, cubeMesh).A());
+            Assert.Equal(2, GeometryUtils.BuildClusters(cubeRings, cubeMesh).GetGroupCount());
             AssertGrid(cubeRings, 8);
         }
 
@@ -119,20 +119,20 @@ namespace App.MeshIO.Tests
             var (l, lMesh) = Walk(LShape(), GraphModel.Orientation.South);
             List<HashSet<int>> adjacency = GeometryUtils.BuildAdjacency(l, lMesh);
             GraphModel.RingMatch match = Assert.Single(GeometryUtils.CollectPairs(l, lMesh));
-            Assert.Equal((0, 1, 1, 2), (match.Jv, match.JW, match.Jw, match.JX));
+            Assert.Equal((0, 1, 1, 2), (match.FirstGroup, match.SecondGroup, match.FirstTag, match.SecondTag));
 
             GraphModel.RingSet ring = GeometryUtils.BuildRingMap(l, lMesh, adjacency, true);
-            Assert.Equal(new[] { 0, 1 }, Assert.Single(ring.jE));
-            Assert.Equal(new[] { "1", "0" }, ring.jd.Select(s => string.Join(",", s)));
-            Assert.Equal(new[] { "1", "" }, ring.jF.Select(s => string.Join(",", s)));
-            Assert.NotEmpty(ring.je);
+            Assert.Equal(new[] { 0, 1 }, Assert.Single(ring.MutualPairs));
+            Assert.Equal(new[] { "1", "0" }, ring.Precedence.Select(s => string.Join(",", s)));
+            Assert.Equal(new[] { "1", "" }, ring.ReducedPrecedence.Select(s => string.Join(",", s)));
+            Assert.NotEmpty(ring.FlipCandidates);
 
             // A stack has no mutual pair: nothing to collect and the precedence stays as it was.
             var (stacked, stackedMesh) = Walk(CubeBlocks.Block(1, 1, 2));
             Assert.Empty(GeometryUtils.CollectPairs(stacked, stackedMesh));
             GraphModel.RingSet plain = GeometryUtils.BuildRingMap(stacked, stackedMesh, GeometryUtils.BuildAdjacency(stacked, stackedMesh), false);
-            Assert.Equal(new[] { "", "0" }, plain.jF.Select(s => string.Join(",", s)));
-            Assert.Empty(plain.jE);
+            Assert.Equal(new[] { "", "0" }, plain.ReducedPrecedence.Select(s => string.Join(",", s)));
+            Assert.Empty(plain.MutualPairs);
         }
     }
 }

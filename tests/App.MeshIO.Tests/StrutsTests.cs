@@ -16,19 +16,19 @@ namespace App.MeshIO.Tests
             GraphModel.Graph grid = GeometryUtils.Traverse(0, GraphModel.Orientation.North, mesh).Item1;
             mesh = GeometryUtils.BuildCellMesh(grid, mesh);
             grid = GeometryUtils.SubdivideCells(grid, 1);
-            mesh.SetTargetFaces(grow ? new[] { mesh.R()[0][0], mesh.R()[12][1] } : new int[0]);
+            mesh.SetTargetFaces(grow ? new[] { mesh.GetChildCellFaces()[0][0], mesh.GetChildCellFaces()[12][1] } : new int[0]);
             return GeometryUtils.BuildCubeCells(grid, mesh, 1, grow);
         }
 
-        // Tags are the solid cell indices, so the tag ranges (field JI, the one output with a
+        // Tags are the solid cell indices, so the tag ranges (field TagRanges, the one output with a
         // reader) tell which cell each outline segment comes from, in print order.
         private static List<List<double>> Generate(GraphModel.Graph grid, GraphModel.Adjacency mesh, int orderMode, int shapeMode, double angleLimit = 0.0)
         {
-            List<double> tags = Enumerable.Range(0, mesh.Y()).Select(i => (double)i).ToList();
+            List<double> tags = Enumerable.Range(0, mesh.GetSolidCount()).Select(i => (double)i).ToList();
             List<double> none = new List<double>();
             GraphModel.Adjacency result = GeometryUtils.Generate(grid, mesh, 1, false, 0.1, null, tags.Select(t => 0.5).ToList(), tags, none, none, none, none, orderMode, shapeMode, angleLimit);
             Assert.Same(mesh, result);
-            return result.JI;
+            return result.TagRanges;
         }
 
         [Theory]
@@ -60,7 +60,7 @@ namespace App.MeshIO.Tests
         {
             (GraphModel.Graph grid, GraphModel.Adjacency mesh) = Cubes(1, 1, 2, true);
             List<double> tags = Generate(grid, mesh, 0, 1).SelectMany(r => r).OrderBy(t => t).ToList();
-            List<double> expected = Enumerable.Range(0, 16).Select(i => (double)i).Concat(mesh.JN.Select(i => (double)i)).OrderBy(t => t).ToList();
+            List<double> expected = Enumerable.Range(0, 16).Select(i => (double)i).Concat(mesh.CubeOwners.Select(i => (double)i)).OrderBy(t => t).ToList();
             Assert.Equal(18, tags.Count);
             Assert.Equal(expected, tags);
         }
@@ -72,18 +72,18 @@ namespace App.MeshIO.Tests
             (List<List<int>> quads, List<Point3d> corners) = CubeBlocks.Block(cells, 1, 1);
             List<Point3d> nodes = corners.Distinct().ToList();
             GraphModel.Graph grid = new GraphModel.Graph();
-            grid.B(new List<List<List<int>>> { new List<List<int>> { Enumerable.Range(0, cells).ToList() } });
-            grid.D(new int[cells]);
-            grid.d(new int[cells]);
-            grid.E(Enumerable.Range(0, cells).ToArray());
+            grid.SetCubeGrid(new List<List<List<int>>> { new List<List<int>> { Enumerable.Range(0, cells).ToList() } });
+            grid.SetCubeLayers(new int[cells]);
+            grid.SetCubeRows(new int[cells]);
+            grid.SetCubeColumns(Enumerable.Range(0, cells).ToArray());
             GraphModel.Adjacency mesh = new GraphModel.Adjacency();
-            mesh.h(Enumerable.Range(0, cells).Select(i => i % 2).ToArray());
-            mesh.C(corners);
-            mesh.vx(corners.Select(p => nodes.IndexOf(p)).ToList());
-            mesh.B(nodes);
-            mesh.vx(cells);
-            mesh.B(cells);
-            mesh.JN = new List<int>();
+            mesh.SetCubeCodes(Enumerable.Range(0, cells).Select(i => i % 2).ToArray());
+            mesh.SetCubeCorners(corners);
+            mesh.SetCubeCornerIds(corners.Select(p => nodes.IndexOf(p)).ToList());
+            mesh.SetChildPoints(nodes);
+            mesh.SetSolidCount(cells);
+            mesh.SetCellCount(cells);
+            mesh.CubeOwners = new List<int>();
             return Generate(grid, mesh, orderMode, 1, angleLimit);
         }
 
