@@ -34,7 +34,7 @@ namespace Encodings
         public TIndex Index { get; }
     }
 
-    /// <summary>A value with its position in the list it came from; A() is the value, a() the index.</summary>
+    /// <summary>A value with its position in the list it came from; GetValue() is the value, GetIndex() the index.</summary>
     public sealed class DoubleValuePair<TValue, TIndex>
     {
         private readonly TValue value;
@@ -46,9 +46,9 @@ namespace Encodings
             this.index = index;
         }
 
-        public TValue A() => value;
+        public TValue GetValue() => value;
 
-        public TIndex a() => index;
+        public TIndex GetIndex() => index;
     }
 
     /// <summary>Two values, either of which may hold a sentinel meaning "not found".</summary>

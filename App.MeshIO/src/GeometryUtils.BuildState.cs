@@ -29,30 +29,30 @@ public static partial class GeometryUtils
 
     private sealed class SplitState
     {
-        public List<List<int>> NQ;
-        public List<Point3d> Nq;
-        public int Nr;
-        public double[] NU;
-        public double[] Nu;
-        public double[] Nt;
-        public List<int>[] Ns;
-        public List<int>[] NS;
-        public List<int>[] NR;
-        public List<int>[] NT;
-        internal IEnumerable<double> A(int quad) => NQ[quad].Select(index => Nq[index].x);
-        internal IEnumerable<double> B(int quad) => NQ[quad].Select(index => Nq[index].y);
-        internal IEnumerable<double> C(int quad) => NQ[quad].Select(index => Nq[index].z);
+        public List<List<int>> QuadVertexIndices;
+        public List<Point3d> Points;
+        public int CellIndex;
+        public double[] SlotXAngles;
+        public double[] SlotYAngles;
+        public double[] SlotZAngles;
+        public List<int>[] DownQuads;
+        public List<int>[] DownSlots;
+        public List<int>[] UpQuads;
+        public List<int>[] RealPairFlags;
+        internal IEnumerable<double> QuadVertexXValues(int quad) => QuadVertexIndices[quad].Select(index => Points[index].x);
+        internal IEnumerable<double> QuadVertexYValues(int quad) => QuadVertexIndices[quad].Select(index => Points[index].y);
+        internal IEnumerable<double> QuadVertexZValues(int quad) => QuadVertexIndices[quad].Select(index => Points[index].z);
         /// <summary>
-        /// Builds a record from entry index of cell Nr's lists, keyed by the slot's z angle.
+        /// Builds a record from entry index of cell CellIndex's lists, keyed by the slot's z angle.
         /// </summary>
-        internal EdgeRecord<int, int, int, int, int, double> A(int slot, int index)
+        internal EdgeRecord<int, int, int, int, int, double> MakePairRecord(int slot, int index)
         {
-            return new EdgeRecord<int, int, int, int, int, double>(slot, NR[Nr][index], NS[Nr][index], Ns[Nr][index], NT[Nr][index], Nt[slot]);
+            return new EdgeRecord<int, int, int, int, int, double>(slot, UpQuads[CellIndex][index], DownSlots[CellIndex][index], DownQuads[CellIndex][index], RealPairFlags[CellIndex][index], SlotZAngles[slot]);
         }
         /// <summary>
         /// Folds the x angle onto its distance from 0 or 180 degrees; d does the same for y.
         /// </summary>
-        internal double D(int slot) => Math.Min(Math.Abs(NU[slot]), Math.Abs(180d - NU[slot]));
-        internal double d(int slot) => Math.Min(Math.Abs(Nu[slot]), Math.Abs(180d - Nu[slot]));
+        internal double FoldedXAngle(int slot) => Math.Min(Math.Abs(SlotXAngles[slot]), Math.Abs(180d - SlotXAngles[slot]));
+        internal double FoldedYAngle(int slot) => Math.Min(Math.Abs(SlotYAngles[slot]), Math.Abs(180d - SlotYAngles[slot]));
     }
 }

@@ -595,7 +595,7 @@ public static partial class GeometryUtils
 
                 // OrderBy is stable, so rows with equal keys keep their original order.
                 var ranking = System.Linq.Enumerable.ToList(
-                    System.Linq.Enumerable.Select(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Select(averages, DelegateCache.Instance.MakeDoubleValuePair), DelegateCache.Instance.DoubleValuePairKey), DelegateCache.Instance.DoubleValuePairValue));
+                    System.Linq.Enumerable.Select(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Select(averages, DelegateCache.Instance.MakeDoubleValuePair), DelegateCache.Instance.DoubleValuePairKey), DelegateCache.Instance.DoubleValuePairIndex));
                 rankings.Add(ranking);
 
                 state.TargetKey++;

@@ -609,9 +609,9 @@ public static partial class GeometryUtils
         internal Point3d GetPointAt(int index) => Points[index];
 
         /// <summary>
-        /// Compares A() of the pair with TargetKey.
+        /// Compares GetValue() of the pair with TargetKey.
         /// </summary>
-        internal bool MatchesPair(DoubleValuePair<int, int> pair) => pair.A() == TargetKey;
+        internal bool MatchesPair(DoubleValuePair<int, int> pair) => pair.GetValue() == TargetKey;
 
         internal int GetKey(int index) => Keys[index];
 
@@ -646,12 +646,12 @@ public static partial class GeometryUtils
         public GraphMap Graph;
 
         /// <summary>
-        /// Needs a() below Groups.Count and A() at least the count in SlotIndex; IsAboveSlot needs
+        /// Needs GetIndex() below Groups.Count and GetValue() at least the count in SlotIndex; IsAboveSlot needs
         /// it strictly greater.
         /// </summary>
-        internal bool IsAtOrAboveSlot(DoubleValuePair<int, int> pair) => pair.a() < Graph.Groups.Count && pair.A() >= Graph.Counts[SlotIndex];
+        internal bool IsAtOrAboveSlot(DoubleValuePair<int, int> pair) => pair.GetIndex() < Graph.Groups.Count && pair.GetValue() >= Graph.Counts[SlotIndex];
 
-        internal bool IsAboveSlot(DoubleValuePair<int, int> pair) => pair.a() < Graph.Groups.Count && pair.A() > Graph.Counts[SlotIndex];
+        internal bool IsAboveSlot(DoubleValuePair<int, int> pair) => pair.GetIndex() < Graph.Groups.Count && pair.GetValue() > Graph.Counts[SlotIndex];
 
         internal bool IsAboveThreshold(int index) => Graph.Levels[index] > Threshold;
 

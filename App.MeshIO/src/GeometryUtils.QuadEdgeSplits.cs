@@ -20,16 +20,16 @@ namespace App.MeshIO
         {
             SplitState state = new SplitState();
             List<List<int>> cellQuads = mesh.GetCellFaces();
-            state.NQ = mesh.GetFaces();
-            state.Nq = mesh.GetPoints();
-            state.Nr = 0;
+            state.QuadVertexIndices = mesh.GetFaces();
+            state.Points = mesh.GetPoints();
+            state.CellIndex = 0;
 
             int slot = 0;
             int splitIndex = 0;
             int axisSlot = 0;
 
             double[,] cellCentroids = new double[cellQuads.Count, 3];
-            double[,] quadCentroids = new double[state.NQ.Count, 3];
+            double[,] quadCentroids = new double[state.QuadVertexIndices.Count, 3];
 
             int[] splitCounts = new int[cellQuads.Count];
             int[] pairFlags = new int[cellQuads.Count];
@@ -44,9 +44,9 @@ namespace App.MeshIO
             // These six-element buffers are per-cell scratch space and are overwritten for each
             // cell. The x and y buffers are reused at the axis step below, with their values
             // restored from angleX and angleY.
-            state.NU = new double[6];
-            state.Nu = new double[6];
-            state.Nt = new double[6];
+            state.SlotXAngles = new double[6];
+            state.SlotYAngles = new double[6];
+            state.SlotZAngles = new double[6];
 
             double[] quadCenterX = new double[6];
             double[] quadCenterY = new double[6];
@@ -54,11 +54,11 @@ namespace App.MeshIO
 
             List<int>[] lowQuads = new List<int>[cellQuads.Count];
             List<int>[] lowSlots = new List<int>[cellQuads.Count];
-            state.Ns = new List<int>[cellQuads.Count];
-            state.NS = new List<int>[cellQuads.Count];
-            state.NR = new List<int>[cellQuads.Count];
+            state.DownQuads = new List<int>[cellQuads.Count];
+            state.DownSlots = new List<int>[cellQuads.Count];
+            state.UpQuads = new List<int>[cellQuads.Count];
             List<int>[] pairedSlots = new List<int>[cellQuads.Count];
-            state.NT = new List<int>[cellQuads.Count];
+            state.RealPairFlags = new List<int>[cellQuads.Count];
 
             List<int>[] xLowSlots = new List<int>[cellQuads.Count];
             List<int>[] xHighSlots = new List<int>[cellQuads.Count];
@@ -69,42 +69,42 @@ namespace App.MeshIO
             List<int>[] yLowQuads = new List<int>[cellQuads.Count];
             List<int>[] yHighQuads = new List<int>[cellQuads.Count];
 
-            state.Nr = 0;
-            while (state.Nr < cellQuads.Count)
+            state.CellIndex = 0;
+            while (state.CellIndex < cellQuads.Count)
             {
                 // angleThresholds is read by cell index, so it needs at least one entry per cell,
                 // in degrees.
-                double threshold = angleThresholds[state.Nr];
+                double threshold = angleThresholds[state.CellIndex];
 
-                lowQuads[state.Nr] = new List<int>();
-                lowSlots[state.Nr] = new List<int>();
+                lowQuads[state.CellIndex] = new List<int>();
+                lowSlots[state.CellIndex] = new List<int>();
 
-                state.Ns[state.Nr] = new List<int>();
-                state.NS[state.Nr] = new List<int>();
-                state.NR[state.Nr] = new List<int>();
+                state.DownQuads[state.CellIndex] = new List<int>();
+                state.DownSlots[state.CellIndex] = new List<int>();
+                state.UpQuads[state.CellIndex] = new List<int>();
 
-                pairedSlots[state.Nr] = new List<int>();
-                state.NT[state.Nr] = new List<int>();
+                pairedSlots[state.CellIndex] = new List<int>();
+                state.RealPairFlags[state.CellIndex] = new List<int>();
 
-                xLowSlots[state.Nr] = new List<int>();
-                xHighSlots[state.Nr] = new List<int>();
-                yLowSlots[state.Nr] = new List<int>();
-                yHighSlots[state.Nr] = new List<int>();
+                xLowSlots[state.CellIndex] = new List<int>();
+                xHighSlots[state.CellIndex] = new List<int>();
+                yLowSlots[state.CellIndex] = new List<int>();
+                yHighSlots[state.CellIndex] = new List<int>();
 
-                xLowQuads[state.Nr] = new List<int>();
-                xHighQuads[state.Nr] = new List<int>();
-                yLowQuads[state.Nr] = new List<int>();
-                yHighQuads[state.Nr] = new List<int>();
+                xLowQuads[state.CellIndex] = new List<int>();
+                xHighQuads[state.CellIndex] = new List<int>();
+                yLowQuads[state.CellIndex] = new List<int>();
+                yHighQuads[state.CellIndex] = new List<int>();
 
                 // The cell centre is the mean over all coordinates gathered from its quads.
                 // Vertices shared by several faces are counted once per face.
                 Point3d cellCenter = new Point3d(
-                    cellQuads[state.Nr].SelectMany(new Func<int, IEnumerable<double>>(state.A)).Average(),
-                    cellQuads[state.Nr].SelectMany(new Func<int, IEnumerable<double>>(state.B)).Average(),
-                    cellQuads[state.Nr].SelectMany(new Func<int, IEnumerable<double>>(state.C)).Average());
-                cellCentroids[state.Nr, 0] = cellCenter.x;
-                cellCentroids[state.Nr, 1] = cellCenter.y;
-                cellCentroids[state.Nr, 2] = cellCenter.z;
+                    cellQuads[state.CellIndex].SelectMany(new Func<int, IEnumerable<double>>(state.QuadVertexXValues)).Average(),
+                    cellQuads[state.CellIndex].SelectMany(new Func<int, IEnumerable<double>>(state.QuadVertexYValues)).Average(),
+                    cellQuads[state.CellIndex].SelectMany(new Func<int, IEnumerable<double>>(state.QuadVertexZValues)).Average());
+                cellCentroids[state.CellIndex, 0] = cellCenter.x;
+                cellCentroids[state.CellIndex, 1] = cellCenter.y;
+                cellCentroids[state.CellIndex, 2] = cellCenter.z;
 
                 int lowCount = 0;
                 int pairCount = 0;
@@ -113,11 +113,11 @@ namespace App.MeshIO
                 // quad is taken to have at least four vertex indices.
                 for (slot = 0; slot < 6; slot++)
                 {
-                    int quad = cellQuads[state.Nr][slot];
-                    Point3d corner0 = state.Nq[state.NQ[quad][0]];
-                    Point3d corner1 = state.Nq[state.NQ[quad][1]];
-                    Point3d corner2 = state.Nq[state.NQ[quad][2]];
-                    Point3d corner3 = state.Nq[state.NQ[quad][3]];
+                    int quad = cellQuads[state.CellIndex][slot];
+                    Point3d corner0 = state.Points[state.QuadVertexIndices[quad][0]];
+                    Point3d corner1 = state.Points[state.QuadVertexIndices[quad][1]];
+                    Point3d corner2 = state.Points[state.QuadVertexIndices[quad][2]];
+                    Point3d corner3 = state.Points[state.QuadVertexIndices[quad][3]];
 
                     quadCenterX[slot] = (corner0.x + corner1.x + corner2.x + corner3.x) / 4d;
                     quadCenterY[slot] = (corner0.y + corner1.y + corner2.y + corner3.y) / 4d;
@@ -125,9 +125,9 @@ namespace App.MeshIO
 
                     Point3d[] corners = new Point3d[] { corner0, corner1, corner2, corner3 };
                     Point3d quadCenter = new Point3d(
-                        corners.Average(new Func<Point3d, double>(DelegateCache.Instance.C)),
-                        corners.Average(new Func<Point3d, double>(DelegateCache.Instance.c)),
-                        corners.Average(new Func<Point3d, double>(DelegateCache.Instance.D)));
+                        corners.Average(new Func<Point3d, double>(DelegateCache.Instance.SplitCornerX)),
+                        corners.Average(new Func<Point3d, double>(DelegateCache.Instance.SplitCornerY)),
+                        corners.Average(new Func<Point3d, double>(DelegateCache.Instance.SplitCornerZ)));
                     // A quad shared by two cells is written once for each cell. It gets the same
                     // centre each time.
                     quadCentroids[quad, 0] = quadCenter.x;
@@ -162,72 +162,72 @@ namespace App.MeshIO
 
                     // 57.29577951308232 is 180/π, so the angles are in degrees, from 0 to 180. For
                     // example, a normal of (0,0,1) gives a z angle of 0, and (0,0,-1) gives 180.
-                    state.NU[slot] = Math.Acos(normal.Dot(axisX)) * 57.29577951308232;
-                    state.Nu[slot] = Math.Acos(normal.Dot(axisY)) * 57.29577951308232;
-                    state.Nt[slot] = Math.Acos(normal.Dot(axisZ)) * 57.29577951308232;
+                    state.SlotXAngles[slot] = Math.Acos(normal.Dot(axisX)) * 57.29577951308232;
+                    state.SlotYAngles[slot] = Math.Acos(normal.Dot(axisY)) * 57.29577951308232;
+                    state.SlotZAngles[slot] = Math.Acos(normal.Dot(axisZ)) * 57.29577951308232;
 
-                    angleX[state.Nr, slot] = state.NU[slot];
-                    angleY[state.Nr, slot] = state.Nu[slot];
-                    angleZ[state.Nr, slot] = state.Nt[slot];
+                    angleX[state.CellIndex, slot] = state.SlotXAngles[slot];
+                    angleY[state.CellIndex, slot] = state.SlotYAngles[slot];
+                    angleZ[state.CellIndex, slot] = state.SlotZAngles[slot];
 
                     // A face whose normal is within the cell's threshold of +z is a candidate for
                     // the low side of a z pair.
-                    if (state.Nt[slot] < threshold)
+                    if (state.SlotZAngles[slot] < threshold)
                     {
                         lowCount++;
-                        lowQuads[state.Nr].Add(quad);
-                        lowSlots[state.Nr].Add(slot);
+                        lowQuads[state.CellIndex].Add(quad);
+                        lowSlots[state.CellIndex].Add(slot);
                     }
                 }
 
                 // This is the number of faces that passed the +z test. It bounds the pairing loop
                 // below, because lowSlots holds only those faces.
-                lowAngleCounts[state.Nr] = lowCount;
+                lowAngleCounts[state.CellIndex] = lowCount;
 
                 for (splitIndex = 0; splitIndex < lowCount; splitIndex++)
                 {
-                    int faceSlot = lowSlots[state.Nr][splitIndex];
+                    int faceSlot = lowSlots[state.CellIndex][splitIndex];
                     // Slots hold opposite faces as pairs (0,1), (2,3) and (4,5), so an odd slot's
                     // partner is slot-1 and an even slot's is slot+1. A pair counts only when the
                     // partner is within the threshold of pointing straight down. With a threshold
                     // of 30, the low face is under 30 and the partner must be over 150.
-                    if (faceSlot % 2 == 1 && state.Nt[faceSlot - 1] > 180d - threshold)
+                    if (faceSlot % 2 == 1 && state.SlotZAngles[faceSlot - 1] > 180d - threshold)
                     {
                         pairCount++;
-                        state.Ns[state.Nr].Add(cellQuads[state.Nr][faceSlot - 1]);
-                        state.NS[state.Nr].Add(faceSlot - 1);
-                        state.NR[state.Nr].Add(lowQuads[state.Nr][splitIndex]);
-                        pairedSlots[state.Nr].Add(lowSlots[state.Nr][splitIndex]);
+                        state.DownQuads[state.CellIndex].Add(cellQuads[state.CellIndex][faceSlot - 1]);
+                        state.DownSlots[state.CellIndex].Add(faceSlot - 1);
+                        state.UpQuads[state.CellIndex].Add(lowQuads[state.CellIndex][splitIndex]);
+                        pairedSlots[state.CellIndex].Add(lowSlots[state.CellIndex][splitIndex]);
                         // The flag 1 marks this entry as a real pair. The split loop checks it per
                         // entry.
-                        state.NT[state.Nr].Add(1);
+                        state.RealPairFlags[state.CellIndex].Add(1);
                     }
-                    else if (faceSlot % 2 == 0 && state.Nt[faceSlot + 1] > 180d - threshold)
+                    else if (faceSlot % 2 == 0 && state.SlotZAngles[faceSlot + 1] > 180d - threshold)
                     {
                         pairCount++;
-                        state.Ns[state.Nr].Add(cellQuads[state.Nr][faceSlot + 1]);
-                        state.NS[state.Nr].Add(faceSlot + 1);
-                        state.NR[state.Nr].Add(lowQuads[state.Nr][splitIndex]);
-                        pairedSlots[state.Nr].Add(lowSlots[state.Nr][splitIndex]);
-                        state.NT[state.Nr].Add(1);
+                        state.DownQuads[state.CellIndex].Add(cellQuads[state.CellIndex][faceSlot + 1]);
+                        state.DownSlots[state.CellIndex].Add(faceSlot + 1);
+                        state.UpQuads[state.CellIndex].Add(lowQuads[state.CellIndex][splitIndex]);
+                        pairedSlots[state.CellIndex].Add(lowSlots[state.CellIndex][splitIndex]);
+                        state.RealPairFlags[state.CellIndex].Add(1);
                     }
                 }
 
-                pairCounts[state.Nr] = pairCount;
+                pairCounts[state.CellIndex] = pairCount;
 
                 // The per-pair lists are rebuilt from the sorted records, so all five lists stay
                 // aligned index by index after reordering.
                 if (pairCount > 0)
                 {
-                    List<EdgeRecord> records = pairedSlots[state.Nr]
-                        .Select(new Func<int, int, EdgeRecord>(state.A))
-                        .OrderBy(new Func<EdgeRecord, double>(DelegateCache.Instance.D))
+                    List<EdgeRecord> records = pairedSlots[state.CellIndex]
+                        .Select(new Func<int, int, EdgeRecord>(state.MakePairRecord))
+                        .OrderBy(new Func<EdgeRecord, double>(DelegateCache.Instance.SplitRecordZAngle))
                         .ToList();
-                    pairedSlots[state.Nr] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.d)).ToList();
-                    state.NR[state.Nr] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.E)).ToList();
-                    state.NS[state.Nr] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.e)).ToList();
-                    state.Ns[state.Nr] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.F)).ToList();
-                    state.NT[state.Nr] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.f)).ToList();
+                    pairedSlots[state.CellIndex] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.SplitRecordUpSlot)).ToList();
+                    state.UpQuads[state.CellIndex] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.SplitRecordUpQuad)).ToList();
+                    state.DownSlots[state.CellIndex] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.SplitRecordDownSlot)).ToList();
+                    state.DownQuads[state.CellIndex] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.SplitRecordDownQuad)).ToList();
+                    state.RealPairFlags[state.CellIndex] = records.Select(new Func<EdgeRecord, int>(DelegateCache.Instance.SplitRecordPairFlag)).ToList();
                 }
 
                 // When no opposite pair passed the test, the face with the smallest z angle is
@@ -235,76 +235,76 @@ namespace App.MeshIO
                 // Array.IndexOf takes the first slot on ties.
                 if (pairCount == 0)
                 {
-                    int minSlot = Array.IndexOf(state.Nt, state.Nt.Min());
-                    int minQuad = cellQuads[state.Nr][minSlot];
-                    state.NR[state.Nr].Add(minQuad);
-                    pairedSlots[state.Nr].Add(minSlot);
+                    int minSlot = Array.IndexOf(state.SlotZAngles, state.SlotZAngles.Min());
+                    int minQuad = cellQuads[state.CellIndex][minSlot];
+                    state.UpQuads[state.CellIndex].Add(minQuad);
+                    pairedSlots[state.CellIndex].Add(minSlot);
                     int oppositeSource = minSlot;
                     if (oppositeSource % 2 == 1)
                     {
-                        state.Ns[state.Nr].Add(cellQuads[state.Nr][oppositeSource - 1]);
-                        state.NS[state.Nr].Add(oppositeSource - 1);
+                        state.DownQuads[state.CellIndex].Add(cellQuads[state.CellIndex][oppositeSource - 1]);
+                        state.DownSlots[state.CellIndex].Add(oppositeSource - 1);
                     }
                     else if (oppositeSource % 2 == 0)
                     {
-                        state.Ns[state.Nr].Add(cellQuads[state.Nr][oppositeSource + 1]);
-                        state.NS[state.Nr].Add(oppositeSource + 1);
+                        state.DownQuads[state.CellIndex].Add(cellQuads[state.CellIndex][oppositeSource + 1]);
+                        state.DownSlots[state.CellIndex].Add(oppositeSource + 1);
                     }
                 }
 
-                if (pairCounts[state.Nr] > 0)
+                if (pairCounts[state.CellIndex] > 0)
                 {
-                    splitCounts[state.Nr] = pairCounts[state.Nr];
-                    pairFlags[state.Nr] = 1;
+                    splitCounts[state.CellIndex] = pairCounts[state.CellIndex];
+                    pairFlags[state.CellIndex] = 1;
                 }
                 else
                 {
-                    splitCounts[state.Nr] = 1;
-                    pairFlags[state.Nr] = 0;
+                    splitCounts[state.CellIndex] = 1;
+                    pairFlags[state.CellIndex] = 0;
                     // This adds the single entry read at index 0 by the loop below. Without it,
                     // the split loop would index past the end of the list.
-                    state.NT[state.Nr].Add(0);
+                    state.RealPairFlags[state.CellIndex].Add(0);
                 }
 
                 // When pairFlags is 0, splitCounts is 1, so this loop runs once for the fallback
                 // pair.
-                for (splitIndex = 0; splitIndex < splitCounts[state.Nr]; splitIndex++)
+                for (splitIndex = 0; splitIndex < splitCounts[state.CellIndex]; splitIndex++)
                 {
-                    if (state.NT[state.Nr][splitIndex] == 1 || pairFlags[state.Nr] == 0)
+                    if (state.RealPairFlags[state.CellIndex][splitIndex] == 1 || pairFlags[state.CellIndex] == 0)
                     {
                         for (axisSlot = 0; axisSlot < 6; axisSlot++)
                         {
                             // The two z-pair slots are set to -1 so they can be told apart from
                             // real angles, which are never negative. The other four slots keep
                             // their stored x and y angles.
-                            if (pairedSlots[state.Nr][splitIndex] != axisSlot && state.NS[state.Nr][splitIndex] != axisSlot)
+                            if (pairedSlots[state.CellIndex][splitIndex] != axisSlot && state.DownSlots[state.CellIndex][splitIndex] != axisSlot)
                             {
-                                state.NU[axisSlot] = angleX[state.Nr, axisSlot];
-                                state.Nu[axisSlot] = angleY[state.Nr, axisSlot];
+                                state.SlotXAngles[axisSlot] = angleX[state.CellIndex, axisSlot];
+                                state.SlotYAngles[axisSlot] = angleY[state.CellIndex, axisSlot];
                             }
                             else
                             {
-                                state.NU[axisSlot] = -1d;
-                                state.Nu[axisSlot] = -1d;
+                                state.SlotXAngles[axisSlot] = -1d;
+                                state.SlotYAngles[axisSlot] = -1d;
                             }
                         }
 
-                        int[] xCandidates = state.NU
-                            .Select(new Func<double, int, IndexedValue>(DelegateCache.Instance.b))
-                            .Where(new Func<IndexedValue, bool>(DelegateCache.Instance.C))
-                            .Select(new Func<IndexedValue, int>(DelegateCache.Instance.c))
+                        int[] xCandidates = state.SlotXAngles
+                            .Select(new Func<double, int, IndexedValue>(DelegateCache.Instance.SplitXAngleEntry))
+                            .Where(new Func<IndexedValue, bool>(DelegateCache.Instance.SplitXAngleIsCandidate))
+                            .Select(new Func<IndexedValue, int>(DelegateCache.Instance.SplitXCandidateSlot))
                             .ToArray();
                         // This stops with the cell, split index and excluded z slots when no x
                         // candidate is left.
                         if (xCandidates.Length == 0)
                         {
-                            throw new Exception($"{Localization.StringTable.GetString90()}{state.Nr}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.Nr][splitIndex]}{Localization.StringTable.GetString93()}{state.NS[state.Nr][splitIndex]}");
+                            throw new Exception($"{Localization.StringTable.GetString90()}{state.CellIndex}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.CellIndex][splitIndex]}{Localization.StringTable.GetString93()}{state.DownSlots[state.CellIndex][splitIndex]}");
                         }
 
-                        double[] xValues = xCandidates.Select(new Func<int, double>(state.D)).ToArray();
+                        double[] xValues = xCandidates.Select(new Func<int, double>(state.FoldedXAngle)).ToArray();
                         if (xValues.Length == 0)
                         {
-                            throw new Exception($"{Localization.StringTable.GetString94()}{state.Nr}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.Nr][splitIndex]}{Localization.StringTable.GetString93()}{state.NS[state.Nr][splitIndex]}");
+                            throw new Exception($"{Localization.StringTable.GetString94()}{state.CellIndex}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.CellIndex][splitIndex]}{Localization.StringTable.GetString93()}{state.DownSlots[state.CellIndex][splitIndex]}");
                         }
 
                         double xMin = xValues.Min();
@@ -323,23 +323,23 @@ namespace App.MeshIO
 
                         // The x pair chosen above is removed, so the y pair comes from the faces
                         // that remain.
-                        int[] yCandidates = state.Nu
-                            .Select(new Func<double, int, IndexedValue>(DelegateCache.Instance.C))
-                            .Where(new Func<IndexedValue, bool>(DelegateCache.Instance.D))
-                            .Select(new Func<IndexedValue, int>(DelegateCache.Instance.d))
+                        int[] yCandidates = state.SlotYAngles
+                            .Select(new Func<double, int, IndexedValue>(DelegateCache.Instance.SplitYAngleEntry))
+                            .Where(new Func<IndexedValue, bool>(DelegateCache.Instance.SplitYAngleIsCandidate))
+                            .Select(new Func<IndexedValue, int>(DelegateCache.Instance.SplitYCandidateSlot))
                             .ToArray()
                             .Except(new List<int> { xLow, xHigh })
                             .ToArray();
                         // The same check applies for y, with the chosen x pair also reported.
                         if (yCandidates.Length == 0)
                         {
-                            throw new Exception($"{Localization.StringTable.GetString95()}{state.Nr}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.Nr][splitIndex]}{Localization.StringTable.GetString93()}{state.NS[state.Nr][splitIndex]}{Localization.StringTable.GetString96()}{xLow}{Localization.StringTable.GetString97()}{xHigh}");
+                            throw new Exception($"{Localization.StringTable.GetString95()}{state.CellIndex}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.CellIndex][splitIndex]}{Localization.StringTable.GetString93()}{state.DownSlots[state.CellIndex][splitIndex]}{Localization.StringTable.GetString96()}{xLow}{Localization.StringTable.GetString97()}{xHigh}");
                         }
 
-                        double[] yValues = yCandidates.Select(new Func<int, double>(state.d)).ToArray();
+                        double[] yValues = yCandidates.Select(new Func<int, double>(state.FoldedYAngle)).ToArray();
                         if (yValues.Length == 0)
                         {
-                            throw new Exception($"{Localization.StringTable.GetString98()}{state.Nr}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.Nr][splitIndex]}{Localization.StringTable.GetString93()}{state.NS[state.Nr][splitIndex]}{Localization.StringTable.GetString96()}{xLow}{Localization.StringTable.GetString97()}{xHigh}");
+                            throw new Exception($"{Localization.StringTable.GetString98()}{state.CellIndex}{Localization.StringTable.GetString91()}{splitIndex}{Localization.StringTable.GetString92()}{pairedSlots[state.CellIndex][splitIndex]}{Localization.StringTable.GetString93()}{state.DownSlots[state.CellIndex][splitIndex]}{Localization.StringTable.GetString96()}{xLow}{Localization.StringTable.GetString97()}{xHigh}");
                         }
 
                         double yMin = yValues.Min();
@@ -354,30 +354,30 @@ namespace App.MeshIO
                             yLow = swap;
                         }
 
-                        xLowSlots[state.Nr].Add(xLow);
-                        xHighSlots[state.Nr].Add(xHigh);
-                        xLowQuads[state.Nr].Add(cellQuads[state.Nr][xLow]);
-                        xHighQuads[state.Nr].Add(cellQuads[state.Nr][xHigh]);
-                        yLowSlots[state.Nr].Add(yLow);
-                        yHighSlots[state.Nr].Add(yHigh);
-                        yLowQuads[state.Nr].Add(cellQuads[state.Nr][yLow]);
-                        yHighQuads[state.Nr].Add(cellQuads[state.Nr][yHigh]);
+                        xLowSlots[state.CellIndex].Add(xLow);
+                        xHighSlots[state.CellIndex].Add(xHigh);
+                        xLowQuads[state.CellIndex].Add(cellQuads[state.CellIndex][xLow]);
+                        xHighQuads[state.CellIndex].Add(cellQuads[state.CellIndex][xHigh]);
+                        yLowSlots[state.CellIndex].Add(yLow);
+                        yHighSlots[state.CellIndex].Add(yHigh);
+                        yLowQuads[state.CellIndex].Add(cellQuads[state.CellIndex][yLow]);
+                        yHighQuads[state.CellIndex].Add(cellQuads[state.CellIndex][yHigh]);
                     }
                 }
 
-                state.Nr++;
+                state.CellIndex++;
             }
 
             // The per-cell lists are stored in the order they were filled. Each index within a
             // cell refers to the same split across all of them.
             mesh.SetZUpSlots(pairedSlots);
-            mesh.SetZDownSlots(state.NS);
+            mesh.SetZDownSlots(state.DownSlots);
             mesh.SetXHighSlots(xHighSlots);
             mesh.SetXLowSlots(xLowSlots);
             mesh.SetYHighSlots(yHighSlots);
             mesh.SetYLowSlots(yLowSlots);
-            mesh.SetZUpFaces(state.NR);
-            mesh.SetZDownFaces(state.Ns);
+            mesh.SetZUpFaces(state.UpQuads);
+            mesh.SetZDownFaces(state.DownQuads);
             mesh.SetXHighFaces(xHighQuads);
             mesh.SetXLowFaces(xLowQuads);
             mesh.SetYHighFaces(yHighQuads);

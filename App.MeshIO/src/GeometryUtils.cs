@@ -27,7 +27,7 @@ namespace App.MeshIO
             List<Point3d> vertices = new List<Point3d>(points);
             // The result of this line is discarded, so it changes the mesh only through whatever
             // RoundValues does to the state.
-            vertices.Select(pt => DelegateCache.Instance.A(pt)).ToList().Select(values => state.RoundValues(values)).ToList();
+            vertices.Select(pt => DelegateCache.Instance.PointCoordinateList(pt)).ToList().Select(values => state.RoundValues(values)).ToList();
             // Rounding happens before deduplication, so points that differ only past the set
             // precision collapse into one vertex.
             vertices = vertices.Select(pt => state.RoundPointValue(pt)).ToList();
@@ -67,7 +67,7 @@ namespace App.MeshIO
             // rtops holds the values used to build the face keys, while build_Mesh_Rtop_Faces
             // keeps the vertex order that is stored. Two quads whose rtops entries match count as
             // the same face even if their stored vertex order differs.
-            List<List<int>> rtops = build_Mesh_Rtop_Faces.Select(face => DelegateCache.Instance.A(face)).ToList();
+            List<List<int>> rtops = build_Mesh_Rtop_Faces.Select(face => DelegateCache.Instance.SortedFaceIndices(face)).ToList();
 
             List<int> mesh_Edge_indices = new List<int>();
             List<int> old_rtoptop_indices = new List<int>();
@@ -115,7 +115,7 @@ namespace App.MeshIO
             }
             // Maps each quad slot of every cell to its unique face rank, so a face shared by two
             // adjacent cells has the same rank in both.
-            List<int> rtop_old_location_ranks = tree_node_rtop_group_new_splitted_indices.SelectMany(group => DelegateCache.Instance.a(group)).ToList().Select(index => state.GetRankAt(index)).ToList();
+            List<int> rtop_old_location_ranks = tree_node_rtop_group_new_splitted_indices.SelectMany(group => DelegateCache.Instance.CellGroupAsSequence(group)).ToList().Select(index => state.GetRankAt(index)).ToList();
 
             // Neighbours holds one list of six face ranks per cell, in the same slot order as the
             // input quads.
@@ -145,9 +145,9 @@ namespace App.MeshIO
                 }
                 // OrderBy is a stable sort, so cells whose keys tie keep their original relative
                 // order.
-                List<int> onlyvalues = values.Select((value, index) => DelegateCache.Instance.A(value, index))
-                                             .OrderBy(pair => DelegateCache.Instance.ValuePairIsZero(pair))
-                                             .Select(pair => DelegateCache.Instance.ValuePairKey(pair))
+                List<int> onlyvalues = values.Select((value, index) => DelegateCache.Instance.MakeCellAveragePair(value, index))
+                                             .OrderBy(pair => DelegateCache.Instance.CellAverageValue(pair))
+                                             .Select(pair => DelegateCache.Instance.CellAverageIndex(pair))
                                              .ToList();
                 List<List<int>> mainTops_xt_relative_node = onlyvalues.Select(index => state.GetNeighboursAt(index)).ToList();
                 // Neighbours is replaced in sorted order, so the cell order here matches the
@@ -282,9 +282,9 @@ namespace App.MeshIO
                     centroid_z[face_index] = (point3D_33.z + point3D_34.z + point3D_35.z + point3D_36.z) / 4.0;
                     Point3d[] source_6 = new Point3d[4] { point3D_33, point3D_34, point3D_35, point3D_36 };
                     Point3d a_9 = new Point3d(
-                        source_6.Average(pt => DelegateCache.Instance.a(pt)),
-                        source_6.Average(pt => DelegateCache.Instance.B(pt)),
-                        source_6.Average(pt => DelegateCache.Instance.b(pt)));
+                        source_6.Average(pt => DelegateCache.Instance.PairingCornerX(pt)),
+                        source_6.Average(pt => DelegateCache.Instance.PairingCornerY(pt)),
+                        source_6.Average(pt => DelegateCache.Instance.PairingCornerZ(pt)));
                     new_face_normal[index_19, 0] = a_9.x;
                     new_face_normal[index_19, 1] = a_9.y;
                     new_face_normal[index_19, 2] = a_9.z;
@@ -363,13 +363,13 @@ namespace App.MeshIO
                     // stay aligned and reordered together.
                     List<EdgeRecord<int, int, int, int, int, double>> sortableEdges = sortable_wx_new_faces_index[sampler.Current]
                         .Select((value, index) => sampler.MakeRecord(value, index))
-                        .OrderBy(record => DelegateCache.Instance.A(record))
+                        .OrderBy(record => DelegateCache.Instance.PairingRecordZAngle(record))
                         .ToList();
-                    sortable_wx_new_faces_index[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.a(record)).ToList();
-                    sampler.FirstIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.B(record)).ToList();
-                    sampler.SecondIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.b(record)).ToList();
-                    sampler.ThirdIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.C(record)).ToList();
-                    sampler.FourthIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.c(record)).ToList();
+                    sortable_wx_new_faces_index[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.PairingRecordUpSlot(record)).ToList();
+                    sampler.FirstIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.PairingRecordUpQuad(record)).ToList();
+                    sampler.SecondIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.PairingRecordDownSlot(record)).ToList();
+                    sampler.ThirdIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.PairingRecordDownQuad(record)).ToList();
+                    sampler.FourthIndices[sampler.Current] = sortableEdges.Select(record => DelegateCache.Instance.PairingRecordPairFlag(record)).ToList();
                 }
                 // When no face pair qualifies, the face pointing most toward +Z and its slot
                 // partner are used as the vertical pair. FourthIndices gets 0 further on to mark
@@ -429,9 +429,9 @@ namespace App.MeshIO
                             selective_vertex_index_normals_below_anglelimit++;
                         }
                         int[] array = sampler.TiltAngles
-                            .Select((angle, index) => DelegateCache.Instance.a(angle, index))
-                            .Where(item => DelegateCache.Instance.A(item))
-                            .Select(item => DelegateCache.Instance.a(item))
+                            .Select((angle, index) => DelegateCache.Instance.PairingXAngleEntry(angle, index))
+                            .Where(item => DelegateCache.Instance.PairingXAngleIsCandidate(item))
+                            .Select(item => DelegateCache.Instance.PairingXCandidateSlot(item))
                             .ToArray();
                         double[] array2_10 = array.Select(index => sampler.GetTiltFactor(index)).ToArray();
                         double abc_selected = array2_10.Min();
@@ -449,9 +449,9 @@ namespace App.MeshIO
                             item_16 = index_12;
                         }
                         int[] array3_8 = sampler.SlopeAngles
-                            .Select((angle, index) => DelegateCache.Instance.B(angle, index))
-                            .Where(item => DelegateCache.Instance.B(item))
-                            .Select(item => DelegateCache.Instance.b(item))
+                            .Select((angle, index) => DelegateCache.Instance.PairingYAngleEntry(angle, index))
+                            .Where(item => DelegateCache.Instance.PairingYAngleIsCandidate(item))
+                            .Select(item => DelegateCache.Instance.PairingYCandidateSlot(item))
                             .ToArray()
                             .Except(new List<int> { item_16, num2 })
                             .ToArray();
