@@ -29,8 +29,8 @@ namespace App.MeshIO
                 double Elevation = 90.0 - AngleToZ;
                 Angles.Add(Elevation);
             }
-            PolyLineSerializer.A(-45.0, 80.0, 0.0, 1.0, Angles);
-            NOP = PolyLineSerializer.c(PolyLineSerializer.A(MinAngle, MaxAngle, MinOfCD, MaxOfCD, Angles)).Sum();
+            PolyLineSerializer.MapRange(-45.0, 80.0, 0.0, 1.0, Angles);
+            NOP = PolyLineSerializer.Bump(PolyLineSerializer.MapRange(MinAngle, MaxAngle, MinOfCD, MaxOfCD, Angles)).Sum();
             Weight_Blending = 0;
             FilterValue = 0.0003;
             FilterValue *= PolyLine.VertexCount;
@@ -55,11 +55,11 @@ namespace App.MeshIO
             double MinAngle = -45.0;
             double MaxAngle = 80.0;
             double MinOfCD = -0.38; double MaxOfCD = 0.38;
-            var Normals = NormalCalculator.A(Mesh, Samples, true);
+            var Normals = NormalCalculator.SampleGradients(Mesh, Samples, true);
             List<Vector3d> Directions = Normals.Item1;
             List<double> Angles = ComputeTriangleAngles(Mesh, Directions).Item2;
-            PolyLineSerializer.A(-45.0, 80.0, 0.0, 1.0, Angles);
-            double NOP = PolyLineSerializer.c(PolyLineSerializer.A(MinAngle, MaxAngle, MinOfCD, MaxOfCD, Angles)).Sum();
+            PolyLineSerializer.MapRange(-45.0, 80.0, 0.0, 1.0, Angles);
+            double NOP = PolyLineSerializer.Bump(PolyLineSerializer.MapRange(MinAngle, MaxAngle, MinOfCD, MaxOfCD, Angles)).Sum();
             double Weight_Blending = 0;
             double FilterValue = 0.0003;
             // Scaled by triangle count, at 0.0003 per triangle, because one angle is produced per
@@ -152,8 +152,8 @@ namespace App.MeshIO
             double MinOfCD = -0.38; double MaxOfCD = 0.38;
             var TriangleAngles = ComputeTriangleAngles(Mesh, Directions);
             List<double> Angles = TriangleAngles.Item1;
-            PolyLineSerializer.A(-45.0, 80.0, 0.0, 1.0, Angles);
-            double NOP = PolyLineSerializer.c(PolyLineSerializer.A(MinAngle, MaxAngle, MinOfCD, MaxOfCD, Angles)).Sum();
+            PolyLineSerializer.MapRange(-45.0, 80.0, 0.0, 1.0, Angles);
+            double NOP = PolyLineSerializer.Bump(PolyLineSerializer.MapRange(MinAngle, MaxAngle, MinOfCD, MaxOfCD, Angles)).Sum();
             double Weight_Blending = 0;
             double FilterValue = 0.0003;
             FilterValue *= Mesh.TriangleCount;
@@ -175,7 +175,7 @@ namespace App.MeshIO
             double MinOfCD = -0.38; double MaxOfCD = 0.38;
             double Angle;
             double NOP = 0;
-            List<aH.SampleBounds> Bounds;
+            List<SampleFit.SampleBounds> Bounds;
             List<double> Normalized;
             // A reference list made of one repeated value is widened to one entry per sample, so
             // Bounds[i] exists for every i. Otherwise Reference must already hold at least
@@ -195,7 +195,7 @@ namespace App.MeshIO
             {
                 // This maps CDn[i] linearly from [IR, IS] onto [-0.38, 0.38]. The midpoint of the
                 // bounds maps to 0.
-                Angle = MinOfCD + (MaxOfCD - MinOfCD) / (Bounds[i].IS - Bounds[i].IR) * (CDn[i] - Bounds[i].IR);
+                Angle = MinOfCD + (MaxOfCD - MinOfCD) / (Bounds[i].Upper - Bounds[i].Lower) * (CDn[i] - Bounds[i].Lower);
                 // exp(-1/x²) is 0 at x = 0 and rises with |x|. At the edge x = 0.38 it is
                 // exp(-6.93) ≈ 0.00098, and samples outside the bounds contribute more,
                 // approaching 1.
@@ -203,7 +203,7 @@ namespace App.MeshIO
                 NOP += Angle;
                 // The normalized position is 0 at IR and 1 at IS. Values outside the bounds fall
                 // below 0 or above 1.
-                double CDp = (CDn[i] - Bounds[i].IR) / (Bounds[i].IS - Bounds[i].IR);
+                double CDp = (CDn[i] - Bounds[i].Lower) / (Bounds[i].Upper - Bounds[i].Lower);
                 Normalized.Add(CDp);
             }
             // Scaled by sample count, at 0.002 per sample, roughly twice the contribution of a
@@ -228,7 +228,7 @@ namespace App.MeshIO
             double Angle;
             double NOP = 0;
             List<double> References = new List<double>();
-            List<aH.SampleBounds> Bounds;
+            List<SampleFit.SampleBounds> Bounds;
             List<double> Normalized;
             // One copy of the reference per sample keeps Bounds index-aligned with CDn.
             for (int i = 0; i < CDn.Count; i++)
@@ -239,10 +239,10 @@ namespace App.MeshIO
             Normalized = new List<double>();
             for (int i = 0; i < CDn.Count; i++)
             {
-                Angle = MinOfCD + (MaxOfCD - MinOfCD) / (Bounds[i].IS - Bounds[i].IR) * (CDn[i] - Bounds[i].IR);
+                Angle = MinOfCD + (MaxOfCD - MinOfCD) / (Bounds[i].Upper - Bounds[i].Lower) * (CDn[i] - Bounds[i].Lower);
                 Angle = Math.Exp((-1) / Math.Pow(Angle, 2));
                 NOP += Angle;
-                double CDp = (CDn[i] - Bounds[i].IR) / (Bounds[i].IS - Bounds[i].IR);
+                double CDp = (CDn[i] - Bounds[i].Lower) / (Bounds[i].Upper - Bounds[i].Lower);
                 Normalized.Add(CDp);
             }
             FilterValue *= CDn.Count;
@@ -262,13 +262,13 @@ namespace App.MeshIO
         /// bound and one for the upper bound. Bounds come back in the same order and count as
         /// Values.
         /// </summary>
-        public static List<aH.SampleBounds> BuildBumpCoefficients(List<double> Values)
+        public static List<SampleFit.SampleBounds> BuildBumpCoefficients(List<double> Values)
         {
-            List<aH.SampleBounds> Bounds = new List<aH.SampleBounds>();
-            aH.PolynomialCoefficients Coefficients = new aH.PolynomialCoefficients();
-            List<double> LowerFit = Coefficients.uf;
-            List<double> CenterFit = Coefficients.uF;
-            List<double> UpperFit = Coefficients.uG;
+            List<SampleFit.SampleBounds> Bounds = new List<SampleFit.SampleBounds>();
+            SampleFit.PolynomialCoefficients Coefficients = new SampleFit.PolynomialCoefficients();
+            List<double> LowerFit = Coefficients.LowerFit;
+            List<double> CenterFit = Coefficients.CenterFit;
+            List<double> UpperFit = Coefficients.UpperFit;
             foreach (double Value in Values)
             {
                 // The coefficients are read from the highest degree first: index 0 multiplies
@@ -278,7 +278,7 @@ namespace App.MeshIO
                 Lower = LowerFit[0] * Math.Pow(Value, 4) + LowerFit[1] * Math.Pow(Value, 3) + LowerFit[2] * Math.Pow(Value, 2) + LowerFit[3] * Value + LowerFit[4];
                 double Upper = 0;
                 Upper = UpperFit[0] * Math.Pow(Value, 4) + UpperFit[1] * Math.Pow(Value, 3) + UpperFit[2] * Math.Pow(Value, 2) + UpperFit[3] * Value + UpperFit[4];
-                aH.SampleBounds Bound = new aH.SampleBounds(Center, Lower, Upper);
+                SampleFit.SampleBounds Bound = new SampleFit.SampleBounds(Center, Lower, Upper);
                 Bounds.Add(Bound);
             }
             return Bounds;

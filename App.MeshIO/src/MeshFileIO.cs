@@ -111,7 +111,7 @@ namespace App.MeshIO
 				File.WriteAllText(path, string.Empty);
 			}
 
-			string json = JsonConvert.SerializeObject(PolyLineSerializer.rs.A(polyLines), Formatting.Indented);
+			string json = JsonConvert.SerializeObject(PolyLineSerializer.Instance.ToData(polyLines), Formatting.Indented);
 			File.WriteAllText(path, json);
 		}
 
@@ -125,7 +125,7 @@ namespace App.MeshIO
 
 			string json = JsonConvert.SerializeObject(new List<PolyLineData>
 				{
-					PolyLineSerializer.rs.A(polyLine)
+					PolyLineSerializer.Instance.ToData(polyLine)
 				},
 				Formatting.Indented);
 			File.WriteAllText(path, json);
@@ -143,17 +143,17 @@ namespace App.MeshIO
 			foreach (Vector3d vector3d in polyLine.Vertices)
 			{
 				VertexData vertex = new VertexData();
-				vertex.A(vector3d.x);
-				vertex.a(vector3d.y);
-				vertex.B(vector3d.z);
+				vertex.SetX(vector3d.x);
+				vertex.SetY(vector3d.y);
+				vertex.SetZ(vector3d.z);
 				list.Add(vertex);
 			}
 
 			PolyLineData data = new PolyLineData();
-			data.A(list);
+			data.SetVertices(list);
 			// Endpoints closer than 0.0001 count as closed.
-			data.A(polyLine.IsClosed(0.0001));
-			data.a(polyLine.IsValid());
+			data.SetIsClosed(polyLine.IsClosed(0.0001));
+			data.SetIsValid(polyLine.IsValid());
 			string json = JsonConvert.SerializeObject(data, Formatting.Indented);
 			File.WriteAllText(path, json);
 		}
@@ -214,7 +214,7 @@ namespace App.MeshIO
 
 		public static List<PolyLine3d> ReadPolyLinesJson(String path)
 		{
-			return PolyLineSerializer.rs.A(JsonConvert.DeserializeObject<List<PolyLineData>>(File.ReadAllText(path)));
+			return PolyLineSerializer.Instance.ToPolyLines(JsonConvert.DeserializeObject<List<PolyLineData>>(File.ReadAllText(path)));
 		}
 
 		/// <summary>

@@ -12,7 +12,7 @@ namespace App.MeshIO
         /// directions are normalised; a field constant on the triangle then gives the zero vector.
         /// Item2 holds the triangle IDs in the same order.
         /// </summary>
-        public static (List<Vector3d>, List<int>) A(DMesh3 mesh, List<double> samples, bool flag)
+        public static (List<Vector3d>, List<int>) SampleGradients(DMesh3 mesh, List<double> samples, bool flag)
         {
             List<Vector3d> directions = new List<Vector3d>();
             List<int> triangles = new List<int>();

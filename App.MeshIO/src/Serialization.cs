@@ -9,9 +9,9 @@ namespace Serialization
         public bool IsClosed { get; set; }
         public bool IsValid { get; set; }
 
-        public void A(List<VertexData> vertices) => Vertices = vertices;
-        public void A(bool isClosed) => IsClosed = isClosed;
-        public void a(bool isValid) => IsValid = isValid;
+        public void SetVertices(List<VertexData> vertices) => Vertices = vertices;
+        public void SetIsClosed(bool isClosed) => IsClosed = isClosed;
+        public void SetIsValid(bool isValid) => IsValid = isValid;
     }
 
     internal class VertexData
@@ -20,8 +20,8 @@ namespace Serialization
         public double Y { get; set; }
         public double Z { get; set; }
 
-        public void A(double x) => X = x;
-        public void a(double y) => Y = y;
-        public void B(double z) => Z = z;
+        public void SetX(double x) => X = x;
+        public void SetY(double y) => Y = y;
+        public void SetZ(double z) => Z = z;
     }
 }

@@ -185,7 +185,7 @@ namespace App.MeshIO.Tests
         [Fact]
         public void SamplesAreNormalisedAgainstBoundsAroundTheReference()
         {
-            Assert.Equal(new[] { (1.0, 3.0), (-3.0, -1.0) }, ExposureMetrics.BuildBumpCoefficients(new List<double> { 2, -2 }).Select(b => (b.IR, b.IS)));
+            Assert.Equal(new[] { (1.0, 3.0), (-3.0, -1.0) }, ExposureMetrics.BuildBumpCoefficients(new List<double> { 2, -2 }).Select(b => (b.Lower, b.Upper)));
 
             // Each sample against its own reference: 5 in [4, 6] is the midpoint, 4.5 in [3, 5] three quarters.
             var (normalized, weight) = ExposureMetrics.ScoreSamples(new List<double> { 5, 4.5 }, new List<double> { 5, 4 });
