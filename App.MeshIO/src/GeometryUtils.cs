@@ -55,14 +55,14 @@ namespace App.MeshIO
             List<List<int>> build_Mesh_Rtop_Faces = new List<List<int>>();
             for (int i = 0; i < tops_6_vertices_indices.Count; i++)
             {
-                List<int> list_15 = new List<int>();
+                List<int> face = new List<int>();
                 // Each quad must have at least four entries. Only the first four are read, and an
                 // out-of-range index throws.
-                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][0]]);
-                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][1]]);
-                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][2]]);
-                list_15.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][3]]);
-                build_Mesh_Rtop_Faces.Add(list_15);
+                face.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][0]]);
+                face.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][1]]);
+                face.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][2]]);
+                face.Add(mesh_Face_4_indices[tops_6_vertices_indices[i][3]]);
+                build_Mesh_Rtop_Faces.Add(face);
             }
             // rtops holds the values used to build the face keys, while build_Mesh_Rtop_Faces
             // keeps the vertex order that is stored. Two quads whose rtops entries match count as
@@ -151,19 +151,19 @@ namespace App.MeshIO
                                              .ToList();
                 List<List<int>> mainTops_xt_relative_node = onlyvalues.Select(index => state.GetNeighboursAt(index)).ToList();
                 // Neighbours is replaced in sorted order, so the cell order here matches the
-                // permutation passed to K.
+                // permutation passed to SetCellOrder.
                 state.Neighbours = mainTops_xt_relative_node;
                 mesh.SetCellOrder(onlyvalues.ToArray());
-                // Inverts the permutation. If GetCellOrder() is [2,0,1], the inverse is [1,2,0], because cell
-                // 2 now sits at position 0. This assumes GetCellOrder() returns exactly the array given to SetCellOrder,
-                // with each index appearing once.
-                int[] inverted_indices_3 = new int[mesh.GetCellOrder().Length];
+                // Inverts the permutation. If GetCellOrder() is [2,0,1], the inverse is [1,2,0],
+                // because cell 2 now sits at position 0. This assumes GetCellOrder() returns
+                // exactly the array given to SetCellOrder, with each index appearing once.
+                int[] inverse = new int[mesh.GetCellOrder().Length];
                 for (int i = 0; i < mesh.GetCellOrder().Length; i++)
                 {
-                    int index_3 = mesh.GetCellOrder()[i];
-                    inverted_indices_3[index_3] = i;
+                    int cell = mesh.GetCellOrder()[i];
+                    inverse[cell] = i;
                 }
-                mesh.SetCellOrderInverse(inverted_indices_3);
+                mesh.SetCellOrderInverse(inverse);
             }
             else
             {
@@ -191,30 +191,30 @@ namespace App.MeshIO
         /// method then picks the X pair and Y pair from the remaining faces and writes the results
         /// back into the same mesh object, which it also returns.
         /// </summary>
-        public static QuadMesh PairQuadsByNormalAngle(QuadMesh vertices_9, double angleLimit)
+        public static QuadMesh PairQuadsByNormalAngle(QuadMesh mesh, double angleLimit)
         {
             CurvatureSampler sampler = new CurvatureSampler();
 
-            List<List<int>> vertices = vertices_9.GetCellFaces();
-            sampler.FaceIndices = vertices_9.GetFaces();
-            sampler.Points = vertices_9.GetPoints();
+            List<List<int>> vertices = mesh.GetCellFaces();
+            sampler.FaceIndices = mesh.GetFaces();
+            sampler.Points = mesh.GetPoints();
             sampler.Current = 0;
 
             int face_index = 0;
-            int edge_3_angle_values_compared_to_92_long_count = 0;
+            int entry = 0;
             int selective_vertex_index_normals_below_anglelimit = 0;
 
-            double[,] face_normals_with_1_and_0_as_centers = new double[vertices.Count, 3];
-            double[,] new_face_normal = new double[sampler.FaceIndices.Count, 3];
+            double[,] cellCentroids = new double[vertices.Count, 3];
+            double[,] faceCentroids = new double[sampler.FaceIndices.Count, 3];
 
-            int[] edge_3_angle_values_at_least7_bunched_in_6_total = new int[vertices.Count];
-            int[] faces_angled_45_to_0_and_1 = new int[vertices.Count];
-            int[] new_faces_count = new int[vertices.Count];
-            int[] edge_3_angles_compared_to_92_long_count = new int[vertices.Count];
+            int[] splitCounts = new int[vertices.Count];
+            int[] hasRealPair = new int[vertices.Count];
+            int[] pairCounts = new int[vertices.Count];
+            int[] upCounts = new int[vertices.Count];
 
-            double[,] _12 = new double[vertices.Count, 6];
-            double[,] _23 = new double[vertices.Count, 6];
-            double[,] _13 = new double[vertices.Count, 6];
+            double[,] xAngles = new double[vertices.Count, 6];
+            double[,] yAngles = new double[vertices.Count, 6];
+            double[,] zAngles = new double[vertices.Count, 6];
 
             sampler.TiltAngles = new double[6];
             sampler.SlopeAngles = new double[6];
@@ -231,14 +231,14 @@ namespace App.MeshIO
             sampler.FirstIndices = new List<int>[vertices.Count];
             List<int>[] sortable_wx_new_faces_index = new List<int>[vertices.Count];
             sampler.FourthIndices = new List<int>[vertices.Count];
-            List<int>[] new_face_bk_indices = new List<int>[vertices.Count];
-            List<int>[] new_face_bk_10_7_bk_indices = new List<int>[vertices.Count];
-            List<int>[] sortable_wx_face_edges = new List<int>[vertices.Count];
-            List<int>[] new_faces_edges = new List<int>[vertices.Count];
-            List<int>[] face_edge_0 = new List<int>[vertices.Count];
-            List<int>[] face_edge_1 = new List<int>[vertices.Count];
-            List<int>[] face_edge_2 = new List<int>[vertices.Count];
-            List<int>[] face_edge_3 = new List<int>[vertices.Count];
+            List<int>[] xLowSlots = new List<int>[vertices.Count];
+            List<int>[] xHighSlots = new List<int>[vertices.Count];
+            List<int>[] yLowSlots = new List<int>[vertices.Count];
+            List<int>[] yHighSlots = new List<int>[vertices.Count];
+            List<int>[] xLowFaces = new List<int>[vertices.Count];
+            List<int>[] xHighFaces = new List<int>[vertices.Count];
+            List<int>[] yLowFaces = new List<int>[vertices.Count];
+            List<int>[] yHighFaces = new List<int>[vertices.Count];
 
             sampler.Current = 0;
             while (sampler.Current < vertices.Count)
@@ -250,57 +250,57 @@ namespace App.MeshIO
                 sampler.FirstIndices[sampler.Current] = new List<int>();
                 sortable_wx_new_faces_index[sampler.Current] = new List<int>();
                 sampler.FourthIndices[sampler.Current] = new List<int>();
-                new_face_bk_indices[sampler.Current] = new List<int>();
-                new_face_bk_10_7_bk_indices[sampler.Current] = new List<int>();
-                sortable_wx_face_edges[sampler.Current] = new List<int>();
-                new_faces_edges[sampler.Current] = new List<int>();
-                face_edge_0[sampler.Current] = new List<int>();
-                face_edge_1[sampler.Current] = new List<int>();
-                face_edge_2[sampler.Current] = new List<int>();
-                face_edge_3[sampler.Current] = new List<int>();
+                xLowSlots[sampler.Current] = new List<int>();
+                xHighSlots[sampler.Current] = new List<int>();
+                yLowSlots[sampler.Current] = new List<int>();
+                yHighSlots[sampler.Current] = new List<int>();
+                xLowFaces[sampler.Current] = new List<int>();
+                xHighFaces[sampler.Current] = new List<int>();
+                yLowFaces[sampler.Current] = new List<int>();
+                yHighFaces[sampler.Current] = new List<int>();
                 // The cell centre is the mean over the points of all six faces, so corners shared
                 // by several faces are counted more than once.
-                Point3d point3D_32 = new Point3d(
+                Point3d cellCentre = new Point3d(
                     vertices[sampler.Current].SelectMany(index => sampler.GetXValues(index)).Average(),
                     vertices[sampler.Current].SelectMany(index => sampler.GetYValues(index)).Average(),
                     vertices[sampler.Current].SelectMany(index => sampler.GetZValues(index)).Average());
-                face_normals_with_1_and_0_as_centers[sampler.Current, 0] = point3D_32.x;
-                face_normals_with_1_and_0_as_centers[sampler.Current, 1] = point3D_32.y;
-                face_normals_with_1_and_0_as_centers[sampler.Current, 2] = point3D_32.z;
+                cellCentroids[sampler.Current, 0] = cellCentre.x;
+                cellCentroids[sampler.Current, 1] = cellCentre.y;
+                cellCentroids[sampler.Current, 2] = cellCentre.z;
                 int local_count_disregard = 0;
                 int local_count_saved = 0;
                 face_index = 0;
                 for (; face_index < 6; face_index++)
                 {
-                    int index_19 = vertices[sampler.Current][face_index];
-                    Point3d point3D_33 = sampler.Points[sampler.FaceIndices[index_19][0]];
-                    Point3d point3D_34 = sampler.Points[sampler.FaceIndices[index_19][1]];
-                    Point3d point3D_35 = sampler.Points[sampler.FaceIndices[index_19][2]];
-                    Point3d point3D_36 = sampler.Points[sampler.FaceIndices[index_19][3]];
-                    centroid_x[face_index] = (point3D_33.x + point3D_34.x + point3D_35.x + point3D_36.x) / 4.0;
-                    centroid_y[face_index] = (point3D_33.y + point3D_34.y + point3D_35.y + point3D_36.y) / 4.0;
-                    centroid_z[face_index] = (point3D_33.z + point3D_34.z + point3D_35.z + point3D_36.z) / 4.0;
-                    Point3d[] source_6 = new Point3d[4] { point3D_33, point3D_34, point3D_35, point3D_36 };
-                    Point3d a_9 = new Point3d(
-                        source_6.Average(pt => DelegateCache.Instance.PairingCornerX(pt)),
-                        source_6.Average(pt => DelegateCache.Instance.PairingCornerY(pt)),
-                        source_6.Average(pt => DelegateCache.Instance.PairingCornerZ(pt)));
-                    new_face_normal[index_19, 0] = a_9.x;
-                    new_face_normal[index_19, 1] = a_9.y;
-                    new_face_normal[index_19, 2] = a_9.z;
-                    Vector3d @this = new Vector3d(point3D_34.x - point3D_33.x, point3D_34.y - point3D_33.y, point3D_34.z - point3D_33.z);
-                    Vector3d vector3d = new Vector3d(point3D_35.x - point3D_33.x, point3D_35.y - point3D_33.y, point3D_35.z - point3D_33.z);
+                    int face = vertices[sampler.Current][face_index];
+                    Point3d corner0 = sampler.Points[sampler.FaceIndices[face][0]];
+                    Point3d corner1 = sampler.Points[sampler.FaceIndices[face][1]];
+                    Point3d corner2 = sampler.Points[sampler.FaceIndices[face][2]];
+                    Point3d corner3 = sampler.Points[sampler.FaceIndices[face][3]];
+                    centroid_x[face_index] = (corner0.x + corner1.x + corner2.x + corner3.x) / 4.0;
+                    centroid_y[face_index] = (corner0.y + corner1.y + corner2.y + corner3.y) / 4.0;
+                    centroid_z[face_index] = (corner0.z + corner1.z + corner2.z + corner3.z) / 4.0;
+                    Point3d[] corners = new Point3d[4] { corner0, corner1, corner2, corner3 };
+                    Point3d faceCentre = new Point3d(
+                        corners.Average(pt => DelegateCache.Instance.PairingCornerX(pt)),
+                        corners.Average(pt => DelegateCache.Instance.PairingCornerY(pt)),
+                        corners.Average(pt => DelegateCache.Instance.PairingCornerZ(pt)));
+                    faceCentroids[face, 0] = faceCentre.x;
+                    faceCentroids[face, 1] = faceCentre.y;
+                    faceCentroids[face, 2] = faceCentre.z;
+                    Vector3d @this = new Vector3d(corner1.x - corner0.x, corner1.y - corner0.y, corner1.z - corner0.z);
+                    Vector3d vector3d = new Vector3d(corner2.x - corner0.x, corner2.y - corner0.y, corner2.z - corner0.z);
                     // If the first two edges from corner 0 are almost parallel (under 0.1
                     // radians), their cross product would be close to zero, so the next corner is
                     // used instead. A degenerate quad still produces NaN here.
                     if (Math.Acos(@this.Dot(vector3d) / (@this.Length * vector3d.Length)) < 0.1)
                     {
-                        @this = new Vector3d(point3D_35.x - point3D_34.x, point3D_35.y - point3D_34.y, point3D_35.z - point3D_34.z);
-                        vector3d = new Vector3d(point3D_36.x - point3D_34.x, point3D_36.y - point3D_34.y, point3D_36.z - point3D_34.z);
+                        @this = new Vector3d(corner2.x - corner1.x, corner2.y - corner1.y, corner2.z - corner1.z);
+                        vector3d = new Vector3d(corner3.x - corner1.x, corner3.y - corner1.y, corner3.z - corner1.z);
                     }
                     Vector3d vector3d2 = @this.Cross(vector3d);
                     vector3d2 = new Vector3d(vector3d2.x / vector3d2.Length, vector3d2.y / vector3d2.Length, vector3d2.z / vector3d2.Length);
-                    Vector3d vector3d3 = new Vector3d(point3D_32.x - a_9.x, point3D_32.y - a_9.y, point3D_32.z - a_9.z);
+                    Vector3d vector3d3 = new Vector3d(cellCentre.x - faceCentre.x, cellCentre.y - faceCentre.y, cellCentre.z - faceCentre.z);
                     // Flips the normal so it points away from the cell centre, which makes every
                     // face normal point outward whatever the corner winding.
                     if (vector3d2.Dot(vector3d3) > 0.0)
@@ -316,47 +316,47 @@ namespace App.MeshIO
                     sampler.TiltAngles[face_index] = Math.Acos(vector3d2.Dot(vector3d4)) * 57.29577951308232;
                     sampler.SlopeAngles[face_index] = Math.Acos(vector3d2.Dot(vector3d5)) * 57.29577951308232;
                     sampler.Weights[face_index] = Math.Acos(vector3d2.Dot(vector3d6)) * 57.29577951308232;
-                    _12[sampler.Current, face_index] = sampler.TiltAngles[face_index];
-                    _23[sampler.Current, face_index] = sampler.SlopeAngles[face_index];
-                    _13[sampler.Current, face_index] = sampler.Weights[face_index];
+                    xAngles[sampler.Current, face_index] = sampler.TiltAngles[face_index];
+                    yAngles[sampler.Current, face_index] = sampler.SlopeAngles[face_index];
+                    zAngles[sampler.Current, face_index] = sampler.Weights[face_index];
                     // Weights holds the angle to +Z in degrees. A value below angleLimit means the
                     // face points up.
                     if (sampler.Weights[face_index] < angleLimit)
                     {
                         local_count_disregard++;
-                        new_bk_7_bk_indices[sampler.Current].Add(index_19);
+                        new_bk_7_bk_indices[sampler.Current].Add(face);
                         new_rtop_indices[sampler.Current].Add(face_index);
                     }
                 }
-                edge_3_angles_compared_to_92_long_count[sampler.Current] = local_count_disregard;
-                edge_3_angle_values_compared_to_92_long_count = 0;
-                while (edge_3_angle_values_compared_to_92_long_count < local_count_disregard)
+                upCounts[sampler.Current] = local_count_disregard;
+                entry = 0;
+                while (entry < local_count_disregard)
                 {
-                    int index_20 = new_rtop_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count];
+                    int upSlot = new_rtop_indices[sampler.Current][entry];
                     // A face only qualifies if its slot partner points down, with an angle above
                     // 180 minus angleLimit. For example, with a limit of 30, the top face must be
                     // under 30 degrees and its partner over 150 degrees.
-                    if (index_20 % 2 == 1 && sampler.Weights[index_20 - 1] > 180.0 - angleLimit)
+                    if (upSlot % 2 == 1 && sampler.Weights[upSlot - 1] > 180.0 - angleLimit)
                     {
                         local_count_saved++;
-                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][index_20 - 1]);
-                        sampler.SecondIndices[sampler.Current].Add(index_20 - 1);
-                        sampler.FirstIndices[sampler.Current].Add(new_bk_7_bk_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
-                        sortable_wx_new_faces_index[sampler.Current].Add(new_rtop_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
+                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][upSlot - 1]);
+                        sampler.SecondIndices[sampler.Current].Add(upSlot - 1);
+                        sampler.FirstIndices[sampler.Current].Add(new_bk_7_bk_indices[sampler.Current][entry]);
+                        sortable_wx_new_faces_index[sampler.Current].Add(new_rtop_indices[sampler.Current][entry]);
                         sampler.FourthIndices[sampler.Current].Add(1);
                     }
-                    else if (index_20 % 2 == 0 && sampler.Weights[index_20 + 1] > 180.0 - angleLimit)
+                    else if (upSlot % 2 == 0 && sampler.Weights[upSlot + 1] > 180.0 - angleLimit)
                     {
                         local_count_saved++;
-                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][index_20 + 1]);
-                        sampler.SecondIndices[sampler.Current].Add(index_20 + 1);
-                        sampler.FirstIndices[sampler.Current].Add(new_bk_7_bk_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
-                        sortable_wx_new_faces_index[sampler.Current].Add(new_rtop_indices[sampler.Current][edge_3_angle_values_compared_to_92_long_count]);
+                        sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][upSlot + 1]);
+                        sampler.SecondIndices[sampler.Current].Add(upSlot + 1);
+                        sampler.FirstIndices[sampler.Current].Add(new_bk_7_bk_indices[sampler.Current][entry]);
+                        sortable_wx_new_faces_index[sampler.Current].Add(new_rtop_indices[sampler.Current][entry]);
                         sampler.FourthIndices[sampler.Current].Add(1);
                     }
-                    edge_3_angle_values_compared_to_92_long_count++;
+                    entry++;
                 }
-                new_faces_count[sampler.Current] = local_count_saved;
+                pairCounts[sampler.Current] = local_count_saved;
                 if (local_count_saved > 0)
                 {
                     // Sorts the matched pairs by their records so that the five parallel lists
@@ -376,11 +376,11 @@ namespace App.MeshIO
                 // this fallback.
                 if (local_count_saved == 0)
                 {
-                    int index_21 = Array.IndexOf(sampler.Weights, sampler.Weights.Min());
-                    int item_15 = vertices[sampler.Current][index_21];
-                    sampler.FirstIndices[sampler.Current].Add(item_15);
-                    sortable_wx_new_faces_index[sampler.Current].Add(index_21);
-                    int num = index_21;
+                    int topSlot = Array.IndexOf(sampler.Weights, sampler.Weights.Min());
+                    int topFace = vertices[sampler.Current][topSlot];
+                    sampler.FirstIndices[sampler.Current].Add(topFace);
+                    sortable_wx_new_faces_index[sampler.Current].Add(topSlot);
+                    int num = topSlot;
                     if (num % 2 == 1)
                     {
                         sampler.ThirdIndices[sampler.Current].Add(vertices[sampler.Current][num - 1]);
@@ -392,33 +392,33 @@ namespace App.MeshIO
                         sampler.SecondIndices[sampler.Current].Add(num + 1);
                     }
                 }
-                if (new_faces_count[sampler.Current] > 0)
+                if (pairCounts[sampler.Current] > 0)
                 {
-                    edge_3_angle_values_at_least7_bunched_in_6_total[sampler.Current] = new_faces_count[sampler.Current];
-                    faces_angled_45_to_0_and_1[sampler.Current] = 1;
+                    splitCounts[sampler.Current] = pairCounts[sampler.Current];
+                    hasRealPair[sampler.Current] = 1;
                 }
                 else
                 {
-                    edge_3_angle_values_at_least7_bunched_in_6_total[sampler.Current] = 1;
-                    faces_angled_45_to_0_and_1[sampler.Current] = 0;
+                    splitCounts[sampler.Current] = 1;
+                    hasRealPair[sampler.Current] = 0;
                     sampler.FourthIndices[sampler.Current].Add(0);
                 }
-                edge_3_angle_values_compared_to_92_long_count = 0;
-                while (edge_3_angle_values_compared_to_92_long_count < edge_3_angle_values_at_least7_bunched_in_6_total[sampler.Current])
+                entry = 0;
+                while (entry < splitCounts[sampler.Current])
                 {
                     // Qualifying pairs are flagged with 1. In the fallback case the single entry
                     // is processed even though it is flagged 0.
-                    if (sampler.FourthIndices[sampler.Current][edge_3_angle_values_compared_to_92_long_count] == 1 || faces_angled_45_to_0_and_1[sampler.Current] == 0)
+                    if (sampler.FourthIndices[sampler.Current][entry] == 1 || hasRealPair[sampler.Current] == 0)
                     {
                         selective_vertex_index_normals_below_anglelimit = 0;
                         while (selective_vertex_index_normals_below_anglelimit < 6)
                         {
                             // Excludes the vertical pair by setting its angles to -1, so the
                             // filters below can skip those slots.
-                            if (sortable_wx_new_faces_index[sampler.Current][edge_3_angle_values_compared_to_92_long_count] != selective_vertex_index_normals_below_anglelimit && sampler.SecondIndices[sampler.Current][edge_3_angle_values_compared_to_92_long_count] != selective_vertex_index_normals_below_anglelimit)
+                            if (sortable_wx_new_faces_index[sampler.Current][entry] != selective_vertex_index_normals_below_anglelimit && sampler.SecondIndices[sampler.Current][entry] != selective_vertex_index_normals_below_anglelimit)
                             {
-                                sampler.TiltAngles[selective_vertex_index_normals_below_anglelimit] = _12[sampler.Current, selective_vertex_index_normals_below_anglelimit];
-                                sampler.SlopeAngles[selective_vertex_index_normals_below_anglelimit] = _23[sampler.Current, selective_vertex_index_normals_below_anglelimit];
+                                sampler.TiltAngles[selective_vertex_index_normals_below_anglelimit] = xAngles[sampler.Current, selective_vertex_index_normals_below_anglelimit];
+                                sampler.SlopeAngles[selective_vertex_index_normals_below_anglelimit] = yAngles[sampler.Current, selective_vertex_index_normals_below_anglelimit];
                             }
                             else
                             {
@@ -428,75 +428,73 @@ namespace App.MeshIO
 
                             selective_vertex_index_normals_below_anglelimit++;
                         }
-                        int[] array = sampler.TiltAngles
+                        int[] xSlots = sampler.TiltAngles
                             .Select((angle, index) => DelegateCache.Instance.PairingXAngleEntry(angle, index))
                             .Where(item => DelegateCache.Instance.PairingXAngleIsCandidate(item))
                             .Select(item => DelegateCache.Instance.PairingXCandidateSlot(item))
                             .ToArray();
-                        double[] array2_10 = array.Select(index => sampler.GetTiltFactor(index)).ToArray();
-                        double abc_selected = array2_10.Min();
-                        int arrayint_selected_min_index = Array.IndexOf(array2_10, abc_selected);
-                        int item_16 = array[arrayint_selected_min_index];
+                        double[] xFactors = xSlots.Select(index => sampler.GetTiltFactor(index)).ToArray();
+                        double minXFactor = xFactors.Min();
+                        int minXIndex = Array.IndexOf(xFactors, minXFactor);
+                        int xLow = xSlots[minXIndex];
                         // Gets the slot partner: odd slots pair with the one before, even slots
                         // with the one after.
-                        int num2 = ((item_16 % 2 == 1) ? (item_16 - 1) : (item_16 + 1));
+                        int xHigh = ((xLow % 2 == 1) ? (xLow - 1) : (xLow + 1));
                         // Orders the X pair so the face with the smaller centroid x comes first.
                         // The Y pair below is ordered the same way by centroid y.
-                        if (centroid_x[item_16] > centroid_x[num2])
+                        if (centroid_x[xLow] > centroid_x[xHigh])
                         {
-                            int index_12 = num2;
-                            num2 = item_16;
-                            item_16 = index_12;
+                            int swap = xHigh;
+                            xHigh = xLow;
+                            xLow = swap;
                         }
-                        int[] array3_8 = sampler.SlopeAngles
+                        int[] ySlots = sampler.SlopeAngles
                             .Select((angle, index) => DelegateCache.Instance.PairingYAngleEntry(angle, index))
                             .Where(item => DelegateCache.Instance.PairingYAngleIsCandidate(item))
                             .Select(item => DelegateCache.Instance.PairingYCandidateSlot(item))
                             .ToArray()
-                            .Except(new List<int> { item_16, num2 })
+                            .Except(new List<int> { xLow, xHigh })
                             .ToArray();
-                        double[] array5_11 = array3_8.Select(index => sampler.GetSlopeFactor(index)).ToArray();
-                        double value_1 = array5_11.Min();
-                        int num3 = Array.IndexOf(array5_11, value_1);
-                        int item_17 = array3_8[num3];
-                        int num4 = ((item_17 % 2 == 1) ? (item_17 - 1) : (item_17 + 1));
-                        if (centroid_y[item_17] > centroid_y[num4])
+                        double[] yFactors = ySlots.Select(index => sampler.GetSlopeFactor(index)).ToArray();
+                        double minYFactor = yFactors.Min();
+                        int minYIndex = Array.IndexOf(yFactors, minYFactor);
+                        int yLow = ySlots[minYIndex];
+                        int yHigh = ((yLow % 2 == 1) ? (yLow - 1) : (yLow + 1));
+                        if (centroid_y[yLow] > centroid_y[yHigh])
                         {
-                            int index_13 = num4;
-                            num4 = item_17;
-                            item_17 = index_13;
+                            int swap = yHigh;
+                            yHigh = yLow;
+                            yLow = swap;
                         }
-                        new_face_bk_indices[sampler.Current].Add(item_16);
-                        new_face_bk_10_7_bk_indices[sampler.Current].Add(num2);
-                        face_edge_0[sampler.Current].Add(vertices[sampler.Current][item_16]);
-                        face_edge_1[sampler.Current].Add(vertices[sampler.Current][num2]);
-                        sortable_wx_face_edges[sampler.Current].Add(item_17);
-                        new_faces_edges[sampler.Current].Add(num4);
-                        face_edge_2[sampler.Current].Add(vertices[sampler.Current][item_17]);
-                        face_edge_3[sampler.Current].Add(vertices[sampler.Current][num4]);
+                        xLowSlots[sampler.Current].Add(xLow);
+                        xHighSlots[sampler.Current].Add(xHigh);
+                        xLowFaces[sampler.Current].Add(vertices[sampler.Current][xLow]);
+                        xHighFaces[sampler.Current].Add(vertices[sampler.Current][xHigh]);
+                        yLowSlots[sampler.Current].Add(yLow);
+                        yHighSlots[sampler.Current].Add(yHigh);
+                        yLowFaces[sampler.Current].Add(vertices[sampler.Current][yLow]);
+                        yHighFaces[sampler.Current].Add(vertices[sampler.Current][yHigh]);
                     }
-                    edge_3_angle_values_compared_to_92_long_count++;
+                    entry++;
                 }
                 sampler.Current++;
             }
-            // Results are written back onto the input mesh object, which is also returned. The
-            // call order must stay as it is, since the overloads are told apart only by their
-            // argument types.
-            vertices_9.SetZUpSlots(sortable_wx_new_faces_index);
-            vertices_9.SetZDownSlots(sampler.SecondIndices);
-            vertices_9.SetXHighSlots(new_face_bk_10_7_bk_indices);
-            vertices_9.SetXLowSlots(new_face_bk_indices);
-            vertices_9.SetYHighSlots(new_faces_edges);
-            vertices_9.SetYLowSlots(sortable_wx_face_edges);
-            vertices_9.SetZUpFaces(sampler.FirstIndices);
-            vertices_9.SetZDownFaces(sampler.ThirdIndices);
-            vertices_9.SetXHighFaces(face_edge_1);
-            vertices_9.SetXLowFaces(face_edge_0);
-            vertices_9.SetYHighFaces(face_edge_3);
-            vertices_9.SetYLowFaces(face_edge_2);
-            vertices_9.SetSplitCounts(edge_3_angle_values_at_least7_bunched_in_6_total);
-            vertices_9.SetCellCentroids(face_normals_with_1_and_0_as_centers);
-            return vertices_9;
+            // Results are written back onto the input mesh object, which is also returned.
+            mesh.SetZUpSlots(sortable_wx_new_faces_index);
+            mesh.SetZDownSlots(sampler.SecondIndices);
+            mesh.SetXHighSlots(xHighSlots);
+            mesh.SetXLowSlots(xLowSlots);
+            mesh.SetYHighSlots(yHighSlots);
+            mesh.SetYLowSlots(yLowSlots);
+            mesh.SetZUpFaces(sampler.FirstIndices);
+            mesh.SetZDownFaces(sampler.ThirdIndices);
+            mesh.SetXHighFaces(xHighFaces);
+            mesh.SetXLowFaces(xLowFaces);
+            mesh.SetYHighFaces(yHighFaces);
+            mesh.SetYLowFaces(yLowFaces);
+            mesh.SetSplitCounts(splitCounts);
+            mesh.SetCellCentroids(cellCentroids);
+            return mesh;
         }
     }
 }
