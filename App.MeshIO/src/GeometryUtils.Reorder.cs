@@ -507,16 +507,16 @@ namespace App.MeshIO {
 
 
         /// <summary>
-        /// listInclude4Index must hold at least as many sets as there are groups, each naming
+        /// precedence must hold at least as many sets as there are groups, each naming
         /// groups by index 0 to ma-1 that are drawn before that group.
         /// </summary>
-        public static MeshTopology ReorderByAverageWeight(MeshTopology topology, QuadMesh pairCloser, List<HashSet<int>> listInclude4Index) {
+        public static MeshTopology ReorderByAverageWeight(MeshTopology topology, QuadMesh quadMesh, List<HashSet<int>> precedence) {
             #region foldReorderOverlayOrder
             var g1 = new
             {
                 matIdxFA = topology.GetLayers(),
             };
-            var depthV = pairCloser.GetCellHeights();
+            var depthV = quadMesh.GetCellHeights();
 
             var ma = g1.matIdxFA.Count;
             var g2 = new
@@ -540,7 +540,7 @@ namespace App.MeshIO {
                 {
                     if (UsedArray[ix])
                     {
-                        if (listInclude4Index[ix].All(j => !UsedArray[j]))
+                        if (precedence[ix].All(j => !UsedArray[j]))
                             is_Array.Add(ix);
                     }
                 }

@@ -15,21 +15,21 @@ namespace App.MeshIO
         /// <returns>
         /// The updated model and the adjacency sets regrouped by the new structures.
         /// </returns>
-        public static (GraphModel.Graph, List<HashSet<int>>) FindRingSets(GraphModel.Graph o, GraphModel.Adjacency p, List<HashSet<int>> q)
+        public static (GraphModel.Graph, List<HashSet<int>>) FindRingSets(GraphModel.Graph graph, GraphModel.Adjacency mesh, List<HashSet<int>> precedence)
         {
             var data = new AdjacencyData();
-            data.AdjacencySets = q;
-            data.Components = p.GetFaces();
-            int count = o.GetGroupCount();
-            var sides = o.GetLayers();
-            data.FirstCosts = p.GetFacesA();
-            data.SecondCosts = p.GetFacesB();
-            data.FirstWeights = p.GetFacesC();
-            data.SecondWeights = p.GetFacesD();
-            data.FirstVertices = p.GetTopFaces();
-            data.SecondVertices = p.GetBottomFaces();
-            int[] sideIndices = o.GetCellGroups();
-            int[] offsets = o.GetCellStrips();
+            data.AdjacencySets = precedence;
+            data.Components = mesh.GetFaces();
+            int count = graph.GetGroupCount();
+            var sides = graph.GetLayers();
+            data.FirstCosts = mesh.GetFacesA();
+            data.SecondCosts = mesh.GetFacesB();
+            data.FirstWeights = mesh.GetFacesC();
+            data.SecondWeights = mesh.GetFacesD();
+            data.FirstVertices = mesh.GetTopFaces();
+            data.SecondVertices = mesh.GetBottomFaces();
+            int[] sideIndices = graph.GetCellGroups();
+            int[] offsets = graph.GetCellStrips();
             var sideCopies = sides.Select(DelegateCache.Instance.CopyNestedListsA).ToList();
             // The later loops read outlines only from sideCopies, because sides is emptied here
             // and refilled with one joined entry per structure.
@@ -277,25 +277,25 @@ namespace App.MeshIO
             }
 
             count = sides.Count;
-            o.SetLayers(sides);
-            o.SetGroupCount(count);
-            o.SetCellGroups(sideIndices);
-            o.SetCellStrips(offsets);
+            graph.SetLayers(sides);
+            graph.SetGroupCount(count);
+            graph.SetCellGroups(sideIndices);
+            graph.SetCellStrips(offsets);
 
             // The adjacency sets are regrouped to match the new structure numbering.
             var regrouped = BuildAdjacency(data.AdjacencySets, structures);
-            return (o, regrouped);
+            return (graph, regrouped);
         }
 
         /// <summary>
         /// Collects the pairs of faces from different sides whose bounds overlap and that occlude each other in both directions.
         /// </summary>
-        public static List<GraphModel.RingMatch> CollectPairs(GraphModel.Graph o, GraphModel.Adjacency p)
+        public static List<GraphModel.RingMatch> CollectPairs(GraphModel.Graph graph, GraphModel.Adjacency mesh)
         {
             var tester = new BoxOverlapTester();
-            tester.Source = p;
+            tester.Source = mesh;
             var matches = new List<GraphModel.RingMatch>();
-            var sides = o.GetLayers();
+            var sides = graph.GetLayers();
             tester.Adjacency = tester.Source.GetCellFaces();
             tester.FaceVertices = tester.Source.GetFaces();
             tester.Vertices = tester.Source.GetPoints();
@@ -362,38 +362,38 @@ namespace App.MeshIO
         /// <summary>
         /// Resolves every mutual adjacency between two structures into a single direction and collects the candidates for it.
         /// </summary>
-        /// <param name="o">
+        /// <param name="graph">
         /// The model 
         /// </param>
-        /// <param name="p">
+        /// <param name="cellMesh">
         /// The adjacency data of the model.
         /// </param>
-        /// <param name="q">
+        /// <param name="precedence">
         /// The adjacency sets of the structures.
         /// </param>
-        /// <param name="r">
-        /// If r == true, all candidates of each relationship are kept.
-        /// If r == false, only the first candidate of each relationship is kept.
+        /// <param name="keepAllCandidates">
+        /// If keepAllCandidates is true, all candidates of each relationship are kept.
+        /// If keepAllCandidates is false, only the first candidate of each relationship is kept.
         /// </param>
-        public static GraphModel.RingSet BuildRingMap(GraphModel.Graph o, GraphModel.Adjacency p, List<HashSet<int>> q, bool r = true)
+        public static GraphModel.RingSet BuildRingMap(GraphModel.Graph graph, GraphModel.Adjacency cellMesh, List<HashSet<int>> precedence, bool keepAllCandidates = true)
         {
             // MeshData must be a value type, since a field is set on its default. Passing it by
             // ref lets CollectFlipCandidates use this instance without copying it.
             var mesh = default(MeshData);
-            mesh.Topology = p;
+            mesh.Topology = cellMesh;
 
             var act = new GraphModel.RingSet();
-            // Precedence is q itself. ReducedPrecedence is built from q through CloneSet, and only it is
-            // edited below.
-            act.Precedence = q;
-            act.ReducedPrecedence = q.Select(DelegateCache.Instance.CloneSet).ToList();
+            // Precedence is the caller's list itself. ReducedPrecedence is built from it through
+            // CloneSet, and only ReducedPrecedence is edited below.
+            act.Precedence = precedence;
+            act.ReducedPrecedence = precedence.Select(DelegateCache.Instance.CloneSet).ToList();
 
             for (var i = 0; i < act.Precedence.Count; i++)
             {
                 foreach (var j in act.Precedence[i])
                 {
                     // A pair counts only when each set lists the other, and j > i records it once.
-                    // Every member of a set must be a valid index into q.
+                    // Every member of a set must be a valid index into precedence.
                     if (j > i && act.Precedence[j].Contains(i))
                     {
                         act.MutualPairs.Add(new[] { i, j });
@@ -401,7 +401,7 @@ namespace App.MeshIO
                 }
             }
 
-            mesh.Layers = o.GetLayers();
+            mesh.Layers = graph.GetLayers();
             mesh.Faces = mesh.Topology.GetCellFaces();
             mesh.Cells = mesh.Topology.GetFaces();
             mesh.Positions = mesh.Topology.GetPoints();
@@ -429,7 +429,7 @@ namespace App.MeshIO
                     chosen = forward;
                 }
 
-                if (r)
+                if (keepAllCandidates)
                 {
                     act.FlipCandidates.AddRange(chosen);
                 }

@@ -650,13 +650,13 @@ public static partial class GeometryUtils
     /// Returns, for each group from the graph's layers, the set of other groups that IsOccluded
     /// reports for it. Each ordered pair is tested on its own.
     /// </summary>
-    public static List<HashSet<int>> BuildAdjacency(GraphModel.Graph a, GraphModel.Adjacency b)
+    public static List<HashSet<int>> BuildAdjacency(GraphModel.Graph graph, GraphModel.Adjacency mesh)
     {
         /* precompute bounding boxes of the patches so that only overlapping ones are tested */
 
         EdgeOcclusionTester tester = new EdgeOcclusionTester();
-        tester.Topology = b;
-        tester.VertexFaceGroups = a.GetLayers();
+        tester.Topology = mesh;
+        tester.VertexFaceGroups = graph.GetLayers();
         tester.Neighbors = tester.Topology.GetCellFaces();
         tester.FaceCorners = tester.Topology.GetFaces();
         tester.Points = tester.Topology.GetPoints();
