@@ -46,13 +46,13 @@ public static partial class GeometryUtils
         List<int> Z_out = new();
         List<List<int>> Z_lists = new();
         List<int> tempList = new();
-        List<List<int>> temp_waffle_3 = new();
+        List<List<int>> groupStrips = new();
         List<int> polygons_included = new();
         int track = 1;
         bool found_warp_weft = false;
-        List<int> temp_waffle_2 = new();
-        List<int> temp_waffle_list = new();
-        List<int> temp_waffle_list_2 = new();
+        List<int> stripCounts = new();
+        List<int> forwardCells = new();
+        List<int> backwardCells = new();
         // Each cell is marked in cases exactly once and adds one to i0 at that moment, so the loop
         // ends once every flagged cell has been placed in a strip.
         while (i0 < Z_flag.Count(flag => flag))
@@ -122,15 +122,15 @@ public static partial class GeometryUtils
                         polygon_count += 1;
                         if (polygons_included.Count > 0)
                         {
-                            temp_waffle_3.Add(polygons_included);
+                            groupStrips.Add(polygons_included);
                         }
 
                         polygons_included = new List<int>();
-                        Z_all.Add(temp_waffle_3);
-                        temp_waffle_3 = new List<List<int>>();
+                        Z_all.Add(groupStrips);
+                        groupStrips = new List<List<int>>();
                         // polygon_id counts from 0, so adding 1 gives the number of strips in the
                         // group that just closed.
-                        temp_waffle_2.Add(polygon_id + 1);
+                        stripCounts.Add(polygon_id + 1);
                         polygon_id = -1;
                     }
                 }
@@ -147,8 +147,8 @@ public static partial class GeometryUtils
             next_adjacent = 1;
             if (cases[the_next_polygon] == 0 && Z_flag[the_next_polygon])
             {
-                temp_waffle_list = new List<int>();
-                temp_waffle_list_2 = new List<int>();
+                forwardCells = new List<int>();
+                backwardCells = new List<int>();
                 polygon_id += 1;
                 if (track == 1)
                 {
@@ -212,11 +212,11 @@ public static partial class GeometryUtils
                     polygons_included.Add(the_next_polygon);
                     if (next_adjacent == 1)
                     {
-                        temp_waffle_list.Add(the_next_polygon);
+                        forwardCells.Add(the_next_polygon);
                     }
                     else
                     {
-                        temp_waffle_list_2.Add(the_next_polygon);
+                        backwardCells.Add(the_next_polygon);
                     }
 
                     int base_polygon_tracker = the_next_polygon;
@@ -469,23 +469,23 @@ public static partial class GeometryUtils
                 // Each cell's position within its strip. Cells from the second direction come
                 // first, in reverse. With second list [a,b] and first list [s,c,d], the positions
                 // are b=0, a=1, s=2, c=3, d=4.
-                for (; k < temp_waffle_list_2.Count; k++)
+                for (; k < backwardCells.Count; k++)
                 {
-                    Z_flip[temp_waffle_list_2[k]] = temp_waffle_list_2.Count - k - 1;
+                    Z_flip[backwardCells[k]] = backwardCells.Count - k - 1;
                 }
 
                 k = 0;
-                for (; k < temp_waffle_list.Count; k++)
+                for (; k < forwardCells.Count; k++)
                 {
-                    Z_flip[temp_waffle_list[k]] = temp_waffle_list_2.Count + k;
+                    Z_flip[forwardCells[k]] = backwardCells.Count + k;
                 }
             }
 
             // The strip in the same order that Z_flip gives.
-            polygons_included = Enumerable.Reverse(temp_waffle_list_2.AsEnumerable()).Concat(temp_waffle_list).ToList();
+            polygons_included = Enumerable.Reverse(backwardCells.AsEnumerable()).Concat(forwardCells).ToList();
             if (polygons_included.Count > 0)
             {
-                temp_waffle_3.Add(polygons_included);
+                groupStrips.Add(polygons_included);
             }
 
             polygons_included = new List<int>();
@@ -493,8 +493,8 @@ public static partial class GeometryUtils
 
         // The last group is never closed inside the loop, because closing only happens when a new
         // group starts.
-        Z_all.Add(temp_waffle_3);
-        temp_waffle_2.Add(polygon_id + 1);
+        Z_all.Add(groupStrips);
+        stripCounts.Add(polygon_id + 1);
         tempList = Enumerable.Reverse(Z_out.AsEnumerable()).Concat(Z_in).ToList();
         Z_lists.Add(tempList);
         polygon_count++;
@@ -514,7 +514,7 @@ public static partial class GeometryUtils
         for (; iu < polygon_count; iu++)
         {
             i0 = 0;
-            for (; i0 < temp_waffle_2[iu]; i0++)
+            for (; i0 < stripCounts[iu]; i0++)
             {
                 Z_true[iu][Z_lists[iu][i0]] = i0;
             }
@@ -522,18 +522,18 @@ public static partial class GeometryUtils
 
         // A deep copy, so that moving strips to their ranks in Z_all never reads a slot that has
         // already been overwritten.
-        var temp_waffle_4 =
+        var layersCopy =
             Z_all.Select(ue => ue.Select(u => new List<int>(u)).ToList())
                 .ToList();
         iu = 0;
         for (; iu < polygon_count; iu++)
         {
-            int total = temp_waffle_4[iu].Count(this_list => this_list.Count > 0);
+            int total = layersCopy[iu].Count(this_list => this_list.Count > 0);
             i0 = 0;
             for (; i0 < total; i0++)
             {
                 int pos = Z_true[iu][i0];
-                Z_all[iu][pos] = new List<int>(temp_waffle_4[iu][i0]);
+                Z_all[iu][pos] = new List<int>(layersCopy[iu][i0]);
             }
         }
 
