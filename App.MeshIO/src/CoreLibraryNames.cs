@@ -9,5 +9,5 @@ internal static class CoreLibraryNames {
      * core
      */
 
-    public const string LibraryFileName = $"libcore.dylib";
+    public const string LibraryFileName = "libcore.dylib";
 }
